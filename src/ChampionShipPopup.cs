@@ -136,7 +136,7 @@ public class ChampionShipPopup : MonoBehaviour
 				localLabel[10].gameObject.SetActive(true);
 			}
 
-			string sEndTime = GlobalData.Instance().getReminTime(result_weekly.data.endTime);
+			string sEndTime = GlobalData.Instance().GetRemainTime(result_weekly.data.endTime);
 			labExpireTimeActive.text = sEndTime;
 			labExpireTimeDeActive.text = sEndTime;
 
@@ -189,7 +189,7 @@ public class ChampionShipPopup : MonoBehaviour
 				localLabel[7].gameObject.SetActive(false);
 				localLabel[10].gameObject.SetActive(false);;
 				labNoHof.gameObject.SetActive(true);
-				labNoHof.text = string.Format(RF2UI_Control.instance().m_UI_SystemFont.GetChamp((int)eCHAMP_FONT.CHAMP_BACK), GlobalData.Instance().getReminTime(mLEndWeekly));;
+				labNoHof.text = string.Format(RF2UI_Control.instance().m_UI_SystemFont.GetChamp((int)eCHAMP_FONT.CHAMP_BACK), GlobalData.Instance().GetRemainTime(mLEndWeekly));;
 			}
 			else
 			{		

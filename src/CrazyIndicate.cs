@@ -153,7 +153,7 @@ public class CrazyIndicate : MonoBehaviour
 		}
 		else
 		{
-			TutorialMgr.Instance().StartTutorial(TutorialMgr.TUTORIAL_TYPE.INTERVAL_eType);	
+			TutorialMgr.Instance().StartTutorial((int)TutorialMgr.TUTORIAL_TYPE.INTERVAL_eType);	
 		}
 	}
 	

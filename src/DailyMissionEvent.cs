@@ -10,6 +10,9 @@ using System.Linq;
 /// </summary>
 public class DailyMissionEvent : MonoBehaviour
 {
+	// Mission slot numbers named in the code (the other slots are passed as numbers).
+	public enum MissionKind { TO_AQUA = 2 }
+
 	public GameObject DailyMission_Panel;
 	public DailyMissionItem[] missionItem;
 

@@ -60,7 +60,7 @@ public class EquipmentWindow : MonoBehaviour
 
     public void CreateRodPrf()
     {
-        RodData rodData = Player.Instance().GetEquippedRodData();
+        RodData rodData = Player.Instance().Inventory.GetEquipRodData();
 
         if (m_iSelectRod != (int)rodData.id)
         {
@@ -86,7 +86,7 @@ public class EquipmentWindow : MonoBehaviour
 
     public void CreateLinePrf()
     {
-        LineData lineData = Player.Instance().GetEquippedLineData();
+        LineData lineData = Player.Instance().Inventory.GetEquipLineData();
 
         if (m_iSelectLine != (int)lineData.id)
         {
@@ -150,7 +150,7 @@ public class EquipmentWindow : MonoBehaviour
 
     public void CreateLurePrf()
     {
-        LureData lureData = Player.Instance().GetEquippedLureData();
+        LureData lureData = Player.Instance().Inventory.GetEquipLureData();
 
         // No lure equipped: clear any model, the label is hidden in ChangeData.
         if (lureData == null)
@@ -249,9 +249,9 @@ public class EquipmentWindow : MonoBehaviour
 		CreateLurePrf();
 
 
-        var rodData  = Player.Instance().GetEquippedRodData();
-        var lineData = Player.Instance().GetEquippedLineData();
-        var lureData = Player.Instance().GetEquippedLureData();
+        var rodData  = Player.Instance().Inventory.GetEquipRodData();
+        var lineData = Player.Instance().Inventory.GetEquipLineData();
+        var lureData = Player.Instance().Inventory.GetEquipLureData();
         
         Label_Rod.text  = (int)rodData.CurDuration + "/" + rodData.CurMaxDuration;
         Label_Line.text = (int)lineData.CurDuration + "/" + lineData.CurMaxDuration;
@@ -374,8 +374,8 @@ public class EquipmentWindow : MonoBehaviour
                     // The check is given the negative cost.
                     if (Player.Instance().Change_Coins_Check(-this.mCoinValue))
                     {
-                        RF2UI_Control.instance().popup_control.SetAllRepairValue_Coin((int)Player.Instance().GetEquippedRodData().id,
-                            (int)Player.Instance().GetEquippedLineData().id,
+                        RF2UI_Control.instance().popup_control.SetAllRepairValue_Coin((int)Player.Instance().Inventory.GetEquipRodData().id,
+                            (int)Player.Instance().Inventory.GetEquipLineData().id,
                             this.mCoinValue);
                         RF2UI_Control.instance().popup_control.ShowRepairPopup(99, this.mCoinValue);
                     }
@@ -406,8 +406,8 @@ public class EquipmentWindow : MonoBehaviour
                     else
                     {
                         // During the tutorial the repair is offered at zero cost.
-                        RF2UI_Control.instance().popup_control.SetAllRepairValue_Coin((int)Player.Instance().GetEquippedRodData().id,
-                            (int)Player.Instance().GetEquippedLineData().id, 0);
+                        RF2UI_Control.instance().popup_control.SetAllRepairValue_Coin((int)Player.Instance().Inventory.GetEquipRodData().id,
+                            (int)Player.Instance().Inventory.GetEquipLineData().id, 0);
                         RF2UI_Control.instance().popup_control.ShowRepairPopup(99, 0);
                     }
                 }

@@ -484,7 +484,8 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame();
 		}
-		RF2UI_Control.instance().facebook_json.SetJsonData(4022, true, new RF2Facebook_Json.OnServerReturn(this.OnGameLoginComplete));
+		// With the nickname popup open this registers the new account (4020, with the nickname typed).
+		RF2UI_Control.instance().facebook_json.SetJsonData(this.nickInputPopup.activeSelf ? 4020 : 4022, true, new RF2Facebook_Json.OnServerReturn(this.OnGameLoginComplete));
 		yield break;
 	}
 
@@ -504,7 +505,11 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 			{
 				GameMain.Instance().IsTempNickName = false;
 			}
-			base.StartCoroutine(this.LoginGame());
+			// An id with no account yet (user index 0) chooses its nickname first; NickRegistBtn then logs in.
+			if (result_.data.userindex == 0)
+				this.OpenNickInputPopup();
+			else
+				base.StartCoroutine(this.LoginGame());
 		}
 	}
 
@@ -513,6 +518,8 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 		if (bYes)
 		{
 			this.Login_Btn_grp.SetActive(false);
+			// Step 7 logs in as this guest again on the next start.
+			EncryptedPlayerPrefs.SetInt("EXIST_GUEST_LOGIN", 1);
 			MonoSingleton<KakaoManager>.Instance.LoginGuest();
 		}
 	}

@@ -44,7 +44,7 @@ public class FishLineManager : MonoBehaviour
 
 	public void SetLineType () 
     {
-		lineData = Player.Instance().GetEquippedLineData();
+		lineData = Player.Instance().Inventory.GetEquipLineData();
 	}
     
     /// <summary>

@@ -640,7 +640,7 @@ public class FriendEvent : MonoBehaviour
                     go_Tmep_withdraw_item.transform.Find("220_LV_Label").gameObject.GetComponent<UILabel>().text = mRF2UI_Control.m_UI_SystemFont.GetInBox( RF2_SystemFont.InBox.IN_BOX_2 ).Replace( "# " , string.Empty );
                     go_Tmep_withdraw_item.transform.Find("220_Name_Label").gameObject.GetComponent<UILabel>().text = mRF2UI_Control.facebook_json.result_Json_3005.GetData[i].sender;
 
-                    string time_string = GlobalData.Instance().getReminTime( mRF2UI_Control.facebook_json.result_Json_3005.GetData[i].endTime );
+                    string time_string = GlobalData.Instance().GetRemainTime( mRF2UI_Control.facebook_json.result_Json_3005.GetData[i].endTime );
                     go_Tmep_withdraw_item.transform.Find("220_XP_Label").gameObject.GetComponent<UILabel>().text = time_string;
 
                     long socialID = mRF2UI_Control.facebook_json.result_Json_3005.GetData[i].socialID;

@@ -791,7 +791,7 @@ public class Friend_Panel : MonoBehaviour
                     break;
                 }
             case FRIENDTAB_INDEX.KakaoFriendTab:
-                myInfo.SetSendAllBtn(isTible: false);
+                myInfo.SetSendAllBtn(possSend: false);
                 break;
         }
     }

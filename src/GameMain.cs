@@ -17,6 +17,8 @@ public class GameMain : MonoBehaviour
   /// </summary>
   public enum SceneNum
   {
+    Null = -1,
+    NIL = Null,
     Logo,
     Title,
     MapSelect,

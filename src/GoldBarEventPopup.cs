@@ -102,7 +102,7 @@ public class GoldBarEventPopup : MonoBehaviour {
 		Texture_body.mainTexture = texBody;
 		Texture_title.MakePixelPerfect();
 		UpdateGetRewardInfo();
-		labRemainTimeValue.text = GlobalData.Instance().getReminTime(EventManager.instance().GetEndTime());
+		labRemainTimeValue.text = GlobalData.Instance().GetRemainTime(EventManager.instance().GetEndTime());
 		goLoading.SetActive(false);
 		eventWindow.SetActive(true);
 	}
@@ -133,7 +133,7 @@ public class GoldBarEventPopup : MonoBehaviour {
 	/// </summary>
 	void Update() {
 		if (eventWindow.activeSelf == true) {
-			labRemainTimeValue.text = GlobalData.Instance().getReminTime(EventManager.instance().GetEndTime());
+			labRemainTimeValue.text = GlobalData.Instance().GetRemainTime(EventManager.instance().GetEndTime());
 			if (EventManager.instance().IsEndEvent()) {
 				buttonMask.SetActive(true);
 			}

@@ -222,7 +222,7 @@ public class InvenLine : MonoBehaviour	{
 			labMaxDistance.text = string.Format( "{0:d3} ", RF2UI_Control.instance().GetDistanceValue( Mathf.RoundToInt(line_data.SnapDistance) ) )+ RF2UI_Control.instance().m_SourceTextData.GetFt();
 			
 			//compare value
-			int compareVal = Mathf.RoundToInt( (float)line_data.tension - (float)playerData.GetEquippedLineData().tension );
+			int compareVal = Mathf.RoundToInt( (float)line_data.tension - (float)playerData.Inventory.GetEquipLineData().tension );
 			// The difference is rounded to an int; a positive value is green with a "+" sign, a
 			// negative value is red and already carries its own minus sign.
 			if(compareVal == 0)
@@ -238,7 +238,7 @@ public class InvenLine : MonoBehaviour	{
 				labCompareValue.text = "[FF0000]" + compareVal + "[-]";					
 			}
 
-			compareVal = Mathf.RoundToInt( line_data.SnapDistance - playerData.GetEquippedLineData().SnapDistance); 
+			compareVal = Mathf.RoundToInt( line_data.SnapDistance - playerData.Inventory.GetEquipLineData().SnapDistance); 
 			if(compareVal == 0)
 			{
 				labCompareDistanceValue.text = "+0";					

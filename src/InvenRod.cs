@@ -163,7 +163,7 @@ public class InvenRod : MonoBehaviour
 
 			// Difference against the equipped rod. A positive value is shown in green with a plus
 			// sign and a negative value in red. The NGUI [-] tag closes the colour.
-			int comparPower = (int)tempData.power - (int)player.GetEquippedRodData().power;
+			int comparPower = (int)tempData.power - (int)player.Inventory.GetEquipRodData().power;
 
 			if (comparPower == 0)
 			{

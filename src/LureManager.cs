@@ -39,7 +39,7 @@ public class LureManager : MonoBehaviour
 	public void SetLureType()
 	{
 		// Falls back to the first inventory lure when nothing is equipped.
-		lureData = Player.Instance().GetEquippedLureData();
+		lureData = Player.Instance().Inventory.GetEquipLureData();
 		if(lureData == null)
 			lureData = Player.Instance().Inventory.GetLureDataFromIndex(0);
 		

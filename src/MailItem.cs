@@ -170,7 +170,7 @@ public class MailItem : MonoBehaviour {
 
 	public void SetExpireTime(long expTime)
 	{
-		labExpire.text = GlobalData.Instance ().getReminTime (expTime);
+		labExpire.text = GlobalData.Instance ().GetRemainTime (expTime);
 	}
 
 	public void SetPindex(long pIndex)

@@ -162,7 +162,7 @@ public class MapFishInfo : MonoBehaviour {
             #region multi-languege
             // Korean and other languages use separate "done" art objects rather than one
             // translated label.
-            bool bKorean = (GlobalData.AppLanguage == (int)GlobalData.LAUNGUAGE.KOREAN) ? true : false;
+            bool bKorean = (GlobalData.AppLanguage == (int)GlobalData.language.KO) ? true : false;
             
             doneTxtKr.SetActive(bKorean);
             doneTxtElse.SetActive(!bKorean);

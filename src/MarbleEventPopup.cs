@@ -110,7 +110,7 @@ public class MarbleEventPopup : MonoBehaviour
 	void Update()
 	{
 		if (eventWindow.activeSelf) {
-			labRemainTimeValue.text = GlobalData.Instance().getReminTime( EventManager.instance().GetEndMarbleTime() );
+			labRemainTimeValue.text = GlobalData.Instance().GetRemainTime( EventManager.instance().GetEndMarbleTime() );
 
 			if( EventManager.instance().IsEndMarbleEvent() ) {
 				// Only disables; the collider is enabled again elsewhere only after a roll result
@@ -233,7 +233,7 @@ public class MarbleEventPopup : MonoBehaviour
 		}
 
 		labTodayResetValue.text = GlobalData.Instance().getReminTimeHHMMSS( EventManager.instance().GetMarbleResetTime() );
-		labRemainTimeValue.text = GlobalData.Instance().getReminTime( EventManager.instance().GetEndMarbleTime() );
+		labRemainTimeValue.text = GlobalData.Instance().GetRemainTime( EventManager.instance().GetEndMarbleTime() );
 
 		goLoading.SetActive (false);
 		eventWindow.SetActive (true);

@@ -67,7 +67,7 @@ public class PackageInnerItem : MonoBehaviour {
 		GlobalData.Instance().SetLayerRecursively(rodObject , Rod_grp.rodPos.layer);
 		
 		Rod_grp.sprGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(tmpRod.RodGrade);
-		Rod_grp.labName.text = tmpRod.rodname;
+		Rod_grp.labName.text = tmpRod.RodName_lang;
 		
 		int star = tmpRod.RodGradeStar;
         // RodGradeStar is in tenths of a star. For 35: fullcount = 3, halfcount = 3 + 5/5 = 4, so
@@ -135,7 +135,7 @@ public class PackageInnerItem : MonoBehaviour {
             tmpLureObject.GetComponent<VFX_LureParticle>()._isBattle = false;
         }
 	
-		Lure_grp.labName.text = tmpLure.lurename;
+		Lure_grp.labName.text = tmpLure.LureName_lang;
 		Lure_grp.sprGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(tmpLure.LureGrade);
 		Lure_grp.labCount.text = "X " + count.ToString();
 	
@@ -231,7 +231,7 @@ public class PackageInnerItem : MonoBehaviour {
 			
 		Destroy(tmpLineObject.GetComponent<Animation>());
 
-		Line_grp.labName.text = tmpLine.linename;
+		Line_grp.labName.text = tmpLine.LineName_lang;
 		Line_grp.sprGrade.spriteName = GlobalData.Instance().getGradeSmallIconName(tmpLine.LineGrade);
 		
 		int star = tmpLine.LineGradeStar;

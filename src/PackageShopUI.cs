@@ -61,7 +61,7 @@ public class PackageShopUI : MonoBehaviour
 		// passes, the timer stops and a refresh is flagged instead.
 		if (m_bTimerOn == true) {
 
-			labRemainTime.text = GlobalData.Instance ().getReminTime (mPackageList.data.resetTime);
+			labRemainTime.text = GlobalData.Instance ().GetRemainTime (mPackageList.data.resetTime);
 
 			long now = GotchaUI.UtcNowMilliseconds;
 			if (now >= mPackageList.data.resetTime) {				
@@ -287,7 +287,7 @@ public class PackageShopUI : MonoBehaviour
 			
 			this.labResetTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStringByKey ("RemainTime");
 			
-			labRemainTime.text = GlobalData.Instance ().getReminTime (mPackageList.data.resetTime);
+			labRemainTime.text = GlobalData.Instance ().GetRemainTime (mPackageList.data.resetTime);
 			
 			this.goWindow.SetActive (true);
 			

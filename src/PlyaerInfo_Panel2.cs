@@ -90,20 +90,20 @@ public class PlyaerInfo_Panel2 : MonoBehaviour {
 
 		memberShipIcon.SetActive(Player.Instance().IsTotalVIP);
 
-		playerSTR.text = mPlayer.GetEquippedRodData().power.ToString();
+		playerSTR.text = mPlayer.Inventory.GetEquipRodData().power.ToString();
 		int _plus = mPlayer.PlusPower;
-		_plus += (int)mPlayer.GetEquippedLureData().powerPlus;	
+		_plus += (int)mPlayer.Inventory.GetEquipLureData().powerPlus;	
 		// Bonus is the player bonus plus the lure bonus. It is added as a coloured second line
 		// only when positive.
 		if( _plus > 0 ) playerSTR.text += "\n[7DF7FF](+" + _plus + ")[-]";
-		playerTEN.text = mPlayer.GetEquippedLineData().tension.ToString();
+		playerTEN.text = mPlayer.Inventory.GetEquipLineData().tension.ToString();
 		_plus = mPlayer.PlusTension;
-		_plus += (int)mPlayer.GetEquippedLureData().tensionPlus;
+		_plus += (int)mPlayer.Inventory.GetEquipLureData().tensionPlus;
 		if( _plus > 0 ) playerTEN.text += "\n[7DF7FF](+" + _plus + ")[-]";
 
 		int _plus2 = mPlayer.PlusLimit;
 		// d3 needs an integral value and pads to three digits, e.g. 7 becomes "007".
-		playerLength.text = string.Format("{0:d3} ", mUiControl.GetDistanceValue(Mathf.RoundToInt(mPlayer.GetEquippedLineData().SnapDistance)));
+		playerLength.text = string.Format("{0:d3} ", mUiControl.GetDistanceValue(Mathf.RoundToInt(mPlayer.Inventory.GetEquipLineData().SnapDistance)));
 		if( _plus2 > 0 ) playerLength.text += "\n[7DF7FF](+" + mUiControl.GetDistanceValue(_plus2) + ")[-]";
 
 		// Rank 99 is the top: the bar is full and the next-exp value is shown as "-".

@@ -7,6 +7,9 @@ using System.Collections.Generic;
 /// </summary>
 public class PopupManager : MonoBehaviour {
 
+	// Message ids of Data/Popup (the same texts GotchaResultUI asks for by number).
+	public static class POPUP_MESSAGE { public const int SAME_ROD_GET_SYSTEM = 113, SAME_LINE_GET_SYSTEM = 115; }
+
 	
 	public GameObject popupPrefab;
 

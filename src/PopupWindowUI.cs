@@ -14,7 +14,8 @@ public class PopupWindowUI : MonoBehaviour {
 		PB_UPDATE,
 		PB_YESNO,
 		PB_OKCANCEL,
-		PB_UPDATECANCEL
+		PB_UPDATECANCEL,
+		PB_CANCEL
 	}
 
 	/// <summary>

@@ -1525,7 +1525,7 @@ public class RF2UI_Control : MonoBehaviour
 		// label still has text.
 		try
 		{
-			int snapDistance = (int)GetPlayer().GetEquippedLineData().SnapDistance;
+			int snapDistance = (int)GetPlayer().Inventory.GetEquipLineData().SnapDistance;
 			int plusLimit = GetPlayer().PlusLimit;
 			if (plusLimit > 0)
 			{
@@ -2138,7 +2138,7 @@ public class RF2UI_Control : MonoBehaviour
 		}
 		
 		float plusRate = 0;
-		plusRate += (float)Player.Instance().GetEquippedLureData().expGetPlus + GetReelPlus(5);
+		plusRate += (float)Player.Instance().Inventory.GetEquipLureData().expGetPlus + GetReelPlus(5);
 
 		if (GetPlayer().UseEXPBooster)
 		{

@@ -4,6 +4,9 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class RechargePurchase : MonoBehaviour
 {
+	// Store product numbers (IAPManager.PID_KIND) of the membership passes.
+	public static class Id { public const int CHARGEBUCKS_30 = 5, CHARGEBUCKS_7 = 6; }
+
     public UILabel[] labLoacalize;
 
 	public GameObject Recharge_Panel;
@@ -646,7 +649,7 @@ public class RechargePurchase : MonoBehaviour
 
 	public void SetEquipInfoRod()
     {
-        RodData rodData = Player.Instance().GetEquippedRodData();
+        RodData rodData = Player.Instance().Inventory.GetEquipRodData();
 		equipRod_grp.labName.text = rodData.RodName_lang;
 
 		int nGrade = rodData.RodGrade;
@@ -678,7 +681,7 @@ public class RechargePurchase : MonoBehaviour
 
     public void SetEquipInfoLine()
     {
-        LineData lineData = Player.Instance().GetEquippedLineData();
+        LineData lineData = Player.Instance().Inventory.GetEquipLineData();
 
 		equipLine_grp.labName.text = lineData.LineName_lang;
 		int nGrade = lineData.LineGrade;

@@ -27,6 +27,8 @@ public class ReelControl : MonoBehaviour, TouchObject
     private float rotateAngle = 0;
 
     private int reelState = 0;
+    // Values of ReelState: 0 idle, 1 held, 2 winding.
+    public static class ROLL_STATE { public const int ROTATE = 2; }
     private bool releaseSnd = false;
 
     private bool bAutoReelTouch = false;

@@ -232,7 +232,7 @@ public class RodManager : MonoBehaviour {
 	{
         if (rodObject == null)
         {
-            rodData = Player.Instance().GetEquippedRodData();
+            rodData = Player.Instance().Inventory.GetEquipRodData();
             rodObject = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/Rod_prefab/", rodData.abPrefabPath);
             rodObject.transform.Rotate(0, -90, 0);
         }

@@ -139,7 +139,7 @@ public class RouletteEevnetPopup : MonoBehaviour
 
 	void SetTimer()
 	{
-		labRemainTimeValue.text = GlobalData.Instance().getReminTime(EventManager.instance().GetEndRouletteTime());
+		labRemainTimeValue.text = GlobalData.Instance().GetRemainTime(EventManager.instance().GetEndRouletteTime());
 		if(EventManager.instance().IsEndRouletteEvent())
 		{
 			goBtnStart.GetComponent<Collider>().enabled = false;

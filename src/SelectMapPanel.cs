@@ -24,6 +24,7 @@ public enum CONTEST_EVENT_TYPE
 public enum RivalState
 {
 	NotYet,
+	NoRival = NotYet,
 	WaitResult,
 	Rival,
 }

@@ -981,13 +981,13 @@ public class ShopInven : MonoBehaviour
 
         // Lures are sold only when at least 50 are held. The popup allows up to the full remaining
         // count.
-        if(Player.Instance().GetRemainLureCount((int)lureData.id) >= 50)
+        if(Player.Instance().Inventory.GetRemainLureCount((int)lureData.id) >= 50)
         {            
             SellItemType = 2;
             SellItemID = (int)lureData.id;
             SellItemCount = 50;
 
-            int maxCount = Player.Instance().GetRemainLureCount(SellItemID);
+            int maxCount = Player.Instance().Inventory.GetRemainLureCount(SellItemID);
 
             OpenSellPopup(2, SellItemID, getSellPrice(SellItemType, (int)lureData.coins, 0), maxCount);
         }

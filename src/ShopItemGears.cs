@@ -80,8 +80,8 @@ public class ShopItemGears : MonoBehaviour
 		int gearIndex =mItemData.eIndex;
 
 		bool bIsComplete  = false;
-		labAmountTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(STORE_EQUIP_NUM.AMOUNTOFHAVE);  //STORE_EQUIP_NUM
-		labSoldOutTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(STORE_EQUIP_NUM.SOLDOUTTXT);  //STORE_EQUIP_NUM
+		labAmountTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip((int)STORE_EQUIP_NUM.AMOUNTOFHAVE);  //STORE_EQUIP_NUM
+		labSoldOutTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip((int)STORE_EQUIP_NUM.SOLDOUTTXT);  //STORE_EQUIP_NUM
 		
 		bool isExist = Player.Instance().Inventory.IsExistRod(gearIndex);
 		RodData data = Player.Instance().Inventory.GetRodDataFromID(gearIndex);
@@ -188,8 +188,8 @@ public class ShopItemGears : MonoBehaviour
 		int gearIndex =mItemData.eIndex;
 
 		bool bIsComplete  = false;
-		labAmountTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(STORE_EQUIP_NUM.AMOUNTOFHAVE);  //STORE_EQUIP_NUM
-		labSoldOutTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(STORE_EQUIP_NUM.SOLDOUTTXT);  //STORE_EQUIP_NUM
+		labAmountTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip((int)STORE_EQUIP_NUM.AMOUNTOFHAVE);  //STORE_EQUIP_NUM
+		labSoldOutTxt.text = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip((int)STORE_EQUIP_NUM.SOLDOUTTXT);  //STORE_EQUIP_NUM
 		
 		bool isExist = Player.Instance().Inventory.IsExistLine(gearIndex);
 		LineData data = Player.Instance().Inventory.GetLineDataFromID(gearIndex);
@@ -341,13 +341,13 @@ public class ShopItemGears : MonoBehaviour
 		}else if( jsonData.ret == 2 ){
 			RF2UI_Control.instance().popup_control.ShowGeneralPopup( 27, RF2UI_Popup_Control.PopupType.PB_YESNO);	//재화가 부족하다층전하러가겠나?
 		}else if( jsonData.ret == 3 ){
-			string strText = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(STORE_EQUIP_NUM.EQUIPMSG_2);
+			string strText = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip((int)STORE_EQUIP_NUM.EQUIPMSG_2);
 			// "#" in the localized message is replaced by the purchase limit.
 			strText = strText.Replace("#", RechargePurchase.Instance.gearShopInfo.data.s_equip_buy_max+"");
 			RF2UI_Control.instance().popup_control.ShowGeneralPopup(RF2UI_Popup_Control.PopupType.PB_OK, strText, 0);
 			//"구입 최대 횟수인 #건이 초과 되었습니다."	
 		}else if( jsonData.ret == 4 ){
-			string strText = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip(STORE_EQUIP_NUM.EQUIPMSG_3);
+			string strText = RF2UI_Control.instance().m_UI_SystemFont.GetStore_Equip((int)STORE_EQUIP_NUM.EQUIPMSG_3);
 			PopupManager.Instance().ShowPopup( PopupWindowUI.ButtonType.PB_OK,strText );			//모두 판매되었습니다.
 			// Sold out for everyone, so the whole shop list is rebuilt after the popup is closed.
 			m_iAfterPopup = 2;

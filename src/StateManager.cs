@@ -9,6 +9,9 @@ public class StateManager : MonoBehaviour, TouchObject
 {
     static private StateManager inst = null;
 
+    // Older name for the idle state (ready to cast).
+    public static class GameState { public const eState State_Ready = eState.state_Idle; }
+
 	public FishStateManager	fishStateMan;
 	public GameObject		sceneRoot;
 

@@ -8,6 +8,8 @@ using JsonFx.Json;
 public class TimeAttackPopup : MonoBehaviour {
 
 	public static TimeAttackPopup Instance { get; private set; }
+
+	enum TimeAttackRank_Type { Current, Last }
 	
 	public Texture2D defaltPic;
 	
@@ -302,12 +304,12 @@ public class TimeAttackPopup : MonoBehaviour {
 		//진행시간이면
 		else
 		{
-			labRemainTime.text = GlobalData.Instance().getReminTime(timeAttackRankingData.data.endTime);
+			labRemainTime.text = GlobalData.Instance().GetRemainTime(timeAttackRankingData.data.endTime);
 
 			//랭킹 창이 떠있다면 랭킹 창에도 시간 전달
 			if(rankingGrp.root.activeSelf == true)
 			{
-				rankingGrp.labRemainTime.text = GlobalData.Instance().getReminTime(timeAttackRankingData.data.endTime);
+				rankingGrp.labRemainTime.text = GlobalData.Instance().GetRemainTime(timeAttackRankingData.data.endTime);
 			}
 		}
 
@@ -656,7 +658,7 @@ public class TimeAttackPopup : MonoBehaviour {
 			}
 		}
 		// The countdown always comes from the current event, on either tab.
-		rankingGrp.labRemainTime.text = GlobalData.Instance().getReminTime(timeAttackRankingData.data.endTime);
+		rankingGrp.labRemainTime.text = GlobalData.Instance().GetRemainTime(timeAttackRankingData.data.endTime);
 	}
 	
 	public void RankItemChanged(UIListItem item, int index)

@@ -9,6 +9,14 @@ using System.Collections.Generic;
 public class TutorialMgr : MonoBehaviour, TouchObject
 {
     private static TutorialMgr inst = null;
+
+    // Tutorial numbers named in the code (the tutorials index): 7 the crazy block, 11 the crazy
+    // failure (ends back in battle like 7), 4 the first equip; the fish jump tutorials have no
+    // number of their own, so they never match.
+    public enum TUTORIAL_TYPE { INTERVAL_eType = 7 }
+    public enum eTutorialType { CrazyFail = 11 }
+    public static class TYPE { public const int TUTORIAL_TYPE_JUMP = 19, TUTORIAL_TYPE_BOSS_JUMP = 20; }
+    public static class TutoStep { public const int Step_004_First_Equip = 4; }
     private Dictionary<string, object> dicHelpTxt; 
     
     /// <summary>

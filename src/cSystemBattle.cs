@@ -1111,7 +1111,7 @@ public class cSystemBattle : GameSystem
 				RF2UI_Control.instance().facebook_json.BattleLogCrazeyResult(false);
 
 				// #155 : 물고기 캐치 실패 튜토리얼.
-				TutorialMgr.Instance().StartTutorial(TutorialMgr.eTutorialType.CrazyFail);
+				TutorialMgr.Instance().StartTutorial((int)TutorialMgr.eTutorialType.CrazyFail);
 			}
 			else if(result == 1)
 			{

@@ -26,7 +26,7 @@ public class cSystemCast : GameSystem
         Player player = Player.Instance();
         // Computes the cast distance from the line before the lure is shot, since Update reads
         // GameData.Distance.
-        gameData.CastDistance030(player.GetEquippedLineData());
+        gameData.CastDistance030(player.Inventory.GetEquipLineData());
 
         LureManager.Instance().LureShot();
         CameraManager.Instance().TrackingStart();
@@ -72,8 +72,8 @@ public class cSystemCast : GameSystem
         GameCenterData.fishingCount++;
         RF2UI_Control.instance().ShowBattleCast();
 
-        RodData rod = player.GetEquippedRodData();
-        LineData line = player.GetEquippedLineData();
+        RodData rod = player.Inventory.GetEquipRodData();
+        LineData line = player.Inventory.GetEquipLineData();
 
         // Durability is clamped at zero so a cast with 0 left never goes negative.
         if (RF2UI_Control.instance().IsDecreaseDur())

@@ -55,7 +55,7 @@ public class cSystemFailed : GameSystem
 
         // Stays 0 when no lure is equipped, and the destroy report is still sent with that index.
         long iLureIndex = (long)0;
-		LureData lureData = Player.Instance().GetEquippedLureData();
+		LureData lureData = Player.Instance().Inventory.GetEquipLureData();
 		if (lureData != null)
 			iLureIndex = lureData.longIndex;
 
@@ -168,11 +168,11 @@ public class cSystemFailed : GameSystem
     private void EquipmentPanelty()
     {
         Player _inventory; _inventory = Player.Instance();
-        RodData _rod; _rod = _inventory.GetEquippedRodData();
+        RodData _rod; _rod = _inventory.Inventory.GetEquipRodData();
         _rod.CurDuration -= _rod.CurDuration * (0.02f + Random.value * 0.03f);
         if (_rod.CurDuration < 1) _rod.CurDuration = 0;
 
-        LineData _line; _line = _inventory.GetEquippedLineData();
+        LineData _line; _line = _inventory.Inventory.GetEquipLineData();
         _line.CurDuration -= _line.CurDuration * (0.02f + Random.value * 0.03f); if (_line.CurDuration < 1) _line.CurDuration = 0;
     }
 

@@ -443,13 +443,13 @@ public class cSystemIdle : GameSystem
     {
         Player playerInstance = Player.Instance();
         BattleUI.Instance().BackClick = false;
-        if (playerInstance.GetEquippedRodData().CurDuration == 0)
+        if (playerInstance.Inventory.GetEquipRodData().CurDuration == 0)
         {
             BattleUI.Instance().OnRelease_BattleScene();
             RF2UI_Control.instance().popup_control.ShowGeneralPopup(9, RF2UI_Popup_Control.PopupType.PB_YESNO);
             return false;
         }
-        if (playerInstance.GetEquippedLineData().CurDuration == 0)
+        if (playerInstance.Inventory.GetEquipLineData().CurDuration == 0)
         {
             BattleUI.Instance().OnRelease_BattleScene();
             RF2UI_Control.instance().popup_control.ShowGeneralPopup(28, RF2UI_Popup_Control.PopupType.PB_YESNO);
@@ -473,7 +473,7 @@ public class cSystemIdle : GameSystem
 
         if (bucksUse == eBucksUse.instanceRepaierRod)
         {
-            RodData rod = playerInstance.GetEquippedRodData();
+            RodData rod = playerInstance.Inventory.GetEquipRodData();
             float rodDura = rod.duration;
             rod.CurMaxDuration = rod.CurDuration = rodDura;
 
@@ -485,7 +485,7 @@ public class cSystemIdle : GameSystem
         }
         else if (bucksUse == eBucksUse.instanceRepaierLine)
         {
-            LineData line = playerInstance.GetEquippedLineData();
+            LineData line = playerInstance.Inventory.GetEquipLineData();
             float lineDura = line.duration;
             line.CurMaxDuration = line.CurDuration = lineDura;
 

@@ -245,7 +245,7 @@ public class cSystemLure : GameSystem
     /// </summary>
     bool FishSelect()
     {		
-        LureData lureData = Player.Instance().GetEquippedLureData();
+        LureData lureData = Player.Instance().Inventory.GetEquipLureData();
         MapSetting mapSetting = MapManager.Instance().mapSetting;
 
         GameData gameData = GameData.Instance();

@@ -12,7 +12,7 @@ public class cSystemResult : GameSystem
     {
         long iLureIndex = (long)0;
         // Assumes a lure is equipped; unlike the failed state, there is no null check here.
-        iLureIndex = Player.Instance().GetEquippedLureData().longIndex;
+        iLureIndex = Player.Instance().Inventory.GetEquipLureData().longIndex;
         //	서버 통신할때 서버도 삭제되었다고 알려줌
         RF2UI_Control.instance().facebook_json.Game_Lure_Destory(iLureIndex, (long)0, false);
     }

@@ -1,0 +1,8 @@
+/// <summary>
+/// A clipboard backend for UniClipboard.
+/// </summary>
+public interface IBoard
+{
+	void SetText(string str);
+	string GetText();
+}

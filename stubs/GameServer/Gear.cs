@@ -1,0 +1,456 @@
+// The server stand-in: the catch, gear, shops, gacha and energy (2060, 5015-5024, 6005-6017, 6023, 6024).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		/// <summary>A battle starts: one energy point (refused when empty).</summary>
+		[P(6010)]
+		object GameStart(Req r)
+		{
+			int use = Math.Max(1, r.I("useEnergy"));
+			if (!SpendEnergy(r.A, use)) return 2;
+			return Ok(new { myEnergy = r.A.Energy, myEnergyTime = r.A.EnergyTime, useEnergy = use });
+		}
+
+		/// <summary>A catch (or a failed battle): coins, bucks and exp gained, the fish recorded for the
+		/// album, the map's spot album and the daily album, the gear's wear and the items used or found.</summary>
+		[P(2060)]
+		object FishCatch(Req r)
+		{
+			var a = r.A;
+			int fish = r.I("fishid"), grade = r.I("fishgrade"), map = r.I("mapIndex");
+			a.Coins += Math.Max(0, r.I("getSC"));
+			a.Bucks += Math.Max(0, r.I("getBucks"));
+			bool levelUp = AddExp(a, r.I("gExp"));
+			foreach (int id in new[] { 408, 409, 410 })
+				a.Items[id] = Math.Max(0, a.Item(id) - r.I("item" + id) + r.I("getitem" + id));
+			foreach (var (idx, dur, up) in new[] { ("rodIndex", "rodDur", "rodUpgrade"), ("lineIndex", "lineDur", "lineUpgrade") })
+			{
+				var g = a.GearAt(r.L(idx));
+				if (g != null && r.J[dur] != null) g.Dur = Math.Max(0, r.I(dur));
+			}
+			a.Gauge = Math.Max(0, Math.Min(100, r.I("feverGetPoint")));
+			bool isNew = false;
+			long fishIndex = 0;
+			if (fish > 0 && fish < 900)
+			{
+				isNew = !a.Caught.ContainsKey(fish);
+				a.Caught[fish] = (a.Caught.TryGetValue(fish, out var c) ? c : 0) + 1;
+				float we = float.TryParse(r.S("fishwe"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w) ? w : 0;
+				if (!a.Best.ContainsKey(fish) || a.Best[fish] < we) a.Best[fish] = we;
+				if (!a.SpotFish.ContainsKey(map)) a.SpotFish[map] = new HashSet<int>();
+				a.SpotFish[map].Add(fish);
+				for (int i = 0; i < 3; i++) if (a.DailyFish[i] == fish) a.Add(6100 + i, 1);
+				var f = new Fish { Index = St.NextItem++, Id = fish, Grade = grade, We = r.S("fishwe"), Price = (int)r.L("fishprice") };
+				a.Tank.Add(f);
+				fishIndex = f.Index;
+				a.Add(Daily(1), 1);
+				EventCatch(a, fish);
+				if (r.I("tournamentFlag") == 1 && we > (a.Tournament.TryGetValue(map, out var s) ? s : 0)) a.Tournament[map] = we;
+			}
+			a.Album = a.Caught.Count;
+			return Ok(new
+			{
+				SC = a.Coins, bucks = a.Bucks, myLv = a.Level, uExp = a.Exp, nextExp = a.NextExp, nExp = a.NextExp, totalExp = a.TotalExp, tExp = a.TotalExp,
+				levelUp = levelUp ? 1 : 0, token = a.Token, myEnergy = a.Energy, myEnergyTime = a.EnergyTime, album = a.Album, newFish = isNew ? 1 : 0,
+				fishIndex, fishCount = fish > 0 && a.Caught.TryGetValue(fish, out var n) ? n : 0,
+				item408 = a.Item(408), item409 = a.Item(409), item410 = a.Item(410), gauge = a.Gauge
+			});
+		}
+
+		/// <summary>A count kept per day (daily missions and the like).</summary>
+		static int Daily(int k) => Today % 100000 * 1000 + k;
+
+		/// <summary>Equips a rod, line, lure or reel (kind 0-3) by its index.</summary>
+		[P(6011)]
+		object EquipChange(Req r)
+		{
+			int kind = r.I("type");
+			var g = r.A.GearAt(r.L("index"));
+			if (g == null || g.Kind != kind) return 0;
+			r.A.Equip[kind] = g.Index;
+			return Ok(new { type = kind, index = g.Index, id = g.Id });
+		}
+
+		/// <summary>Repairs a piece (gear 99: every equipped piece) to full durability for coins: the
+		/// price grows with the wear, up to the data's repair price.</summary>
+		[P(6024)]
+		object EquipRepair(Req r)
+		{
+			int kind = r.I("type");
+			var list = kind == 99 ? r.A.Equip.Take(2).Select(r.A.GearAt).Where(g => g != null).ToList()
+				: new[] { r.A.GearOf(kind, r.I("id")) ?? r.A.GearAt(r.L("index")) }.Where(g => g != null).ToList();
+			if (list.Count == 0) return 0;
+			int price = 0;
+			foreach (var g in list)
+			{
+				var row = Data.Gear(g.Kind, g.Id);
+				if (row != null && row.Dur > 0) price += (int)Math.Ceiling(row.RepairMax * (row.Dur - g.Dur) / row.Dur);
+			}
+			if (r.I("useBucks") == 1 ? !Pay(r.A, 0, (price + 99) / 100) : !Pay(r.A, price, 0)) return 2;
+			foreach (var g in list) g.Dur = Data.Gear(g.Kind, g.Id)?.Dur ?? g.Dur;
+			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks, price, list = list.Select(GearRow) });
+		}
+
+		/// <summary>Upgrades a rod or line one level: spends the spare pieces (2, 4, 6...) and coins.</summary>
+		[P(5018)]
+		object EquipUpgrade(Req r)
+		{
+			int kind = r.I("type");
+			var g = r.A.GearOf(kind, r.I("id")) ?? r.A.GearAt(r.L("index"));
+			var row = g == null ? null : Data.Gear(g.Kind, g.Id);
+			if (row == null || g.Kind > 1) return 0;
+			if (g.Level >= row.MaxLevel - 1) return 3;
+			int pieces = (g.Level + 1) * 2, price = row.UpgradeBase * (g.Level + 1);
+			if (g.Count < pieces) return 4;
+			if (!Pay(r.A, price, 0)) return 2;
+			g.Count -= pieces;
+			g.Level++;
+			g.Dur = row.Dur;
+			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks, index = g.Index, id = g.Id, upgrade = g.Level, count = g.Count, dur = g.Dur });
+		}
+
+		/// <summary>Buys with coins or bucks (refused, ret 2, when short). kind 0: coins (code 1000600+),
+		/// 1: energy (1000610+), 2: consumables (1000700+ item slot, 1003000+), 3: gear by code (the id in
+		/// coins, 1000000+id in bucks).</summary>
+		[P(6013)]
+		object BuyItem(Req r)
+		{
+			var a = r.A;
+			int kind = r.I("type"), code = r.I("code"), count = Math.Max(1, r.I("count"));
+			Gear got = null;
+			switch (kind)
+			{
+				case 0:
+				{
+					int n = code - 1000600;
+					int bucks = new[] { 10, 20, 45, 60, 80 }[Math.Clamp(n, 0, 4)] * count;
+					if (!Pay(a, 0, bucks)) return 2;
+					a.Coins += new[] { 10000, 20000, 50000, 70000, 100000 }[Math.Clamp(n, 0, 4)] * count;
+					break;
+				}
+				case 1:
+					if (!Pay(a, 0, 10 * count)) return 2;
+					AddEnergy(a, MaxEnergy * count);
+					break;
+				case 2:
+				{
+					int id = code >= 1003000 ? 413 + code - 1003000 : 408 + code - 1000700;
+					var row = Data.Item.TryGetValue(id, out var x) ? x : null;
+					if (row == null) return 0;
+					if (!Pay(a, row.Coins * count, row.Bucks * count)) return 2;
+					a.Items[id] = a.Item(id) + count;
+					return new { ret = 1, itemIndex = id, itemAmounts = new[] { a.Item(408), a.Item(409), a.Item(410), a.Item(411), a.Item(412), a.Item(413), a.Item(414), a.Item(415), a.Item(416), a.Item(417), a.Item(418) }, data = Totals(a) };
+				}
+				case 3:
+				{
+					bool inBucks = code >= 1000000;
+					int id = inBucks ? code - 1000000 : code;
+					if (id >= 400 && id < 500) return 0;		// reels and tackle boxes are not sold here
+					var row = Data.Gear(id / 100 - 1, id);
+					if (row == null) return 0;
+					if (a.Level < row.Rank) return 3;
+					if (!(inBucks ? Pay(a, 0, row.Bucks * count) : Pay(a, row.Coins * count, 0))) return 2;
+					got = AddGear(a, id / 100 - 1, id, id >= 300 ? count * 10 : count);
+					break;
+				}
+				default: return 0;
+			}
+			return new { ret = 1, data = Totals(a), gear = got == null ? null : GearRow(got) };
+		}
+
+		/// <summary>Sells gear (type 0 rod, 1 line, 2 lures by the count) for half its coin price.</summary>
+		[P(5020)]
+		object SellGear(Req r)
+		{
+			int type = r.I("type"), id = r.I("rID"), n = Math.Max(1, r.I("scount"));
+			var g = r.A.GearOf(type, id);
+			var row = Data.Gear(type, id);
+			if (g == null || row == null) return 2;
+			if (type == 2)
+			{
+				if (g.Count < n) return 2;
+				g.Count -= n;
+				r.A.Coins += row.Coins / 20 * n;
+			}
+			else
+			{
+				if (g.Count >= n) g.Count -= n;				// spare pieces go first
+				else if (r.A.Equip[type] == g.Index) return 2;	// the equipped piece is not sold
+				else r.A.Gear.Remove(g);
+				r.A.Coins += row.Coins / 2 * n * (g.Level + 1);
+			}
+			return Ok(new { rCount = g.Count, SC = r.A.Coins });
+		}
+
+		/// <summary>Sells the caught fish (the client gives its price).</summary>
+		[P(6005)]
+		object SellFish(Req r)
+		{
+			r.A.Coins += Math.Max(0, r.I("getSC"));
+			int id = r.I("fishid");
+			var f = r.A.Tank.LastOrDefault(x => x.Id == id);
+			if (f != null) r.A.Tank.Remove(f);
+			r.A.Add(Daily(6), 1);
+			return Ok(new { SC = r.A.Coins });
+		}
+
+		/// <summary>The fish's records among the other accounts (best weight first).</summary>
+		[P(6006)]
+		object FishRank(Req r)
+		{
+			int id = r.I("fishid");
+			var rows = St.Accounts.Where(o => o.Best.ContainsKey(id)).OrderByDescending(o => o.Best[id]).Take(50)
+				.Select(o => new { userid = o.Index.ToString(), firstname = o.NickName, fishrecord = o.Best[id].ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), so_userid = o.Key, soType = o.SocialType, profileURL = o.ProfileURL });
+			return new { ret = 1, GetData = rows };
+		}
+
+		/// <summary>Records a fish weight (kept if it is the best).</summary>
+		[P(6007)]
+		object FishRecord(Req r)
+		{
+			int id = r.I("fishid");
+			float.TryParse(r.S("fishwe"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var we);
+			if (!r.A.Best.ContainsKey(id) || r.A.Best[id] < we) r.A.Best[id] = we;
+			return Ok(new { fishid = id.ToString(), fishwe = r.A.Best[id].ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) });
+		}
+
+		[P(6008)]
+		object AutoReelCount(Req r) => Ok(new { item408 = r.A.Item(408) });
+
+		/// <summary>A lure lost in battle (or used up by a cast): one fewer.</summary>
+		[P(6009)]
+		object LureLost(Req r)
+		{
+			var g = r.A.GearAt(r.L("lureIndex")) ?? r.A.GearOf(2, r.I("lureID")) ?? r.A.GearAt(r.A.Equip[2]);
+			if (g == null || g.Kind != 2) return 0;
+			if (g.Count > 0) g.Count--;
+			return Ok(new { rCount = g.Count });
+		}
+
+		/// <summary>Membership (none: it is bought with cash only).</summary>
+		[P(6014)]
+		object Membership(Req r) => new { ret = 1, isMember = 0, memberEndTime = 0L, memberFreeEndTime = 0L };
+
+		/// <summary>The player's totals and energy.</summary>
+		[P(6023)]
+		object EnergySync(Req r)
+		{
+			var a = r.A;
+			return Ok(new
+			{
+				myLv = a.Level, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, SC = a.Coins, bucks = a.Bucks, myRing = a.Token, album = a.Caught.Count,
+				item408 = a.Item(408), item409 = a.Item(409), item410 = a.Item(410), myEnergy = a.Energy, myEnergyTime = a.EnergyTime,
+				worldRank = Rank(o => o.TotalExp).First(x => x.a == a).rank, rivalRank = Rank(o => o.RivalPoint).First(x => x.a == a).rank,
+				rivalPoint = a.RivalPoint, curRivalPoint = a.RivalPoint
+			});
+		}
+
+		// ---- Store lists ----
+
+		static readonly (int id, int tab, string name, int pay, int get)[] Products =
+		{
+			(1, 1, "Bucks 50", 1, 50), (2, 1, "Bucks 110", 2, 110), (3, 1, "Bucks 300", 5, 300), (4, 1, "Bucks 650", 10, 650),
+			(5, 1, "Membership 30", 10, 30), (6, 1, "Membership 7", 3, 7),
+			(8, 2, "Coins 10000", 10, 10000), (9, 2, "Coins 20000", 20, 20000), (10, 2, "Coins 50000", 45, 50000), (11, 2, "Coins 70000", 60, 70000), (12, 2, "Coins 100000", 80, 100000),
+			(13, 3, "Energy 50", 10, 50),
+		};
+		const int EnergyBuyMax = 5;
+
+		/// <summary>The bucks store: bucks for cash (tab 1), coins (tab 2) and energy (tab 3) for bucks.</summary>
+		[P(6015)]
+		object StoreList(Req r) => Ok(new
+		{
+			bucksStoreList = Products.Select((p, i) => new
+			{
+				productID = p.id, tabID = p.tab, productName = p.name, orderNum = i, subFrameSize = 0, iconID = p.id, paySortID = p.tab == 1 ? 0 : 1,
+				payAmount = p.pay, eventPayAmount = p.pay, getSortID = p.tab, getAmount = p.get, bonusAmount = 0, eventAmount = 0, hit = 0, bonusPercent = 0, eventPercent = 0
+			}),
+			storeVer = 1, eventFlag = 0, energyBuyCount = r.A.Count(Daily(50)), energyBuyCountMax = EnergyBuyMax
+		});
+
+		/// <summary>Buys coins or energy with bucks: ret 2 when short, -1 for a product not in the list.</summary>
+		[P(6017)]
+		object BuyWithBucks(Req r)
+		{
+			var a = r.A;
+			var p = Products.FirstOrDefault(x => x.id == r.I("productID"));
+			if (p.id == 0 || p.tab == 1) return -1;
+			if (p.tab == 3 && a.Count(Daily(50)) >= EnergyBuyMax) return 2;
+			if (!Pay(a, 0, p.pay)) return 2;
+			if (p.tab == 2) a.Coins += p.get;
+			else { AddEnergy(a, p.get); a.Add(Daily(50), 1); }
+			return Ok(new { energyBuyCount = a.Count(Daily(50)), myBucks = a.Bucks, myCoin = a.Coins, myEnergy = a.Energy });
+		}
+
+		/// <summary>Gear packages for bucks.</summary>
+		List<(int id, int rod, int line, int lure, int bucks)> Packages()
+		{
+			var rods = Data.Rod.Keys.OrderBy(i => i).ToList();
+			var lines = Data.Line.Keys.OrderBy(i => i).ToList();
+			var lures = Data.Lure.Keys.OrderBy(i => i).ToList();
+			var list = new List<(int, int, int, int, int)>();
+			for (int i = 1; i <= 3 && i < rods.Count && i < lines.Count && i < lures.Count; i++)
+				list.Add((i, rods[i], lines[i], lures[i], 20 * i));
+			return list;
+		}
+
+		[P(6016)]
+		object PackageList(Req r) => Ok(new
+		{
+			packageStoreList = Packages().Select(p => new { packageID = p.id, packageName = "Package " + p.id, rodID = p.rod, lineID = p.line, lureID = p.lure, lureCount = 20, bucks = p.bucks, eventBucks = p.bucks, sale = 0 }),
+			storeVer = 1, eventFlag = 0
+		});
+
+		/// <summary>Buys a gear package with bucks (ret 2 when short).</summary>
+		[P(6018)]
+		object BuyPackage(Req r)
+		{
+			var p = Packages().FirstOrDefault(x => x.id == r.I("packageID"));
+			if (p.id == 0) return 0;
+			if (!Pay(r.A, 0, p.bucks)) return 2;
+			var rod = AddGear(r.A, 0, p.rod);
+			var line = AddGear(r.A, 1, p.line);
+			var lure = AddGear(r.A, 2, p.lure, 20);
+			return Ok(new
+			{
+				myBucks = r.A.Bucks, myCoin = r.A.Coins, rod_id = p.rod, rod_index = rod.Index, line_id = p.line, line_index = line.Index,
+				lure_id = p.lure, lure_index = lure.Index, lure_count = lure.Count, plus_rod_coin = 0, plus_line_coin = 0
+			});
+		}
+
+		/// <summary>The day's gear shop: three rods and three lines for tokens, each bought at most
+		/// a few times a day.</summary>
+		List<(int id, int price)> GearShop()
+		{
+			var rods = Data.Rod.Values.Where(x => x.Bucks > 0).OrderBy(x => x.Id).ToList();
+			var lines = Data.Line.Values.Where(x => x.Bucks > 0).OrderBy(x => x.Id).ToList();
+			var list = new List<(int, int)>();
+			foreach (var t in new[] { rods, lines })
+				for (int i = 0; i < 3 && i < t.Count; i++)
+				{
+					var row = t[(Today + i * 3) % t.Count];
+					if (!list.Any(x => x.Item1 == row.Id)) list.Add((row.Id, Math.Max(5, row.Bucks)));
+				}
+			return list;
+		}
+		const int GearBuyMax = 3;
+
+		[P(5023)]
+		object GearShopList(Req r) => Ok(new
+		{
+			s_equip_buy_max = GearBuyMax, resetTime = NextDay,
+			equip_list = GearShop().Select((g, i) => new { eIndex = g.id, price = g.price, buy_count = r.A.Count(Daily(60 + i)) })
+		});
+
+		/// <summary>Buys gear of the day's shop (bType = its place, from 1) with tokens: ret 2 short,
+		/// 3 the day's limit reached.</summary>
+		[P(5024)]
+		object GearShopBuy(Req r)
+		{
+			int i = r.I("bType") - 1;
+			var shop = GearShop();
+			if (i < 0 || i >= shop.Count) return 0;
+			var (id, price) = shop[i];
+			if (r.A.Count(Daily(60 + i)) >= GearBuyMax) return 3;
+			if (r.A.Token < price) return 2;
+			r.A.Token -= price;
+			r.A.Add(Daily(60 + i), 1);
+			var g = AddGear(r.A, id / 100 - 1, id);
+			return Ok(new { myCoin = r.A.Token, myBuyCount = r.A.Count(Daily(60 + i)), equipPrice = price, equipIndex = g.Index, equipCount = g.Count, equipLv = g.Level });
+		}
+
+		/// <summary>The maps opened apart from the main quest.</summary>
+		[P(5017)]
+		object MapList(Req r) => Ok(new { map_list = r.A.Counters.Where(kv => kv.Key >= 7000 && kv.Key < 7100).Select(kv => new { mapIndex = kv.Key - 7000, open = 1 }) });
+
+		[P(5021)]
+		object Ratio(Req r) => Ok(new { ratio = 100 });
+
+		// ---- Gacha ----
+
+		const int NormalPrice = 1000, SpecialPrice = 30, NormalRing = 10, SpecialRing = 30, PresentPrice = 100;
+		const long NormalFree = 4 * 3600 * 1000L, SpecialFree = 24 * 3600 * 1000L;
+
+		[P(5016)]
+		object GachaInfo(Req r) => Ok(new
+		{
+			token = r.A.Token, no_bucks = NormalPrice, ad_bucks = SpecialPrice, no_token = NormalRing, ad_token = SpecialRing,
+			a_type1 = 3, a_type2 = 5, n_type1 = 1, n_type2 = 3, list_on = 1
+		});
+
+		/// <summary>A gacha pull (shopindex = the kind): normal in coins (10 pulls for 1004001), special
+		/// in bucks (5 pulls for 1004103), friend points, or tokens; free once per period. ret 2 when short.</summary>
+		[P(5015, 5022)]
+		object Gacha(Req r)
+		{
+			var a = r.A;
+			int shop = r.I("shopindex");
+			bool free = r.I("free") == 1;
+			bool special = shop == 1004102 || shop == 1004103 || shop == 1004105;
+			int pulls = shop == 1004001 ? 10 : shop == 1004103 ? 5 : 1;
+			if (free)
+			{
+				int key = special ? 81 : 80;
+				if (Now < a.Count(key) * 1000L) return 2;
+				a.Counters[key] = (int)((Now + (special ? SpecialFree : NormalFree)) / 1000);
+			}
+			else
+			{
+				bool paid = shop switch
+				{
+					1004100 or 1004001 => Pay(a, NormalPrice * pulls, 0),
+					1004102 or 1004103 => Pay(a, 0, SpecialPrice * pulls),
+					1004004 => a.FPoint >= PresentPrice && (a.FPoint -= PresentPrice) >= 0,
+					1004104 => a.Token >= NormalRing && (a.Token -= NormalRing) >= 0,
+					1004105 => a.Token >= SpecialRing && (a.Token -= SpecialRing) >= 0,
+					_ => false
+				};
+				if (!paid) return 2;
+				a.Add(90, 10 * pulls);		// bonus points toward the bonus pull
+			}
+			a.Add(Daily(5), pulls);
+			var items = Enumerable.Range(0, pulls).Select(_ => Draw(a, special)).ToList();
+			return new { ret = 1, data = GachaData(a, items) };
+		}
+
+		/// <summary>The bonus pull once 100 bonus points are gathered.</summary>
+		[P(5019)]
+		object BonusGacha(Req r)
+		{
+			if (r.A.Count(90) < 100) return 2;
+			r.A.Add(90, -100);
+			return new { ret = 1, data = GachaData(r.A, new List<object> { Draw(r.A, true) }) };
+		}
+
+		object GachaData(Account a, List<object> items) => new
+		{
+			SC = a.Coins, bucks = a.Bucks, pPoint = a.FPoint, gaPoint = a.Count(90), token = a.Token,
+			t1000_time = a.Count(80) * 1000L, t1001_time = a.Count(81) * 1000L, items
+		};
+
+		/// <summary>One prize: special pulls give rods and lines, normal ones lures and items.</summary>
+		object Draw(Account a, bool special)
+		{
+			int id;
+			if (special)
+			{
+				var t = rnd.Next(2) == 0 ? Data.Rod : Data.Line;
+				var keys = t.Keys.OrderBy(k => k).ToList();
+				id = keys.Count == 0 ? 0 : keys[rnd.Next(Math.Min(keys.Count, 6))];
+			}
+			else
+			{
+				var keys = Data.Lure.Keys.Concat(new[] { 408, 409, 410 }).ToList();
+				id = keys[rnd.Next(keys.Count)];
+			}
+			int count = id >= 300 && id < 400 ? 10 : id >= 400 ? 1 : 1;
+			var g = Grant(a, id, count);
+			return new { gacha_get_id = id, gacha_get_value = count, gacha_get_name = "", gacha_get_index = g?.Index ?? 0 };
+		}
+	}
+}

@@ -1,0 +1,339 @@
+// The server stand-in: the rival league and friend battles (7401-7414), time attack (9010-9014),
+// the tournament (7100-7105) and the championship rankings (7301-7304). Rankings are the accounts
+// it holds; an opponent's side of a battle is that player's last recorded run.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		const int BattleEnergy = 5, RetryBucks = 2, RivalPending = 320, LastCount = 321, LastTime = 322, TaMax = 5, TaReset = 5;
+
+		/// <summary>Fish of the player's newest maps, as "id,grade,id,grade...".</summary>
+		string FishList(Account a, int n)
+		{
+			int map = 101 + Math.Max(0, MapOpenQuest.Count(t => t > 0 && a.QuestDone.Contains(t)));
+			var fish = Data.MapFish(map);
+			if (fish.Count == 0) fish = Data.MapFish(101);
+			if (fish.Count == 0) fish = Data.Fish.Keys.Where(i => i < 800).ToList();
+			return string.Join(",", Enumerable.Range(0, n).Select(_ => fish[rnd.Next(fish.Count)]).Select(f => f + "," + (Data.Fish.TryGetValue(f, out var row) ? row.Grade : 0)));
+		}
+
+		object BattleUser(Account u) => new
+		{
+			bExistLog = u.Count(LastCount) > 0, ranking = 0, uIndex = u.Index, nickName = u.NickName, country = u.Country, userLv = u.Level, userid = (long)u.Index,
+			so_userid = u.Key, soType = u.SocialType, score = u.RivalPoint, bestRound = u.TaRound, bestTime = u.TaTime, fCount = u.Count(LastCount), bTime = u.Count(LastTime), profileURL = u.ProfileURL
+		};
+
+		// ---- Rival battles (7405-7409) and friend battles (7412, 7413, 7402, 7414) ----
+
+		/// <summary>A battle against a player (bUserIndex; another one when none is given): energy is spent
+		/// and the fish to catch come back with the opponent's last run.</summary>
+		[P(7405, 7412)]
+		object BattleStart(Req r)
+		{
+			var a = r.A;
+			var b = Other(r.I("bUserIndex"));
+			if (b == null || b == a) b = St.Accounts.Where(o => o != a).OrderBy(_ => rnd.Next()).FirstOrDefault();
+			if (b == null) return 3;
+			if (!SpendEnergy(a, BattleEnergy)) return 2;
+			var battle = new Battle { Index = St.NextItem++, Other = b.Index };
+			a.Battles.Add(battle);
+			if (a.Battles.Count > 20) a.Battles.RemoveAt(0);
+			var other = b.Battles.LastOrDefault(x => x.Log.Count > 0 || x.Count > 0);
+			return Ok(new
+			{
+				battleIndex = battle.Index, other_battle = b.Count(LastCount) > 0 ? 1 : 0, fishList = FishList(a, 10), useEnergy = BattleEnergy, myEnergy = a.Energy,
+				my_user_info = BattleUser(a), b_user_info = BattleUser(b), b_user_battle_log = other?.Log ?? new List<JObject>()
+			});
+		}
+
+		/// <summary>One fish of the battle, for the log the opponent will see.</summary>
+		[P(7406, 7413)]
+		object BattleLog(Req r)
+		{
+			var battle = r.A.Battles.FirstOrDefault(x => x.Index == r.L("battleIndex"));
+			if (battle == null) return 0;
+			battle.Log.Add(new JObject { ["round"] = battle.Log.Count, ["f_id"] = r.I("fishid"), ["bTime"] = r.I("battleTime"), ["battleSuccess"] = r.I("fishid") > 0 ? 1 : 0 });
+			return 1;
+		}
+
+		/// <summary>Starts the battle again for bucks.</summary>
+		[P(7407)]
+		object BattleRetry(Req r)
+		{
+			var battle = r.A.Battles.FirstOrDefault(x => x.Index == r.L("battleIndex"));
+			if (battle == null || !Pay(r.A, 0, RetryBucks)) return 2;
+			battle.Log.Clear();
+			return Ok(new { bucks = r.A.Bucks });
+		}
+
+		/// <summary>The battle's end: more fish (or as many in less time) than the opponent's last run
+		/// wins (result 1; 0 lost, 2 draw): rival points, tokens to collect and exp.</summary>
+		[P(7408, 7402)]
+		object BattleEnd(Req r)
+		{
+			var a = r.A;
+			var battle = a.Battles.FirstOrDefault(x => x.Index == r.L("battleIndex"));
+			if (battle == null) return 0;
+			if (battle.Result != null) return new { ret = 1, data = battle.Result };
+			var b = Other(battle.Other);
+			int count = r.I("fishCount"), time = r.I("battleTime");
+			int oc = b?.Count(LastCount) ?? 0, ot = b?.Count(LastTime) ?? 0;
+			int result = count > oc || (count == oc && count > 0 && (ot == 0 || time < ot)) ? 1 : count == oc && time == ot ? 2 : 0;
+			int point = result == 1 ? 10 : result == 2 ? 5 : 1, token = result == 1 ? 3 : result == 2 ? 1 : 0, exp = 10 + 5 * count;
+			battle.Count = count;
+			battle.Time = time;
+			a.Counters[LastCount] = count;
+			a.Counters[LastTime] = time;
+			a.RivalPoint += point;
+			a.Add(RivalPending, token);
+			a.RivalRound++;
+			if (result == 1) a.RivalWin++; else if (result == 0) a.RivalLose++; else a.RivalDraw++;
+			AddExp(a, exp);
+			a.Add(Daily(4), 1);
+			battle.Result = JObject.FromObject(new
+			{
+				viewResult = 1, result, getPoint = point, myRivalPoint = a.RivalPoint, myToken = a.Token, myGetToken = token, myCount = count, myTime = time,
+				otherGetPoint = 0, otherRivalPoint = b?.RivalPoint ?? 0, otherCount = oc, otherTime = ot, otherGetToken = 0, battle_round = a.RivalRound,
+				myLv = a.Level, plusExp = exp, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, myEnergy = a.Energy, myEnergyTime = a.EnergyTime,
+				my_battle_log = battle.Log, other_battle_log = b?.Battles.LastOrDefault(x => x.Log.Count > 0)?.Log ?? new List<JObject>()
+			});
+			return new { ret = 1, data = battle.Result };
+		}
+
+		/// <summary>A finished battle's result again (mine, or a friend's battle against me).</summary>
+		[P(7409, 7414)]
+		object BattleView(Req r)
+		{
+			long idx = r.L("battleIndex");
+			var battle = r.A.Battles.FirstOrDefault(x => x.Index == idx) ?? Other(r.I("bUserIndex"))?.Battles.FirstOrDefault(x => x.Index == idx);
+			if (battle?.Result == null) return 2;
+			return new { ret = 1, data = battle.Result };
+		}
+
+		// ---- The league (7401, 7403, 7404, 7410, 7411) ----
+
+		static readonly int[] GroupIdx = { 10, 30, 50 };
+		const int GroupUsers = 20;
+
+		[P(7404, NoAccount = true)]
+		object RivalRewards(Req r)
+		{
+			var d = new JObject { ["max_user"] = GroupUsers, ["groupIDX"] = new JArray(GroupIdx) };
+			for (int g = 0; g < GroupIdx.Length; g++)
+				d["" + g] = JArray.FromObject(new[] { new { stRank = 1, endRank = 1, rewardID = 901, rewardCount = 10 * (g + 1) }, new { stRank = 2, endRank = 5, rewardID = 901, rewardCount = 5 * (g + 1) }, new { stRank = 6, endRank = GroupUsers - 1, rewardID = 1002, rewardCount = 5 } });
+			return new { ret = 1, data = d };
+		}
+
+		object RivalRow(Account me, Account u, int rank, int score)
+		{
+			var mine = me.Battles.LastOrDefault(x => x.Other == u.Index);
+			return new
+			{
+				ranking = rank, uIndex = u.Index, nickName = u.NickName, country = u.Country, userLv = u.Level, userid = (long)u.Index, so_userid = u.Key, soType = u.SocialType,
+				goldCount = 0, silverCount = 0, bronzeCount = 0, score, profileURL = u.ProfileURL, rewardID = 0, rewardCount = 0, battleKind = 0, battleIndex = mine?.Index ?? 0
+			};
+		}
+
+		[P(7401)]
+		object RivalRanking(Req r)
+		{
+			var a = r.A;
+			var ranks = Rank(o => o.RivalPoint);
+			var list = ranks.Take(GroupUsers).Select(x => RivalRow(a, x.a, x.rank, x.score)).ToList();
+			int my = ranks.First(x => x.a == a).rank;
+			return Ok(new
+			{
+				list, total_list = list, times = 0, endTime = WeekEnd, myRank = my, myScore = a.RivalPoint, rivalGroup = 1, myTotalRank = my, lastTotalRank = 0, lastScore = 0,
+				battleUseEnergy = BattleEnergy, battle_round = a.RivalRound,
+				my_att_user_list = a.Battles.Where(x => x.Result != null).Select(x => new { uIndex = x.Other, nickName = Other(x.Other)?.NickName ?? "", battleIndex = x.Index, winFlag = (int)x.Result["result"] == 1 ? 1 : 0, viewResult = 1 }),
+				other_att_user_list = St.Accounts.Where(o => o != a).SelectMany(o => o.Battles.Where(x => x.Other == a.Index && x.Result != null).Select(x => new { uIndex = o.Index, nickName = o.NickName, battleIndex = x.Index, winFlag = (int)x.Result["result"] == 1 ? 0 : 1, viewResult = 1 })),
+				battle_time_list = new[] { new { bIndex = 1, stTime = WeekStart, endTime = WeekEnd } }
+			});
+		}
+
+		/// <summary>Last week's league result (none kept: the current standing).</summary>
+		[P(7403)]
+		object RivalResult(Req r)
+		{
+			var ranks = Rank(o => o.RivalPoint);
+			int my = ranks.First(x => x.a == r.A).rank;
+			return Ok(new { list = ranks.Take(GroupUsers).Select(x => RivalRow(r.A, x.a, x.rank, x.score)), myRank = my, myScore = r.A.RivalPoint, rivalGroup = 1, myTotalRank = my, newRivalGroup = 1, rewardID = 0, rewardCount = 0, lastLeague = 0 });
+		}
+
+		[P(7410)]
+		object LastBattle(Req r) => Ok(new { my_info = new { winCount = r.A.RivalWin, loseCount = r.A.RivalLose, drawCount = r.A.RivalDraw, getToken = r.A.Count(RivalPending), getRivalPoint = r.A.RivalPoint } });
+
+		/// <summary>Collects the tokens the battles won.</summary>
+		[P(7411)]
+		object RivalToken(Req r)
+		{
+			int t = r.A.Count(RivalPending);
+			r.A.Token += t;
+			r.A.Counters.Remove(RivalPending);
+			return Ok(new { battle_round = r.A.RivalRound, getToken = t, myToken = r.A.Token });
+		}
+
+		// ---- Time attack (9010-9014) ----
+
+		/// <summary>A time attack run: energy and one of the day's tries are spent; the fish come back.</summary>
+		[P(9010)]
+		object TimeAttackStart(Req r)
+		{
+			var a = r.A;
+			if (a.Count(Daily(80)) >= TaMax) return 3;
+			if (!SpendEnergy(a, BattleEnergy)) return 2;
+			a.Add(Daily(80), 1);
+			a.TaIndex = St.NextItem++;
+			a.TaCount = 0;
+			return Ok(new { fishList = FishList(a, 20), challengeCount = a.Count(Daily(80)), maxChallenge = TaMax, challengeIDX = a.TaIndex, myEnergy = a.Energy, useEnergy = BattleEnergy });
+		}
+
+		[P(9011)]
+		object TimeAttackLog(Req r) => r.L("challengeIDX") == r.A.TaIndex ? 1 : 0;
+
+		/// <summary>The run's end: the best run (most fish, then least time) is kept for the ranking;
+		/// exp and rival points for the fish.</summary>
+		[P(9012)]
+		object TimeAttackEnd(Req r)
+		{
+			var a = r.A;
+			if (r.L("challengeIDX") != a.TaIndex || a.TaIndex == 0) return 0;
+			a.TaIndex = 0;
+			int n = r.I("fishCount"), t = r.I("battleTime");
+			if (n > a.TaRound || (n == a.TaRound && n > 0 && t < a.TaTime)) { a.TaRound = n; a.TaTime = t; }
+			AddExp(a, 10 * n);
+			a.RivalPoint += n;
+			return Ok(new { myLv = a.Level, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, myEnergy = a.Energy, myEnergyTime = a.EnergyTime, plusRP = n, myRP = a.RivalPoint });
+		}
+
+		/// <summary>The time attack ranking of the week (type 1: last week's, none kept).</summary>
+		[P(9013)]
+		object TimeAttackRanking(Req r)
+		{
+			var a = r.A;
+			var ranks = St.Accounts.Where(o => o.TaRound > 0).OrderByDescending(o => o.TaRound).ThenBy(o => o.TaTime).ToList();
+			bool last = r.I("type") == 1;
+			return Ok(new
+			{
+				myRank = last ? 0 : ranks.IndexOf(a) + 1, myRound = a.TaRound, myTime = a.TaTime, startTime = WeekStart, endTime = WeekEnd,
+				challengeCount = a.Count(Daily(80)), maxChallenge = TaMax, resetBucks = TaReset, useEnergy = BattleEnergy,
+				rank_list = last ? new object[0] : ranks.Take(50).Select((u, i) => (object)new
+				{
+					ranking = i + 1, uIndex = u.Index, profileURL = u.ProfileURL, nickName = u.NickName, country = u.Country, userLv = u.Level, userid = (long)u.Index,
+					so_userid = u.Key, soType = u.SocialType, round = u.TaRound, time = u.TaTime
+				}).ToArray(),
+				reward_list = new[] { new { st_rank = 1, end_rank = 1, rewardID = 901, rewardCount = 20, chPoint = 30 }, new { st_rank = 2, end_rank = 10, rewardID = 901, rewardCount = 10, chPoint = 10 }, new { st_rank = 11, end_rank = 100, rewardID = 1002, rewardCount = 5, chPoint = 1 } }
+			});
+		}
+
+		/// <summary>The day's tries again, for bucks.</summary>
+		[P(9014)]
+		object TimeAttackReset(Req r)
+		{
+			if (!Pay(r.A, 0, TaReset)) return 2;
+			r.A.Counters.Remove(Daily(80));
+			return Ok(new { challengeCount = 0, maxChallenge = TaMax, myBucks = r.A.Bucks });
+		}
+
+		// ---- Tournament: one a day on the first map, the heaviest fish wins ----
+
+		object TournamentRow(Account a, int day, bool result)
+		{
+			var fish = Data.MapFish(101);
+			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
+			return new
+			{
+				tKind = 1, tIndex = day, tMap = 101, tFish = fish.Count == 0 ? 0 : fish[day % fish.Count], tType = 1, tDay = (int)DateTime.UtcNow.DayOfWeek, tStTime = 0, tEndTime = 2400,
+				tIsOpen = !result, myRanking = ranks.IndexOf(a) + 1, myScore = a.Tournament.TryGetValue(101, out var s) ? s : 0f, tIsResult = result
+			};
+		}
+
+		[P(7100)]
+		object TournamentList(Req r) => Ok(new { myTournament = Today, list = new[] { TournamentRow(r.A, Today, false) } });
+
+		[P(7105)]
+		object TournamentRecord(Req r)
+		{
+			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
+			return Ok(new { myRank = ranks.IndexOf(r.A) + 1, myScore = r.A.Tournament.TryGetValue(101, out var s) ? s : 0f });
+		}
+
+		/// <summary>Enters the tournament of a map (one energy).</summary>
+		[P(7101)]
+		object TournamentEnter(Req r)
+		{
+			if (!SpendEnergy(r.A, 1)) return 2;
+			if (!r.A.Tournament.ContainsKey(101)) r.A.Tournament[101] = 0;
+			return Ok(new { myEnergy = r.A.Energy, myEnergyTime = r.A.EnergyTime, tMap = 101 });
+		}
+
+		[P(7102)]
+		object TournamentRanking(Req r)
+		{
+			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
+			return Ok(new
+			{
+				rankList = ranks.Take(50).Select(u => new { userName = u.NickName, country = u.Country, userLv = u.Level, score = u.Tournament[101] }),
+				myRanking = ranks.IndexOf(r.A) + 1, myScore = r.A.Tournament.TryGetValue(101, out var s) ? s : 0f
+			});
+		}
+
+		/// <summary>The prize of a finished tournament: bucks by the rank, once a day.</summary>
+		[P(7103)]
+		object TournamentPrize(Req r)
+		{
+			if (r.A.Count(Daily(85)) > 0) return 2;
+			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
+			int rank = ranks.IndexOf(r.A) + 1;
+			if (rank == 0) return 2;
+			int prize = rank == 1 ? 20 : rank <= 3 ? 10 : 2;
+			r.A.Bucks += prize;
+			r.A.Add(Daily(85), 1);
+			return Ok(new { rank, rewardID = 901, rewardCount = prize, bucks = r.A.Bucks });
+		}
+
+		// ---- Championship: the week's catches ----
+
+		int ChampScore(Account a) => a.Caught.Values.Sum();
+
+		object ChampRow(Account u, int rank, int score) => new
+		{
+			uIndex = rank, ranking = rank, nickName = u.NickName, country = u.Country, userLv = u.Level, userid = (long)u.Index, goldCount = 0, silverCount = 0, bronzeCount = 0,
+			score, so_userid = u.Key, soType = u.SocialType, profileURL = u.ProfileURL
+		};
+
+		[P(7301)]
+		object ChampRanking(Req r)
+		{
+			var ranks = Rank(ChampScore);
+			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, endTime = WeekEnd, myRank = ranks.First(x => x.a == r.A).rank, myScore = ChampScore(r.A) });
+		}
+
+		/// <summary>The hall of fame: by level and experience.</summary>
+		[P(7302)]
+		object HallOfFame(Req r)
+		{
+			var ranks = Rank(o => o.TotalExp);
+			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), myRank = ranks.First(x => x.a == r.A).rank, myPoint = r.A.TotalExp });
+		}
+
+		/// <summary>The top ten of the week, shown in the lobby and the loading tips.</summary>
+		[P(7303, NoAccount = true)]
+		object ChampTop(Req r) => Ok(new { list = Rank(ChampScore).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = DateTime.UtcNow.ToString("yyyy-MM-dd") });
+
+		/// <summary>Another player's equipped gear.</summary>
+		[P(7304)]
+		object UserEquip(Req r)
+		{
+			var u = Other(r.I("viewUserIndex"));
+			if (u == null) return 0;
+			Gear Eq(int k) => u.GearAt(u.Equip[k]);
+			return Ok(new { userLv = u.Level, rodID = Eq(0)?.Id ?? 0, rodLv = Eq(0)?.Level ?? 0, lineID = Eq(1)?.Id ?? 0, lineLv = Eq(1)?.Level ?? 0, lureID = Eq(2)?.Id ?? 0, reelID = Eq(3)?.Id ?? 0 });
+		}
+	}
+}
