@@ -179,6 +179,8 @@ public class GameMain : MonoBehaviour
       loadingObject = AssetBundleMgr.LoadABPrefab("Assets/AB_Prefab/UI/", "LoadingPanel");
 
       loadingObject.name = "LoadingScreen";
+      // The loading screen covers the scenes being unloaded, so it must outlive them.
+      DontDestroyOnLoad(loadingObject);
       LoadingFade.Instance().StartFadeOut(curScene == SceneNum.Battle, nextScene == SceneNum.Battle);
     }
     else

@@ -50,6 +50,8 @@ public class MainQuestMgr : MonoBehaviour {
 		if(mQuestData.ret == 1)
 		{
 			SetLastQuestID();
+			// The daily album opens from quest 1025 on; the login waits for this check.
+			DailyAlbum.Instance.CheckDailyAlbum(-2, 0);
 		}
 		
 		RF2UI_Control.instance().facebook_json.NextSetQuestData(mQuestData.ret);

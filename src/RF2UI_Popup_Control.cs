@@ -113,9 +113,8 @@ public class RF2UI_Popup_Control : MonoBehaviour
 			Popup_General_Panel.btn_grp = new GameObject[] { NeedButton(root, "2_negative_btn"), NeedButton(root, "2_positive_btn"), NeedButton(root, "3_positive_btn_ok") };
 
 		Popup_Exit_Panel.Root = NeedPanel(Popup_Exit_Panel.Root, "Popup_Exit_Panel");
-		// Its buttons call Popup_Message.onClickExitPopup: "2_positive_btn" quits.
 		if (Popup_Exit_Panel.text_Label == null)
-			Popup_Exit_Panel.text_Label = Popup_Exit_Panel.Root.AddComponent<Popup_Message>().Label_ExitMsg;
+			Popup_Exit_Panel.text_Label = NeedLabel(Popup_Exit_Panel.Root.transform, "text_Label");
 
 		Popup_Pause_Panel.Root = NeedPanel(Popup_Pause_Panel.Root, "Popup_Pause_Panel");
 		Popup_Present_Panel.Root = NeedPanel(Popup_Present_Panel.Root, "Popup_Present_Panel");
@@ -248,11 +247,19 @@ public class RF2UI_Popup_Control : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The general popup's buttons: "2_positive_btn" and "3_positive_btn_ok" answer yes,
-	/// "2_negative_btn" answers no.
+	/// The buttons of the general popup, or of the quit popup when it is the one open:
+	/// "2_positive_btn" and "3_positive_btn_ok" answer yes, "2_negative_btn" answers no.
 	/// </summary>
 	public void OnClickBTN(GameObject go)
 	{
+		if (Popup_Exit_Panel.Root.activeSelf && !Popup_General_Panel.Root.activeSelf)
+		{
+			if (go.name == "2_positive_btn")
+				Application.Quit();
+			else
+				CloseExitPopup();
+			return;
+		}
 		SetPopup_KeyPressEvent(go.name);
 	}
 

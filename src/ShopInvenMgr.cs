@@ -27,7 +27,7 @@ public class ShopInvenMgr : MonoBehaviour
 		}
 	}
 
-	public ShopInven shopInven = null;
+	[System.NonSerialized] public ShopInven shopInven = null;	// loaded by LoadShopInven, not set by a scene
 
 	/// <summary>
 	/// Set while a repair or upgrade effect plays, so the screen cannot close under it.

@@ -61,7 +61,7 @@ namespace GameServer
 		public bool TempNick = true;
 		public int Level = 1, Exp, TotalExp, Coins, Bucks, Token, FPoint, Energy, Gauge, ChargeCount;
 		public long EnergyTime;
-		public int Message = 1, ProfileShow, Album;
+		public int Message = 1, ProfileShow;
 		public long[] Equip = new long[4];
 		public List<Gear> Gear = new List<Gear>();
 		public Dictionary<int, int> Items = new Dictionary<int, int>();
@@ -71,7 +71,6 @@ namespace GameServer
 		public Dictionary<int, int> QuestCount = new Dictionary<int, int>();	// main quest id -> progress
 		public HashSet<int> QuestDone = new HashSet<int>();
 		public Dictionary<int, int> Counters = new Dictionary<int, int>();		// named counts (missions, events...)
-		public HashSet<int> AlbumDone = new HashSet<int>();
 		public HashSet<int> SpotDone = new HashSet<int>();
 		public Dictionary<int, HashSet<int>> SpotFish = new Dictionary<int, HashSet<int>>();
 		public int[] DailyFish = new int[3];
@@ -86,7 +85,7 @@ namespace GameServer
 		public int AquaLimit = 4;
 		public int RivalPoint, RivalWin, RivalLose, RivalDraw, RivalRound;
 		public List<Battle> Battles = new List<Battle>();
-		public int TaRound, TaTime, TaCount;
+		public int TaRound, TaTime;
 		public long TaIndex;
 		public Dictionary<int, float> Tournament = new Dictionary<int, float>();	// map -> best score
 		public Dictionary<int, int> Bought = new Dictionary<int, int>();		// shop or package index -> count

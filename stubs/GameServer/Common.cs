@@ -125,8 +125,6 @@ namespace GameServer
 			so_userid = u.Key, soType = u.SocialType, profileURL = u.ProfileURL, score, goldCount = 0, silverCount = 0, bronzeCount = 0
 		};
 
-		object GearRow(Gear g) => new { index = g.Index, id = g.Id, kind = g.Kind, upgrade = g.Level, dur = g.Dur, count = g.Count };
-
 		/// <summary>Accounts ranked by a score, best first.</summary>
 		List<(Account a, int rank, int score)> Rank(Func<Account, int> score) =>
 			St.Accounts.Select(a => (a, s: score(a))).OrderByDescending(x => x.s).ThenBy(x => x.a.Index)

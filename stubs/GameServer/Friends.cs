@@ -90,11 +90,12 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>Takes one gift (pIndex) or all (pIndex 0): its points, up to 50 gifts a day (ret 2 past it).</summary>
-		[P(3006)]
+		/// <summary>Takes one gift (3006, by pIndex) or all (3012): their points, up to 50 gifts a day
+		/// (ret 2 past it).</summary>
+		[P(3006, 3012)]
 		object TakeGift(Req r)
 		{
-			long p = r.L("pIndex");
+			long p = r.Comm == 3012 ? 0 : r.L("pIndex");
 			var gifts = r.A.Mails.Where(m => m.Type == GiftType && (p == 0 || m.Index == p)).ToList();
 			if (gifts.Count == 0) return 0;
 			int taken = 0;
@@ -107,14 +108,14 @@ namespace GameServer
 				taken++;
 			}
 			if (taken == 0) return 2;
-			return Ok(new { fPoint = r.A.FPoint, getCount = r.A.Count(Daily(72)), taken });
+			return Ok(new { fPoint = r.A.FPoint });
 		}
 
 		/// <summary>Finds players by nickname; with none given, recommends players who are not friends.</summary>
 		[P(3007)]
 		object FindPlayers(Req r)
 		{
-			string nick = r.S("nickname");
+			string nick = r.S("nickname") == "0" ? "" : r.S("nickname");
 			var found = St.Accounts.Where(u => u != r.A && !r.A.Friends.Contains(u.Index)
 				&& (nick == "" || u.NickName.IndexOf(nick, StringComparison.OrdinalIgnoreCase) >= 0)).Take(20);
 			return FriendList(r.A, found);
@@ -163,21 +164,26 @@ namespace GameServer
 		object FriendRequests(Req r) => FriendList(r.A, r.A.Requests.Select(Other));
 
 		/// <summary>Red dots: mail waiting, friend requests, gifts.</summary>
-		[P(4009)]
+		[P(4011)]
 		object MessageCount(Req r) => Ok(new
 		{
 			mailCount = r.A.Mails.Count(m => m.Type != GiftType), inviteCount = r.A.Requests.Count, fMessageCount = r.A.Mails.Count(m => m.Type == GiftType)
 		});
 
-		/// <summary>Takes a mail's reward (ret 2: no such mail, as when taken already).</summary>
-		[P(4011)]
+		/// <summary>Takes a mail's reward (index = the mail): balances, gear or items (getID, getIndex,
+		/// getCount), or a gacha draw for the draw mails 1000-1002. ret 2: no such mail.</summary>
+		[P(4013)]
 		object TakeMail(Req r)
 		{
-			var m = r.A.Mails.FirstOrDefault(x => x.Index == r.L("mailIndex") && x.Type != GiftType);
+			var a = r.A;
+			var m = a.Mails.FirstOrDefault(x => x.Index == r.L("index") && x.Type != GiftType);
 			if (m == null) return 2;
-			r.A.Mails.Remove(m);
-			var g = Grant(r.A, m.RewardId, m.Amount);
-			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks, myEnergy = r.A.Energy, myEnergyTime = r.A.EnergyTime, token = r.A.Token, fPoint = r.A.FPoint, rewardItemType = m.RewardId, rewardItemAmount = m.Amount, gear = g == null ? null : GearRow(g) });
+			a.Mails.Remove(m);
+			if (m.RewardId >= 1000 && m.RewardId <= 1002)
+				return Ok(new { SC = a.Coins, bucks = a.Bucks, token = a.Token, gotcha = GachaData(a, new List<object> { Draw(a, m.RewardId != 1000) }) });
+			var g = Grant(a, m.RewardId, m.Amount);
+			int getId = g?.Id ?? (m.RewardId >= 400 && m.RewardId < 900 ? m.RewardId : 0);
+			return Ok(new { SC = a.Coins, bucks = a.Bucks, energy = a.Energy, energyTime = a.EnergyTime, token = a.Token, fPoint = a.FPoint, getID = getId, getIndex = g?.Index ?? 0, getCount = getId == 0 ? 0 : m.Amount });
 		}
 	}
 }

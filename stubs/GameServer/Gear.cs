@@ -7,17 +7,17 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		/// <summary>A battle starts: one energy point (refused when empty).</summary>
-		[P(6010)]
+		/// <summary>A cast spends the map's energy (spendEnergy); refused (ret 2) when short.</summary>
+		[P(2062)]
 		object GameStart(Req r)
 		{
-			int use = Math.Max(1, r.I("useEnergy"));
-			if (!SpendEnergy(r.A, use)) return 2;
-			return Ok(new { myEnergy = r.A.Energy, myEnergyTime = r.A.EnergyTime, useEnergy = use });
+			if (!SpendEnergy(r.A, Math.Max(0, r.I("spendEnergy")))) return 2;
+			return Ok(new { energy = r.A.Energy, energyTime = r.A.EnergyTime });
 		}
 
-		/// <summary>A catch (or a failed battle): coins, bucks and exp gained, the fish recorded for the
-		/// album, the map's spot album and the daily album, the gear's wear and the items used or found.</summary>
+		/// <summary>A catch (fish, or item 900 a can / 901 a pearl): coins, bucks and exp gained, the fish
+		/// recorded for the album, the map's spot album, the daily album, the events and the tournament,
+		/// the gear's wear and the items used or found. The reply is the player's totals (Result_6023).</summary>
 		[P(2060)]
 		object FishCatch(Req r)
 		{
@@ -25,142 +25,158 @@ namespace GameServer
 			int fish = r.I("fishid"), grade = r.I("fishgrade"), map = r.I("mapIndex");
 			a.Coins += Math.Max(0, r.I("getSC"));
 			a.Bucks += Math.Max(0, r.I("getBucks"));
-			bool levelUp = AddExp(a, r.I("gExp"));
+			AddExp(a, r.I("gExp"));
 			foreach (int id in new[] { 408, 409, 410 })
 				a.Items[id] = Math.Max(0, a.Item(id) - r.I("item" + id) + r.I("getitem" + id));
-			foreach (var (idx, dur, up) in new[] { ("rodIndex", "rodDur", "rodUpgrade"), ("lineIndex", "lineDur", "lineUpgrade") })
+			foreach (var (idx, dur) in new[] { ("rodIndex", "rodDur"), ("lineIndex", "lineDur") })
 			{
 				var g = a.GearAt(r.L(idx));
 				if (g != null && r.J[dur] != null) g.Dur = Math.Max(0, r.I(dur));
 			}
 			a.Gauge = Math.Max(0, Math.Min(100, r.I("feverGetPoint")));
-			bool isNew = false;
-			long fishIndex = 0;
 			if (fish > 0 && fish < 900)
 			{
-				isNew = !a.Caught.ContainsKey(fish);
 				a.Caught[fish] = (a.Caught.TryGetValue(fish, out var c) ? c : 0) + 1;
 				float we = float.TryParse(r.S("fishwe"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w) ? w : 0;
 				if (!a.Best.ContainsKey(fish) || a.Best[fish] < we) a.Best[fish] = we;
 				if (!a.SpotFish.ContainsKey(map)) a.SpotFish[map] = new HashSet<int>();
 				a.SpotFish[map].Add(fish);
 				for (int i = 0; i < 3; i++) if (a.DailyFish[i] == fish) a.Add(6100 + i, 1);
-				var f = new Fish { Index = St.NextItem++, Id = fish, Grade = grade, We = r.S("fishwe"), Price = (int)r.L("fishprice") };
-				a.Tank.Add(f);
-				fishIndex = f.Index;
+				a.Tank.Add(new Fish { Index = St.NextItem++, Id = fish, Grade = grade, We = r.S("fishwe"), Price = (int)r.L("fishprice") });
+				if (a.Tank.Count > 50) a.Tank.RemoveAt(0);
 				a.Add(Daily(1), 1);
 				EventCatch(a, fish);
 				if (r.I("tournamentFlag") == 1 && we > (a.Tournament.TryGetValue(map, out var s) ? s : 0)) a.Tournament[map] = we;
 			}
-			a.Album = a.Caught.Count;
-			return Ok(new
-			{
-				SC = a.Coins, bucks = a.Bucks, myLv = a.Level, uExp = a.Exp, nextExp = a.NextExp, nExp = a.NextExp, totalExp = a.TotalExp, tExp = a.TotalExp,
-				levelUp = levelUp ? 1 : 0, token = a.Token, myEnergy = a.Energy, myEnergyTime = a.EnergyTime, album = a.Album, newFish = isNew ? 1 : 0,
-				fishIndex, fishCount = fish > 0 && a.Caught.TryGetValue(fish, out var n) ? n : 0,
-				item408 = a.Item(408), item409 = a.Item(409), item410 = a.Item(410), gauge = a.Gauge
-			});
+			return Ok(UserTotals(a));
 		}
 
 		/// <summary>A count kept per day (daily missions and the like).</summary>
 		static int Daily(int k) => Today % 100000 * 1000 + k;
 
-		/// <summary>Equips a rod, line, lure or reel (kind 0-3) by its index.</summary>
-		[P(6011)]
+		/// <summary>Equips a rod, line, lure or reel (kind 0-3) by its server index.</summary>
+		[P(5001)]
 		object EquipChange(Req r)
 		{
-			int kind = r.I("type");
+			int kind = r.I("kind");
 			var g = r.A.GearAt(r.L("index"));
 			if (g == null || g.Kind != kind) return 0;
 			r.A.Equip[kind] = g.Index;
-			return Ok(new { type = kind, index = g.Index, id = g.Id });
+			return 1;
 		}
 
-		/// <summary>Repairs a piece (gear 99: every equipped piece) to full durability for coins: the
-		/// price grows with the wear, up to the data's repair price.</summary>
-		[P(6024)]
+		/// <summary>The pieces to repair: a rod (kind 0) or line (1) by id, or every equipped one (99).</summary>
+		List<Gear> GearToRepair(Req r)
+		{
+			int kind = r.I("kind");
+			var list = kind == 99 ? r.A.Equip.Take(2).Select(r.A.GearAt).ToList() : new List<Gear> { r.A.GearOf(kind, r.I("id")) };
+			return list.Where(g => g != null).ToList();
+		}
+
+		/// <summary>Repairs to full durability for coins, as the game prices it: the repair price times
+		/// the share of durability lost (rounded up). Mode 2 (the tutorial) is free; ret 3 short of coins.</summary>
+		[P(5002)]
 		object EquipRepair(Req r)
 		{
-			int kind = r.I("type");
-			var list = kind == 99 ? r.A.Equip.Take(2).Select(r.A.GearAt).Where(g => g != null).ToList()
-				: new[] { r.A.GearOf(kind, r.I("id")) ?? r.A.GearAt(r.L("index")) }.Where(g => g != null).ToList();
+			var list = GearToRepair(r);
 			if (list.Count == 0) return 0;
 			int price = 0;
 			foreach (var g in list)
 			{
 				var row = Data.Gear(g.Kind, g.Id);
-				if (row != null && row.Dur > 0) price += (int)Math.Ceiling(row.RepairMax * (row.Dur - g.Dur) / row.Dur);
+				if (row != null && row.Dur > 0) price += (int)Math.Ceiling(row.RepairMax * (Math.Ceiling(row.Dur - g.Dur) / row.Dur));
 			}
-			if (r.I("useBucks") == 1 ? !Pay(r.A, 0, (price + 99) / 100) : !Pay(r.A, price, 0)) return 2;
+			if (r.I("mode") == 2) price = 0;
+			if (!Pay(r.A, price, 0)) return 3;
 			foreach (var g in list) g.Dur = Data.Gear(g.Kind, g.Id)?.Dur ?? g.Dur;
-			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks, price, list = list.Select(GearRow) });
+			return Ok(new { SC = r.A.Coins });
 		}
 
-		/// <summary>Upgrades a rod or line one level: spends the spare pieces (2, 4, 6...) and coins.</summary>
-		[P(5018)]
+		/// <summary>Upgrades a rod (kind 0) or line (1) one level, as the game does: the spare pieces of the
+		/// level (2, 4, 6...) and the upgrade price times them in coins. Mode 2 (the tutorial) is free;
+		/// ret 3 short of coins, 4 at the top level.</summary>
+		[P(5003)]
 		object EquipUpgrade(Req r)
 		{
-			int kind = r.I("type");
-			var g = r.A.GearOf(kind, r.I("id")) ?? r.A.GearAt(r.L("index"));
-			var row = g == null ? null : Data.Gear(g.Kind, g.Id);
-			if (row == null || g.Kind > 1) return 0;
-			if (g.Level >= row.MaxLevel - 1) return 3;
-			int pieces = (g.Level + 1) * 2, price = row.UpgradeBase * (g.Level + 1);
-			if (g.Count < pieces) return 4;
-			if (!Pay(r.A, price, 0)) return 2;
-			g.Count -= pieces;
+			int kind = r.I("kind");
+			var g = r.A.GearOf(kind, r.I("id"));
+			var row = g == null || kind > 1 ? null : Data.Gear(kind, g.Id);
+			if (row == null) return 0;
+			if (g.Level >= row.MaxLevel - 1) return 4;
+			int pieces = (g.Level + 1) * 2, price = r.I("mode") == 2 ? 0 : row.UpgradeBase * pieces;
+			if (!Pay(r.A, price, 0)) return 3;
+			g.Count = Math.Max(0, g.Count - pieces);
 			g.Level++;
-			g.Dur = row.Dur;
-			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks, index = g.Index, id = g.Id, upgrade = g.Level, count = g.Count, dur = g.Dur });
+			return Ok(new { SC = r.A.Coins, token = r.A.Token });
 		}
 
-		/// <summary>Buys with coins or bucks (refused, ret 2, when short). kind 0: coins (code 1000600+),
-		/// 1: energy (1000610+), 2: consumables (1000700+ item slot, 1003000+), 3: gear by code (the id in
-		/// coins, 1000000+id in bucks).</summary>
-		[P(6013)]
+		static readonly int[] CoinPacks = { 10000, 20000, 50000, 70000, 100000 }, CoinPackBucks = { 10, 20, 45, 60, 80 };
+		const int ReelBucks = 20, EnergyPackBucks = 10;
+
+		/// <summary>Buys with bucks or coins by the product code: kind 0 coins (1000600+n), 1 energy
+		/// (1000610+n), 2 consumables (1000700+n: items 408-410, 1003000+n: 413-414), 3 gear (the id in
+		/// coins, 1000000+id in bucks, 1000400+n a reel, 1000500+n a tackle box). ret 2 short of bucks,
+		/// 3 short of coins.</summary>
+		[P(5004)]
 		object BuyItem(Req r)
 		{
 			var a = r.A;
-			int kind = r.I("type"), code = r.I("code"), count = Math.Max(1, r.I("count"));
-			Gear got = null;
-			switch (kind)
+			int kind = r.I("kind"), code = r.I("id"), count = Math.Max(1, r.I("count"));
+			int getId = 0, getCount = 0;
+			long getIndex = 0;
+			int Short(int coins, int bucks) => a.Bucks < bucks ? 2 : a.Coins < coins ? 3 : 0;
+			if (kind == 0 || kind == 1)
 			{
-				case 0:
-				{
-					int n = code - 1000600;
-					int bucks = new[] { 10, 20, 45, 60, 80 }[Math.Clamp(n, 0, 4)] * count;
-					if (!Pay(a, 0, bucks)) return 2;
-					a.Coins += new[] { 10000, 20000, 50000, 70000, 100000 }[Math.Clamp(n, 0, 4)] * count;
-					break;
-				}
-				case 1:
-					if (!Pay(a, 0, 10 * count)) return 2;
-					AddEnergy(a, MaxEnergy * count);
-					break;
-				case 2:
-				{
-					int id = code >= 1003000 ? 413 + code - 1003000 : 408 + code - 1000700;
-					var row = Data.Item.TryGetValue(id, out var x) ? x : null;
-					if (row == null) return 0;
-					if (!Pay(a, row.Coins * count, row.Bucks * count)) return 2;
-					a.Items[id] = a.Item(id) + count;
-					return new { ret = 1, itemIndex = id, itemAmounts = new[] { a.Item(408), a.Item(409), a.Item(410), a.Item(411), a.Item(412), a.Item(413), a.Item(414), a.Item(415), a.Item(416), a.Item(417), a.Item(418) }, data = Totals(a) };
-				}
-				case 3:
-				{
-					bool inBucks = code >= 1000000;
-					int id = inBucks ? code - 1000000 : code;
-					if (id >= 400 && id < 500) return 0;		// reels and tackle boxes are not sold here
-					var row = Data.Gear(id / 100 - 1, id);
-					if (row == null) return 0;
-					if (a.Level < row.Rank) return 3;
-					if (!(inBucks ? Pay(a, 0, row.Bucks * count) : Pay(a, row.Coins * count, 0))) return 2;
-					got = AddGear(a, id / 100 - 1, id, id >= 300 ? count * 10 : count);
-					break;
-				}
-				default: return 0;
+				int n = Math.Clamp(code - (kind == 0 ? 1000600 : 1000610), 0, CoinPacks.Length - 1);
+				int bucks = (kind == 0 ? CoinPackBucks[n] : EnergyPackBucks) * count;
+				if (Short(0, bucks) != 0) return 2;
+				a.Bucks -= bucks;
+				if (kind == 0) a.Coins += CoinPacks[n] * count; else AddEnergy(a, MaxEnergy * count);
 			}
-			return new { ret = 1, data = Totals(a), gear = got == null ? null : GearRow(got) };
+			else if (kind == 2)
+			{
+				getId = code >= 1003000 ? 413 + code - 1003000 : 408 + code - 1000700;
+				if (!Data.Item.TryGetValue(getId, out var row)) return 0;
+				int e = Short(row.Coins * count, row.Bucks * count);
+				if (e != 0) return e;
+				Pay(a, row.Coins * count, row.Bucks * count);
+				a.Items[getId] = a.Item(getId) + count;
+				getCount = count;
+			}
+			else if (kind == 3 && code >= 1000400 && code < 1000500)
+			{
+				if (Short(0, ReelBucks) != 0) return 2;
+				a.Bucks -= ReelBucks;
+				var g = AddGear(a, 3, 800 + code - 1000400);
+				(getId, getIndex, getCount) = (g.Id, g.Index, 1);
+			}
+			else if (kind == 3 && code >= 1000500 && code < 1000600)
+			{
+				var p = Packages().ElementAtOrDefault(code - 1000500);
+				if (p.id == 0) return 0;
+				if (Short(0, p.bucks) != 0) return 2;
+				a.Bucks -= p.bucks;
+				var rod = AddGear(a, 0, p.rod);
+				AddGear(a, 1, p.line);
+				AddGear(a, 2, p.lure, 20);
+				(getId, getIndex, getCount) = (rod.Id, rod.Index, 1);
+			}
+			else if (kind == 3)
+			{
+				bool inBucks = code >= 1000000;
+				int id = inBucks ? code - 1000000 : code, k = id / 100 - 1;
+				var row = Data.Gear(k, id);
+				if (row == null) return 0;
+				int coins = inBucks ? 0 : row.Coins * count, bucks = inBucks ? row.Bucks * count : 0;
+				int e = Short(coins, bucks);
+				if (e != 0) return e;
+				Pay(a, coins, bucks);
+				getCount = k == 2 ? count : 1;
+				var g = AddGear(a, k, id, getCount);
+				(getId, getIndex) = (g.Id, g.Index);
+			}
+			else return 0;
+			return Ok(new { SC = a.Coins, bucks = a.Bucks, energy = a.Energy, energyTime = a.EnergyTime, getID = getId, getIndex, getCount });
 		}
 
 		/// <summary>Sells gear (type 0 rod, 1 line, 2 lures by the count) for half its coin price.</summary>
@@ -199,14 +215,14 @@ namespace GameServer
 			return Ok(new { SC = r.A.Coins });
 		}
 
-		/// <summary>The fish's records among the other accounts (best weight first).</summary>
+		/// <summary>A fish size ranking: the player and friends (GetData), and every player (RivalData).</summary>
 		[P(6006)]
 		object FishRank(Req r)
 		{
 			int id = r.I("fishid");
-			var rows = St.Accounts.Where(o => o.Best.ContainsKey(id)).OrderByDescending(o => o.Best[id]).Take(50)
+			IEnumerable<object> Rows(IEnumerable<Account> users) => users.Where(o => o != null && o.Best.ContainsKey(id)).OrderByDescending(o => o.Best[id]).Take(50)
 				.Select(o => new { userid = o.Index.ToString(), firstname = o.NickName, fishrecord = o.Best[id].ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), so_userid = o.Key, soType = o.SocialType, profileURL = o.ProfileURL });
-			return new { ret = 1, GetData = rows };
+			return new { ret = 1, GetData = Rows(r.A.Friends.Select(Other).Append(r.A)), RivalData = Rows(St.Accounts) };
 		}
 
 		/// <summary>Records a fish weight (kept if it is the best).</summary>
@@ -222,33 +238,39 @@ namespace GameServer
 		[P(6008)]
 		object AutoReelCount(Req r) => Ok(new { item408 = r.A.Item(408) });
 
-		/// <summary>A lure lost in battle (or used up by a cast): one fewer.</summary>
-		[P(6009)]
+		/// <summary>A lure lost with the fish or used up by the catch: one fewer; the count left comes back.</summary>
+		[P(2061, 6009)]
 		object LureLost(Req r)
 		{
-			var g = r.A.GearAt(r.L("lureIndex")) ?? r.A.GearOf(2, r.I("lureID")) ?? r.A.GearAt(r.A.Equip[2]);
+			var g = r.A.GearAt(r.L("lureIndex"));
 			if (g == null || g.Kind != 2) return 0;
 			if (g.Count > 0) g.Count--;
-			return Ok(new { rCount = g.Count });
+			return Ok(new { count = g.Count, rCount = g.Count });
 		}
+
+		/// <summary>The consumables held (408 onwards).</summary>
+		[P(6013)]
+		object ItemAmounts(Req r) => new { ret = 1, itemIndex = 408, itemAmounts = Enumerable.Range(408, 13).Select(r.A.Item) };
 
 		/// <summary>Membership (none: it is bought with cash only).</summary>
 		[P(6014)]
 		object Membership(Req r) => new { ret = 1, isMember = 0, memberEndTime = 0L, memberFreeEndTime = 0L };
 
-		/// <summary>The player's totals and energy.</summary>
-		[P(6023)]
-		object EnergySync(Req r)
+		/// <summary>The player's totals, energy and ranks (Result_6023).</summary>
+		object UserTotals(Account a) => new
 		{
-			var a = r.A;
-			return Ok(new
-			{
-				myLv = a.Level, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, SC = a.Coins, bucks = a.Bucks, myRing = a.Token, album = a.Caught.Count,
-				item408 = a.Item(408), item409 = a.Item(409), item410 = a.Item(410), myEnergy = a.Energy, myEnergyTime = a.EnergyTime,
-				worldRank = Rank(o => o.TotalExp).First(x => x.a == a).rank, rivalRank = Rank(o => o.RivalPoint).First(x => x.a == a).rank,
-				rivalPoint = a.RivalPoint, curRivalPoint = a.RivalPoint
-			});
-		}
+			myLv = a.Level, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, SC = a.Coins, bucks = a.Bucks, myRing = a.Token, album = a.Caught.Count,
+			item408 = a.Item(408), item409 = a.Item(409), item410 = a.Item(410), myEnergy = a.Energy, myEnergyTime = a.EnergyTime,
+			worldRank = Rank(o => o.TotalExp).First(x => x.a == a).rank, rivalRank = Rank(o => o.RivalPoint).First(x => x.a == a).rank,
+			rivalPoint = a.RivalPoint, curRivalPoint = a.RivalPoint
+		};
+
+		[P(6023)]
+		object UserSync(Req r) => Ok(UserTotals(r.A));
+
+		/// <summary>Energy, its next point's time and the server clock.</summary>
+		[P(2003)]
+		object EnergySync(Req r) => Ok(new { energy = r.A.Energy, energyTime = r.A.EnergyTime, serverTime = Now });
 
 		// ---- Store lists ----
 
@@ -366,7 +388,7 @@ namespace GameServer
 
 		/// <summary>The maps opened apart from the main quest.</summary>
 		[P(5017)]
-		object MapList(Req r) => Ok(new { map_list = r.A.Counters.Where(kv => kv.Key >= 7000 && kv.Key < 7100).Select(kv => new { mapIndex = kv.Key - 7000, open = 1 }) });
+		object MapList(Req r) => Ok(new { mapOpen = Enumerable.Range(0, 16).Select(i => r.A.Count(7000 + i) > 0 ? 1 : 0) });
 
 		[P(5021)]
 		object Ratio(Req r) => Ok(new { ratio = 100 });

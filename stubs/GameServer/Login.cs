@@ -1,4 +1,5 @@
 // The server stand-in: sign-in, account and start-up protocols (2001-2095, 4007-4025).
+using System;
 using System.Linq;
 
 namespace GameServer
@@ -73,7 +74,7 @@ namespace GameServer
 		{
 			string id = r.S("userid") != "" ? r.S("userid") : r.S("facebookid");
 			var other = St.Accounts.FirstOrDefault(o => o.Key == id);
-			if (other != null) return new { ret = 2, data = new { userindex = other.Index } };
+			if (other != null && other != r.A) return new { ret = 2, data = new { userindex = other.Index } };
 			if (r.A == null || id == "") return 0;
 			r.A.Key = id;
 			return new { ret = 1, data = new { userindex = r.A.Index } };
@@ -94,8 +95,9 @@ namespace GameServer
 			return Ok(new { nickName = nick });
 		}
 
-		[P(2003, NoAccount = true)]
-		object ServerTime(Req r) => Ok(new { serverTime = Now });
+		/// <summary>A signature check of the client: nothing is checked here.</summary>
+		[P(2092, NoAccount = true)]
+		object SignCheck(Req r) => Ok(new { serverTime = Now });
 
 		/// <summary>Profile shown to others on or off.</summary>
 		[P(2004)]
@@ -139,11 +141,11 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>A tutorial seen to its end.</summary>
-		[P(2092)]
+		/// <summary>A tutorial seen to its end (id = its index).</summary>
+		[P(4014)]
 		object HelpEnd(Req r)
 		{
-			r.A.Counters[7100 + r.I("helpIndex")] = 1;
+			r.A.Counters[7100 + r.I("id")] = 1;
 			return 1;
 		}
 
@@ -165,9 +167,10 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>Server state: open (sStatus 0), no message.</summary>
+		/// <summary>Server state: open (ret 1; 80, 81, 90 would be maintenance), the game version of the
+		/// client (so no update), no ads, no notices.</summary>
 		[P(2080, NoAccount = true)]
-		object ServerState(Req r) => Ok(new { serverIP = "127.0.0.1", message = "", sStatus = 0 });
+		object ServerState(Req r) => new { ret = 1, adStatus = 0, adTime = 0, version = Math.Min(r.I("gamever"), 100), forceUpdate = 0, notice = new object[0], data = new { serverIP = "127.0.0.1", message = "", sStatus = 0 } };
 
 		/// <summary>No downloadable assets.</summary>
 		[P(2081, NoAccount = true)]
@@ -219,5 +222,9 @@ namespace GameServer
 			bool isNew = Attend(r.A);
 			return new { ret = 1, newMail = isNew ? 1 : 0, conCount = r.A.AttendCount };
 		}
+
+		/// <summary>Numbers of the protocol range that the game's client never sends: the player's totals.</summary>
+		[P(3014, 3023, 3024, 3025, 5018, 6024)]
+		object Unused(Req r) => Ok(Totals(r.A));
 	}
 }

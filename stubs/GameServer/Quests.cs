@@ -1,5 +1,5 @@
 // The server stand-in: main quests, daily missions, star missions, the daily fish album, the fish
-// album quests and the spot (per map) album (6012, 6019-6022, 6025, 6026, 3012, 3014, 3023-3025).
+// album quests and the spot (per map) album (6010-6012, 6019-6022, 6025-6028).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -156,67 +156,66 @@ namespace GameServer
 			return Ok(new { album_list = new[] { d } });
 		}
 
-		// ---- Fish album quests: catch a fish ten times for bucks ----
+		// ---- Fish album quests: catch a fish 10, 20, 30... times, bucks for each ----
+
+		const int AlbumTaken = 10000;	// + fish id: rewards taken
 
 		object AlbumQuestRow(Account a, int fish)
 		{
-			int caught = a.Caught.TryGetValue(fish, out var c) ? c : 0;
-			return new { fId = fish, fGoal = 10, f_count = caught, rewardId = 901, rewardValue = 1 + (Data.Fish.TryGetValue(fish, out var f) ? f.Grade : 0), get_reward = a.AlbumDone.Contains(fish) ? 1 : 0 };
+			int taken = a.Count(AlbumTaken + fish);
+			return new
+			{
+				fId = fish, fName = "", fGoal = 10 * (taken + 1), f_count = a.Caught.TryGetValue(fish, out var c) ? c : 0,
+				rewardId = 1, rewardValue = 1 + (Data.Fish.TryGetValue(fish, out var f) ? f.Grade : 0), get_reward = taken
+			};
 		}
 
-		[P(3014)]
-		object AlbumQuestList(Req r) => Ok(new
-		{
-			quest_list = r.A.Caught.Keys.OrderBy(i => i).Select(f => AlbumQuestRow(r.A, f)),
-			rank_list = Rank(o => o.Caught.Count).Take(50).Select(x => UserRow(x.a, x.rank, x.score))
-		});
+		/// <summary>The album missions of the fish caught.</summary>
+		[P(6010)]
+		object AlbumQuestList(Req r) => Ok(new { albumList = r.A.Caught.Keys.OrderBy(i => i).Select(f => AlbumQuestRow(r.A, f)) });
 
-		/// <summary>Whether an album reward is waiting (the red dot).</summary>
-		[P(3023)]
-		object AlbumQuestCheck(Req r) => Ok(new { isEnd = r.A.Caught.Any(kv => kv.Value >= 10 && !r.A.AlbumDone.Contains(kv.Key)) ? 1 : 0, album = r.A.Caught.Count });
-
-		/// <summary>Claims a fish's album reward (ret 2 before the goal, 6 when claimed).</summary>
-		[P(3024)]
+		/// <summary>Takes a fish's album reward (id = the fish; the game shows and adds it): ret 2 before
+		/// the goal. get_count = the rewards taken for it.</summary>
+		[P(6011)]
 		object AlbumQuestDone(Req r)
 		{
-			int fish = r.I("fishid");
-			if (r.A.AlbumDone.Contains(fish)) return 6;
-			if (!r.A.Caught.TryGetValue(fish, out var c) || c < 10) return 2;
-			r.A.AlbumDone.Add(fish);
-			var row = (dynamic)AlbumQuestRow(r.A, fish);
-			Grant(r.A, 901, (int)row.rewardValue);
-			return Ok(new { quest = row, bucks = r.A.Bucks, SC = r.A.Coins });
+			int fish = r.I("id"), taken = r.A.Count(AlbumTaken + fish);
+			if (!r.A.Caught.TryGetValue(fish, out var c) || c < 10 * (taken + 1)) return 2;
+			r.A.Add(AlbumTaken + fish, 1);
+			Grant(r.A, 1, 1 + (Data.Fish.TryGetValue(fish, out var f) ? f.Grade : 0));
+			return Ok(new { get_count = taken + 1 });
 		}
 
-		// ---- Spot album: each map's quest asks for a number of its kinds of fish ----
+		// ---- Spot album: each map's quests ask for 3, 6, 9... kinds of its fish ----
 
 		object SpotQuest(Account a, int map)
 		{
-			int kinds = Math.Max(1, Data.MapFish(map).Count);
-			int step = Enumerable.Range(0, 10).Count(i => a.SpotDone.Contains(map * 10 + i));
-			return new { qIndex = map * 10 + step, qGoal = Math.Min(kinds, 3 * (step + 1)), rewardID = 901, rewardValue = 3 * (step + 1) };
+			int kinds = Math.Max(1, Data.MapFish(map).Count), step = a.SpotDone.Count(q => q / 10 == map);
+			int goal = Math.Min(kinds, 3 * (step + 1));
+			bool done = step > 0 && Math.Min(kinds, 3 * step) >= kinds;
+			return new { qIndex = map * 10 + step, qGoal = done ? 0 : goal, rewardID = 1, rewardValue = 3 * (step + 1) };
 		}
 
-		/// <summary>The map's spot quest and the kinds of fish caught there.</summary>
-		[P(3025)]
+		/// <summary>The kinds of fish caught on a map.</summary>
+		[P(6027)]
 		object SpotAlbum(Req r)
 		{
 			int map = r.I("mapIndex");
-			var fish = r.A.SpotFish.TryGetValue(map, out var s) ? s.OrderBy(i => i).ToList() : new List<int>();
-			return Ok(new { mapIndex = map, quest = SpotQuest(r.A, map), fish_list = fish.Select(f => new { fishID = f }) });
+			return Ok(new { catchList = r.A.SpotFish.TryGetValue(map, out var s) ? s.OrderBy(i => i).ToList() : new List<int>() });
 		}
 
-		/// <summary>Claims the spot quest (ret 2 before its goal); the next one comes back.</summary>
-		[P(3012)]
+		/// <summary>Takes the map's spot quest reward (id = its qIndex): ret 2 before its goal; the next
+		/// quest (qGoal 0: all done) and the balances come back.</summary>
+		[P(6028)]
 		object SpotAlbumDone(Req r)
 		{
-			int q = r.I("qIndex"), map = q / 10;
+			int q = r.I("id"), map = q / 10;
 			var cur = (dynamic)SpotQuest(r.A, map);
-			if ((int)cur.qIndex != q) return 6;
+			if ((int)cur.qIndex != q || (int)cur.qGoal == 0) return 6;
 			if ((r.A.SpotFish.TryGetValue(map, out var s) ? s.Count : 0) < (int)cur.qGoal) return 2;
 			r.A.SpotDone.Add(q);
-			Grant(r.A, 901, (int)cur.rewardValue);
-			return Ok(new { quest = SpotQuest(r.A, map), bucks = r.A.Bucks });
+			Grant(r.A, 1, (int)cur.rewardValue);
+			return Ok(new { quest = SpotQuest(r.A, map), bucks = r.A.Bucks, SC = r.A.Coins });
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // The server stand-in: the rival league and friend battles (7401-7414), time attack (9010-9014),
-// the tournament (7100-7105) and the championship rankings (7301-7304). Rankings are the accounts
+// the tournament (7100-7105), the championship rankings (7301-7304) and the league state (4009). Rankings are the accounts
 // it holds; an opponent's side of a battle is that player's last recorded run.
 using System;
 using System.Collections.Generic;
@@ -110,7 +110,9 @@ namespace GameServer
 		object BattleView(Req r)
 		{
 			long idx = r.L("battleIndex");
-			var battle = r.A.Battles.FirstOrDefault(x => x.Index == idx) ?? Other(r.I("bUserIndex"))?.Battles.FirstOrDefault(x => x.Index == idx);
+			var other = Other(r.I("bUserIndex"));
+			var battle = idx != 0 ? r.A.Battles.FirstOrDefault(x => x.Index == idx) ?? other?.Battles.FirstOrDefault(x => x.Index == idx)
+				: r.A.Battles.LastOrDefault(x => x.Other == other?.Index && x.Result != null) ?? other?.Battles.LastOrDefault(x => x.Other == r.A.Index && x.Result != null);
 			if (battle?.Result == null) return 2;
 			return new { ret = 1, data = battle.Result };
 		}
@@ -189,7 +191,6 @@ namespace GameServer
 			if (!SpendEnergy(a, BattleEnergy)) return 2;
 			a.Add(Daily(80), 1);
 			a.TaIndex = St.NextItem++;
-			a.TaCount = 0;
 			return Ok(new { fishList = FishList(a, 20), challengeCount = a.Count(Daily(80)), maxChallenge = TaMax, challengeIDX = a.TaIndex, myEnergy = a.Energy, useEnergy = BattleEnergy });
 		}
 
@@ -263,38 +264,46 @@ namespace GameServer
 			return Ok(new { myRank = ranks.IndexOf(r.A) + 1, myScore = r.A.Tournament.TryGetValue(101, out var s) ? s : 0f });
 		}
 
-		/// <summary>Enters the tournament of a map (one energy).</summary>
+		/// <summary>Enters the tournament of a map: succ 1 and the energy it took (getEnergy), or succ 2
+		/// refused when short of energy.</summary>
 		[P(7101)]
 		object TournamentEnter(Req r)
 		{
-			if (!SpendEnergy(r.A, 1)) return 2;
-			if (!r.A.Tournament.ContainsKey(101)) r.A.Tournament[101] = 0;
-			return Ok(new { myEnergy = r.A.Energy, myEnergyTime = r.A.EnergyTime, tMap = 101 });
+			const int use = 1;
+			if (!SpendEnergy(r.A, use)) return Ok(new { succ = 2, getEnergy = 0 });
+			int map = r.I("mapIndex");
+			if (!r.A.Tournament.ContainsKey(map)) r.A.Tournament[map] = 0;
+			return Ok(new { succ = 1, getEnergy = use, energy = r.A.Energy, energyTime = r.A.EnergyTime });
 		}
 
+		/// <summary>The ranking of a map's tournament: the heaviest fish caught in it.</summary>
 		[P(7102)]
 		object TournamentRanking(Req r)
 		{
-			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
+			int map = r.I("mapIndex");
+			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(map)).OrderByDescending(o => o.Tournament[map]).ToList();
 			return Ok(new
 			{
-				rankList = ranks.Take(50).Select(u => new { userName = u.NickName, country = u.Country, userLv = u.Level, score = u.Tournament[101] }),
-				myRanking = ranks.IndexOf(r.A) + 1, myScore = r.A.Tournament.TryGetValue(101, out var s) ? s : 0f
+				rankList = ranks.Take(50).Select(u => new { userName = u.NickName, country = u.Country, userLv = u.Level, score = u.Tournament[map], profileURL = u.ProfileURL }),
+				myRanking = ranks.IndexOf(r.A) + 1, myScore = r.A.Tournament.TryGetValue(map, out var s) ? s : 0f
 			});
 		}
 
-		/// <summary>The prize of a finished tournament: bucks by the rank, once a day.</summary>
+		/// <summary>The tournament's prizes by rank (bucks).</summary>
 		[P(7103)]
-		object TournamentPrize(Req r)
+		object TournamentPrize(Req r) => Ok(new { prizeList = new[] { new { rRank = 1, rewardId = 1, rReward = 20 }, new { rRank = 3, rewardId = 1, rReward = 10 }, new { rRank = 10, rewardId = 1, rReward = 2 } } });
+
+		/// <summary>Balances and the rival league state: group, rank, points, last result, rounds, the
+		/// season's end.</summary>
+		[P(4009)]
+		object ChangeInfo(Req r)
 		{
-			if (r.A.Count(Daily(85)) > 0) return 2;
-			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
-			int rank = ranks.IndexOf(r.A) + 1;
-			if (rank == 0) return 2;
-			int prize = rank == 1 ? 20 : rank <= 3 ? 10 : 2;
-			r.A.Bucks += prize;
-			r.A.Add(Daily(85), 1);
-			return Ok(new { rank, rewardID = 901, rewardCount = prize, bucks = r.A.Bucks });
+			var a = r.A;
+			return Ok(new
+			{
+				SC = a.Coins, bucks = a.Bucks, energy = a.Energy, energyTime = a.EnergyTime, token = a.Token, fPoint = a.FPoint,
+				rGroup = 1, rRank = Rank(o => o.RivalPoint).First(x => x.a == a).rank, rPoint = a.RivalPoint, rResult = 0, rTimes = a.RivalRound, rEndTime = WeekEnd
+			});
 		}
 
 		// ---- Championship: the week's catches ----
