@@ -1,0 +1,17 @@
+using Xunit;
+
+public class StartTests : AppTest
+{
+	[Fact]
+	public void AFirstStartReachesTheLobbyWithTheAccountOnTheTopBar()
+	{
+		string errors = LogInAsNewGuest();
+		string screen = Screen();
+		Assert.Contains("scene: SceneMapSelect_New", screen);
+		Assert.Contains("PlayerInfo/lb_UserNickName: Angler1", screen);
+		Assert.Contains("PlayerInfo/lb_Coin: 3000", screen);
+		Assert.Contains("PlayerInfo/lb_Bucks: 30", screen);
+		Assert.Contains("PlayerInfo/lb_ticketCount: 50/50", screen);
+		Assert.Contains("PlayerInfo/lb_playerLv: Lv 1", screen);
+	}
+}
