@@ -18,10 +18,11 @@ public enum eState
 	state_RivalBattleResult,
 	state_FinishRivalBattle,
 	state_WaitHook,
-	state_Intro,
 	state_None,
 	// The idle state seen from the UI: back key leaves the battle and the top menu shows.
 	state_Null = state_Idle,
+	// The idle state seen from the battle camera: the loading zoom and the view changes ease in.
+	state_Intro = state_Idle,
 }
 
 /// <summary>

@@ -217,7 +217,7 @@ public class BattleUI : MonoBehaviour , TouchObject {
 	
 	void CheckPivotCamera()
 	{
-		if(StateManager.Instance().gameState != eState.state_Battle)
+		if(StateManager.Instance().gameState != eState.state_Idle)
 		{
 			if(Swpie_prf.activeSelf)
 				Swpie_prf.SetActive(false);

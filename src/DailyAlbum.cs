@@ -301,12 +301,11 @@ public class DailyAlbum : MonoBehaviour
   }
  }
 
-    //json 롤백할거 받아서 까먹을것 까먹기
+    // The paid renew draws three new fish like the free one; the 5 bucks leave the top bar (the reply carries none).
     public void RenewBucks()
     {
-        dailyAlbumQuest.sendComplete = 0;
-        dailyAlbumQuest.sendRewardValue = 0;
-     RF2UI_Control.instance().facebook_json.SetJsonData ( 6021, true,  OnMakeDailyReturn );
+        Player.Instance().Bucks -= 5;
+        MakeDailyAlbumQuest(0);
     }
 
     /// <summary>

@@ -50,6 +50,11 @@ public class MainQuestMgr : MonoBehaviour {
 		if(mQuestData.ret == 1)
 		{
 			SetLastQuestID();
+			// The daily album draws its fish around the newest normal fish (ids below 500) of the finished quests.
+			DailyAlbum.Instance.CatchMaxFishID = 1;
+			foreach (QuestData q in mQuestData.data.questList)
+				if (q.endCount > 0 && q.f_id < 500) DailyAlbum.Instance.CatchMaxFishID = Mathf.Max(DailyAlbum.Instance.CatchMaxFishID, q.f_id);
+			DailyAlbum.Instance.NormalMaxFishID = System.Linq.Enumerable.Max(GlobalData.Instance().fishObjectList2, f => f.id < 500 ? f.id : 0);
 			// The daily album opens from quest 1025 on; the login waits for this check.
 			DailyAlbum.Instance.CheckDailyAlbum(-2, 0);
 		}

@@ -179,6 +179,8 @@ public class RF2Facebook_Json : MonoBehaviour
 		public float myScore;
 		public List<TournamentPrizeData> prizeList = new List<TournamentPrizeData>();	// 7103
 		public int[] mapOpen;		// 5017
+		public int[] spendEnergy;	// 5017: the energy a cast costs, by SpendEnergyCode
+		public List<CrazyRatio> crazyRatio;	// 5017: the battle's guard (crazy) rows, by lowest fish id
 	}
 
 	/// <summary>
@@ -223,7 +225,23 @@ public class RF2Facebook_Json : MonoBehaviour
 	/// </summary>
 	public void SetJsonData(int protocol, bool bloding = true, OnServerReturn callback = null)
 	{
+		if (protocol == 3003 || protocol == 3013)
+			callback = KeepFriendPoint(callback);
 		Send(protocol, MakePacket(protocol), bloding, callback != null ? callback : DefaultReturn(protocol));
+	}
+
+	/// <summary>
+	/// A gift to friends: the reply's friendship point total is kept before the window reads it.
+	/// </summary>
+	OnServerReturn KeepFriendPoint(OnServerReturn callback)
+	{
+		return w =>
+		{
+			Result_State re = JsonReader.Deserialize<Result_State>(w);
+			if (re.ret == 1 && re.data != null)
+				ApplyState(re.data);
+			callback(w);
+		};
 	}
 
 	void Send(int protocol, UnityJsonDataHeader packet, bool bloding, OnServerReturn callback)
@@ -505,6 +523,7 @@ public class RF2Facebook_Json : MonoBehaviour
 	{
 		result_Json_4008 = JsonReader.Deserialize<Result_4008>(wwwdata);
 		bEnd4008 = true;
+		MonoSingleton<IAPManager>.Instance.InitIAP();	// the in-app store, for the cash items of the store table
 	}
 
 	void OnMapList(string wwwdata)
@@ -512,6 +531,10 @@ public class RF2Facebook_Json : MonoBehaviour
 		Result_State re = JsonReader.Deserialize<Result_State>(wwwdata);
 		if (re.ret == 1 && re.data != null && re.data.mapOpen != null)
 			Array.Copy(re.data.mapOpen, Player.Instance().IsMapOpen, Mathf.Min(re.data.mapOpen.Length, Player.Instance().IsMapOpen.Length));
+		if (re.ret == 1 && re.data != null && re.data.spendEnergy != null)
+			Array.Copy(re.data.spendEnergy, RF2UI_Control.instance().spendEnergy, Mathf.Min(re.data.spendEnergy.Length, RF2UI_Control.instance().spendEnergy.Length));
+		if (re.ret == 1 && re.data != null && re.data.crazyRatio != null)
+			RF2UI_Control.instance().crazyRatioList = re.data.crazyRatio;
 	}
 
 	/// <summary>
@@ -958,6 +981,8 @@ public class RF2Facebook_Json : MonoBehaviour
 	/// </summary>
 	public void Equip_change(int kind, long index)
 	{
+		if (kind == 3)
+			Player.Instance().Inventory.EquipReelByLongIndex(index);
 		Send(RequestKind.EquipChange, new Json_Req { kind = kind, index = index }, false, null);
 	}
 
@@ -1096,8 +1121,16 @@ public class RF2Facebook_Json : MonoBehaviour
 	{
 		GotchaUI.Instance.GotchaResult(wwwdata);
 		Result_5015 re = JsonReader.Deserialize<Result_5015>(wwwdata);
-		// A full point gauge earns the bonus draw.
+		// A full point gauge earns the bonus draw, asked for once the draw's prizes have all been shown.
 		if (re.ret == 1 && re.data != null && re.data.gaPoint >= GotchaUI.GotchaGaPoint)
+			StartCoroutine(BonusGotchaAfterResult());
+	}
+
+	IEnumerator BonusGotchaAfterResult()
+	{
+		while (GotchaUI.Instance != null && GotchaUI.Instance.result.gameObject.activeSelf)
+			yield return null;
+		if (GotchaUI.Instance != null)
 			Send(RequestKind.BonusGotcha, new UnityJsonDataHeader(), true, w => GotchaUI.Instance.BonusGotchaResult(w));
 	}
 	#endregion

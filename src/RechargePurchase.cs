@@ -296,8 +296,8 @@ public class RechargePurchase : MonoBehaviour
 		// While a confirmation popup is pending, further purchase clicks are ignored.
 		if(bPopup) return;
 
-		// Bucks are deducted as soon as the confirmation popup opens, before the player answers;
-		// OnYes sends request 6017 only on "yes".
+		// The bucks are checked before the confirmation popup opens; OnYes sends request 6017 only
+		// on "yes", and its reply brings the new totals.
 		if( Player.Instance().Change_Bucks(-price) )
 		{
 			Purchase_productID = productID;

@@ -69,6 +69,8 @@ public class SelectMapControl : UIControl
 		
 		RF2UI_Control.instance().facebook_json.CheckChangeInfo();
 		RF2UI_Control.instance().facebook_json.CheckAlbumQuest();
+		EventManager.instance().CheckAllEvent();
+		EventManager.instance().CheckMarbleEvent(false);
 	}
 	
 	

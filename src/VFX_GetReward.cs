@@ -35,8 +35,16 @@ public class VFX_GetReward : MonoBehaviour
 		iTween.MoveTo(gameObject, iTween.Hash("position", target.position, "time", _Time, "easetype", _EaseType, "oncomplete", "OnMoveEnd"));
 	}
 
+	// Once a coin or bucks icon reaches the top bar, it shows the new totals that waited for it.
 	void OnMoveEnd()
 	{
+		RF2UI_Control ui = RF2UI_Control.instance();
+		if (this == ui.VFX_GetReward_Coin || this == ui.VFX_GetReward_Bucks)
+		{
+			Player player = Player.Instance();
+			player.Coins = player.GetTempCoins;
+			player.Bucks = player.GetTempBucks;
+		}
 		gameObject.SetActive(false);
 	}
 }

@@ -14,6 +14,15 @@ namespace GameServer
 		public int NextIndex = 1;
 		public long NextItem = 1;
 		public List<Account> Accounts = new List<Account>();
+		public long EventEnd;		// UTC ms the events end (0: the current week's end)
+		public long Started = Server.Now;	// UTC ms the server began (the championship's weeks count from it)
+		public long RivalWeek;		// UTC ms the league season began (its week's start; 0 none yet)
+		// The server state's reply (2080): its notices (nIndex, bodyURL, action, redirectURL, stTime, endTime); a
+		// maintenance ret instead of 1 (90 maintenance, 80 with a link, 81 login blocked) with its texts; a newer game
+		// version than the client's (0: none) and whether the update is forced.
+		public List<Dictionary<string, object>> Notices = new List<Dictionary<string, object>>();
+		public int Maintenance, Version, ForceUpdate;
+		public Dictionary<string, object> MaintenanceData;
 	}
 
 	/// <summary>One owned piece of gear or a stack: kind 0 rod, 1 line, 2 lure, 3 reel.</summary>
@@ -84,12 +93,16 @@ namespace GameServer
 		public List<AquaSlot> Aqua = new List<AquaSlot>();
 		public int AquaLimit = 4;
 		public int RivalPoint, RivalWin, RivalLose, RivalDraw, RivalRound;
+		public JObject RivalLast;		// the last season's result (7403, 7410), shown once (RivalResult 1 until then)
+		public int RivalResult;
 		public List<Battle> Battles = new List<Battle>();
 		public int TaRound, TaTime;
 		public long TaIndex;
 		public Dictionary<int, float> Tournament = new Dictionary<int, float>();	// map -> best score
 		public Dictionary<int, int> Bought = new Dictionary<int, int>();		// shop or package index -> count
 		public long Seen;			// last request time
+		public long VipEnd;			// membership bought with cash: UTC ms it ends
+		public int VipMax;			// its days (7 or 30)
 
 		public int Count(int key) => Counters.TryGetValue(key, out var v) ? v : 0;
 		public void Add(int key, int n) => Counters[key] = Count(key) + n;
@@ -113,6 +126,8 @@ namespace GameServer
 				Rod[id] = new Row { Id = id, Rank = (int)a[1], MaxLevel = (int)a[2], Coins = (int)a[4], Bucks = (int)a[5], Dur = (float)a[6], RepairMax = (float)a[10], UpgradeBase = (int)a[11] };
 			foreach (var (id, a) in Read(dir, "ItemData/Line.json"))
 				Line[id] = new Row { Id = id, Rank = (int)a[1], MaxLevel = (int)a[2], Coins = (int)a[4], Bucks = (int)a[5], Dur = (float)a[6], RepairMax = (float)a[14], UpgradeBase = (int)a[15] };
+			foreach (var (file, t) in new[] { ("RodName/EN.json", Rod), ("LineName/EN.json", Line) })	// the grade: the name table's second column
+				foreach (var (id, a) in Read(dir, file)) if (t.TryGetValue(id, out var row)) row.Grade = (int)a[1];
 			foreach (var (id, a) in Read(dir, "ItemData/Lure.json"))
 				Lure[id] = new Row { Id = id, Rank = (int)a[1], Coins = (int)a[3], Bucks = (int)a[4] };
 			foreach (var (id, a) in Read(dir, "ItemData/Item.json"))

@@ -18,7 +18,7 @@ namespace GameServer
 
 		object AquaInfo(Account a) => Ok(new
 		{
-			aquaMax = AquaMax, aquaLimit = a.AquaLimit,
+			aquaMax = a.AquaLimit, aquaLimit = AquaMax,	// the client reads aquaMax as the open slots, aquaLimit as the most there can be
 			aqua_extension_price_list = Enumerable.Range(a.AquaLimit + 1, Math.Max(0, AquaMax - a.AquaLimit)).Select(p => new { position = p, bucks = SlotPrice(p) }),
 			aqua_list = a.Aqua.OrderBy(s => s.Position).Select(SlotRow)
 		});

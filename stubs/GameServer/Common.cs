@@ -24,6 +24,7 @@ namespace GameServer
 				var g = AddGear(a, kind, t.Keys.Min(), kind == 2 ? 20 : 1);
 				a.Equip[kind] = g.Index;
 			}
+			a.Equip[3] = AddGear(a, 3, 800).Index;	// the basic reel, the skin a first start shows
 			a.Items[408] = 3;
 			a.Items[409] = 3;
 			a.Items[410] = 3;

@@ -1,6 +1,6 @@
 // The server stand-in: the events (3015-3022 gold bars, board game, roulette; 3026-3028 gold fish;
-// 3029-3031 bingo, which is not running).
-// Every event runs for the current week; catches bring its gold bars, dice, spins and gold fish.
+// 3029-3031 bingo).
+// Every event runs for the current week (or to State.EventEnd); catches bring its gold bars, dice, spins and gold fish.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +14,10 @@ namespace GameServer
 
 		static long WeekStart => new DateTimeOffset(DateTime.UtcNow.Date.AddDays(-(((int)DateTime.UtcNow.DayOfWeek + 6) % 7))).ToUnixTimeMilliseconds();
 		static long WeekEnd => WeekStart + 7L * 24 * 3600 * 1000;
+		/// <summary>The events' times: the current week unless the state sets an end (State.EventEnd); outside them a check answers 2 (over).</summary>
+		long EventEnd => St.EventEnd != 0 ? St.EventEnd : WeekEnd;
+		long EventStart => Math.Min(WeekStart, EventEnd - 1);
+		bool EventTime => Now >= EventStart && Now <= EventEnd;
 
 		static readonly (int need, int id, int count)[] ECoinRewards = { (10, 900, 500), (30, 901, 5), (60, 1002, 10), (100, 901, 20) };
 		static readonly (int need, int id, int count, int id2, int count2)[] GoldRewards = { (1, 900, 1000, 0, 0), (3, 901, 5, 0, 0), (5, 1002, 10, 901, 5) };
@@ -31,9 +35,9 @@ namespace GameServer
 		// ---- Gold bars ----
 
 		[P(3015)]
-		object GoldBarEvent(Req r) => Ok(new
+		object GoldBarEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
-			startTime = WeekStart, endTime = WeekEnd, eventRatio = 1, myECoin = r.A.Count(ECoin), getEventCoinReward = r.A.Count(ECoinStep),
+			startTime = EventStart, endTime = EventEnd, eventRatio = 1, myECoin = r.A.Count(ECoin), getEventCoinReward = r.A.Count(ECoinStep),
 			event_header_img = "", event_body_img = "", event_type = 1,
 			event_reward_list = ECoinRewards.Select(x => new { eventCoin = x.need, rewardID = x.id, rewardCount = x.count })
 		});
@@ -41,12 +45,12 @@ namespace GameServer
 		[P(3016)]
 		object GoldBarSync(Req r) => Ok(new { myECoin = r.A.Count(ECoin), getEventCoinReward = r.A.Count(ECoinStep) });
 
-		/// <summary>The next gold bar reward (ret 2 before enough bars).</summary>
+		/// <summary>The next gold bar reward (ret 3: nothing to receive yet).</summary>
 		[P(3017)]
 		object GoldBarReward(Req r)
 		{
 			int k = r.A.Count(ECoinStep);
-			if (k >= ECoinRewards.Length || r.A.Count(ECoin) < ECoinRewards[k].need) return 2;
+			if (k >= ECoinRewards.Length || r.A.Count(ECoin) < ECoinRewards[k].need) return 3;
 			var x = ECoinRewards[k];
 			Grant(r.A, x.id, x.count);
 			r.A.Add(ECoinStep, 1);
@@ -56,9 +60,9 @@ namespace GameServer
 		// ---- Board game: dice move a piece round a board ----
 
 		[P(3018)]
-		object BoardEvent(Req r) => Ok(new
+		object BoardEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
-			startTime = WeekStart, endTime = WeekEnd, resetTime = NextDay, maxDayDice = MaxDayDice, myStep = r.A.Count(Step), finishCount = r.A.Count(Finish),
+			startTime = EventStart, endTime = EventEnd, resetTime = NextDay, maxDayDice = MaxDayDice, myStep = r.A.Count(Step), finishCount = r.A.Count(Finish),
 			myDice = r.A.Count(Dice), dayGetDice = r.A.Count(Daily(DayDice)), event_header_img = "", event_body_img = "",
 			step_reward_list = Enumerable.Range(1, BoardSize).Select(s => new { dStep = s, rewardID = s % 5 == 0 ? 901 : 900, rewardCount = s % 5 == 0 ? 2 : 100 }),
 			finish_reward_list = Enumerable.Range(1, 5).Select(f => new { finishCount = f, rewardID = 1002, rewardCount = 5 * f })
@@ -86,22 +90,22 @@ namespace GameServer
 		// ---- Roulette ----
 
 		[P(3020)]
-		object RouletteEvent(Req r) => Ok(new
+		object RouletteEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
-			startTime = WeekStart, endTime = WeekEnd, resetTime = NextDay, maxDayRoulette = MaxDayDice, finishCount = r.A.Count(SpinFinish), myCount = r.A.Count(Spin),
+			startTime = EventStart, endTime = EventEnd, resetTime = NextDay, maxDayRoulette = MaxDayDice, finishCount = r.A.Count(SpinFinish), myCount = r.A.Count(Spin),
 			dayGetCount = r.A.Count(Daily(DaySpin)), event_header_img = "", event_body_img = "",
 			roulette_reward_list = RoulettePoints.Select((p, i) => new { dStep = i, rewardID = 1002, rewardCount = p }),
 			finish_reward_list = Enumerable.Range(1, 5).Select(f => new { finishCount = f * 10, rewardID = 901, rewardCount = 5 })
 		});
 
-		/// <summary>Spins (ret 3: no spins left): the slot it stops on.</summary>
+		/// <summary>Spins (ret 3: no spins left): the slot it stops on (from 1).</summary>
 		[P(3021)]
 		object SpinRoulette(Req r)
 		{
 			if (r.A.Count(Spin) <= 0) return 3;
 			int slot = rnd.Next(RoulettePoints.Length);
 			r.A.Counters[Daily(SpinFinish + 1)] = slot + 1;
-			return Ok(new { point = slot });
+			return Ok(new { point = slot + 1 });
 		}
 
 		/// <summary>Takes the spin's reward (the slot the last spin gave).</summary>
@@ -121,9 +125,9 @@ namespace GameServer
 		// ---- Gold fish ----
 
 		[P(3026)]
-		object GoldFishEvent(Req r) => Ok(new
+		object GoldFishEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
-			startTime = WeekStart, endTime = WeekEnd, F801 = r.A.Count(Gold + 801), F802 = r.A.Count(Gold + 802), myGoldFish = r.A.Count(Gold),
+			startTime = EventStart, endTime = EventEnd, F801 = r.A.Count(Gold + 801), F802 = r.A.Count(Gold + 802), myGoldFish = r.A.Count(Gold),
 			getEventReward = r.A.Count(GoldStep), event_body_img = "",
 			event_reward_list = GoldRewards.Select(x => new { goldFish = x.need, rewardID = x.id, rewardCount = x.count, rewardID2 = x.id2, rewardCount2 = x.count2 })
 		});
@@ -131,12 +135,12 @@ namespace GameServer
 		[P(3027)]
 		object GoldFishSync(Req r) => Ok(new { myGoldFish = r.A.Count(Gold), getEventReward = r.A.Count(GoldStep) });
 
-		/// <summary>The next gold fish reward (ret 2 before enough gold fish).</summary>
+		/// <summary>The next gold fish reward (ret 3: nothing to receive yet).</summary>
 		[P(3028)]
 		object GoldFishReward(Req r)
 		{
 			int k = r.A.Count(GoldStep);
-			if (k >= GoldRewards.Length || r.A.Count(Gold) < GoldRewards[k].need) return 2;
+			if (k >= GoldRewards.Length || r.A.Count(Gold) < GoldRewards[k].need) return 3;
 			var x = GoldRewards[k];
 			Grant(r.A, x.id, x.count);
 			if (x.id2 != 0) Grant(r.A, x.id2, x.count2);
@@ -144,8 +148,56 @@ namespace GameServer
 			return Ok(new { myGoldFish = r.A.Count(Gold), getEventReward = r.A.Count(GoldStep), rewardID = x.id, rewardCount = x.count, rewardID2 = x.id2, rewardCount2 = x.count2 });
 		}
 
-		/// <summary>The bingo event (board, reward, ticket from a catch): none runs (ret 2, event over).</summary>
-		[P(3029, 3030, 3031)]
-		object Bingo(Req r) => 2;
+		// ---- Bingo: tickets from catches are handed in on two 5x5 boards; the last row and column are lines ----
+
+		const int Ticket = 330, BingoDone = 340;
+
+		object Tickets(Account a) => Enumerable.Range(1, 7).Select(t => a.Count(Ticket + t)).ToList();
+
+		/// <summary>Square q (1 to 50): a line (the last column or row) or a hand-in of 1 (board 1) or 2 (board 2) tickets.</summary>
+		static (int type, int ticket, int need) Square(int q) => (q - 1) % 25 % 5 == 4 || (q - 1) % 25 >= 20 ? (2, 0, 0) : (1, 1 + (q - 1) % 25 % 7, 1 + (q - 1) / 25);
+
+		[P(3029)]
+		object BingoEvent(Req r) => !EventTime ? 2 : Ok(new
+		{
+			startTime = EventStart, endTime = EventEnd, event_header_img = "", event_body_img = "",
+			ticket_ratio = Enumerable.Range(0, 5).Select(_ => Enumerable.Range(1, 7).ToDictionary(t => "Ticket" + t, t => 5)),
+			myTicket = Tickets(r.A),
+			quest_list = Enumerable.Range(1, 50).Select(q => new
+			{
+				questNumber = q, questType = Square(q).type, rewardID = Square(q).type == 2 ? 901 : 900, rewardCount = Square(q).type == 2 ? 5 : 100,
+				isDone = r.A.Count(BingoDone + q) > 0 ? 1 : 0,
+				goal_list = Square(q).type == 1 ? new[] { new { TicketNum = Square(q).ticket, TicketCount = r.A.Count(Ticket + Square(q).ticket), GoalTicketCount = Square(q).need } } : null
+			})
+		});
+
+		/// <summary>Claims a square: its tickets are handed in (a line needs its squares done) and the reward goes to the inbox;
+		/// ret 3 once every square is done, 0 refused.</summary>
+		[P(3030)]
+		object BingoReward(Req r)
+		{
+			var a = r.A;
+			int q = r.I("questNumber");
+			if (!EventTime) return 2;
+			if (q < 1 || q > 50 || a.Count(BingoDone + q) > 0) return 0;
+			var (type, ticket, need) = Square(q);
+			int slot = (q - 1) % 25, first = q - slot;
+			var cells = type == 1 ? new List<int>() : Enumerable.Range(0, 25).Where(c => c != slot && (slot % 5 == 4 && c / 5 == slot / 5 || slot >= 20 && c % 5 == slot % 5)).ToList();
+			if (type == 1 ? a.Count(Ticket + ticket) < need : cells.Any(c => a.Count(BingoDone + first + c) == 0)) return 0;
+			if (type == 1) a.Add(Ticket + ticket, -need);
+			a.Counters[BingoDone + q] = 1;
+			SendMail(a, 1, type == 2 ? 901 : 900, type == 2 ? 5 : 100);
+			return new { ret = Enumerable.Range(1, 50).All(x => a.Count(BingoDone + x) > 0) ? 3 : 1, data = new { questNumber = q, myTicket = Tickets(r.A) } };
+		}
+
+		/// <summary>The ticket a caught fish carried.</summary>
+		[P(3031)]
+		object BingoTicket(Req r)
+		{
+			int t = r.I("ticketNum");
+			if (!EventTime) return 2;
+			if (t >= 1 && t <= 7) r.A.Add(Ticket + t, 1);
+			return Ok(new { myTicket = Tickets(r.A) });
+		}
 	}
 }

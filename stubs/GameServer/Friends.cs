@@ -11,13 +11,13 @@ namespace GameServer
 
 		object FriendRow(Account me, Account u) => new
 		{
-			username = u.NickName, userLv = u.Level, totalExp = u.TotalExp, message = u.Message, fuserid = u.Key, userIndex = u.Index,
+			username = u.NickName, userLv = u.Level, totalExp = u.TotalExp, message = u.Message, fuserid = u.Index.ToString(), userIndex = u.Index,
 			lastPacketTime = u.Seen, so_userid = u.Key, soType = u.SocialType, sendtime = me.GiftSent.TryGetValue(u.Index, out var d) ? d : 0,
 			requestFriend = u.Requests.Contains(me.Index), profileURL = u.ProfileURL, fuserIndex = u.Index, questID = u.QuestDone.Count == 0 ? 1000 : u.QuestDone.Max(),
 			myBIndex = 0L, otherBIndex = 0L, withBIndex = 0L, otherDelTime = 0L
 		};
 
-		object FriendList(Account me, IEnumerable<Account> users) => new { ret = 1, GetData = users.Where(u => u != null && u != me).Select(u => FriendRow(me, u)) };
+		object FriendList(Account me, IEnumerable<Account> users) => new { ret = 1, GetData = users.Where(u => u != null).Select(u => FriendRow(me, u)) };
 
 		/// <summary>An invitation sent through the platform: 5 energy for it.</summary>
 		[P(3000)]
@@ -37,8 +37,9 @@ namespace GameServer
 			return FriendList(r.A, St.Accounts.Where(u => ids.Contains(u.Key)));
 		}
 
+		/// <summary>The game friends, the player's own row first (the window shows it apart and counts the others).</summary>
 		[P(3002)]
-		object GameFriends(Req r) => FriendList(r.A, r.A.Friends.Select(Other));
+		object GameFriends(Req r) => FriendList(r.A, r.A.Friends.Select(Other).Prepend(r.A));
 
 		/// <summary>A friendship gift to a friend (ret 2: already sent today): both get points.</summary>
 		[P(3003)]
@@ -67,7 +68,7 @@ namespace GameServer
 			int before = r.A.FPoint, sentBefore = r.A.Count(Daily(71));
 			foreach (var u in r.A.Friends.Select(Other).Where(u => u != null && !(r.A.GiftSent.TryGetValue(u.Index, out var d) && d == Today)))
 				Gift(r.A, u);
-			return Ok(new { fPoint = r.A.FPoint - before, sendCount = r.A.Count(Daily(71)) - sentBefore, fPointNow = r.A.FPoint, sendCountNow = r.A.Count(Daily(71)) });
+			return Ok(new { fPoint = r.A.FPoint, sendCount = 0, fPointNow = r.A.FPoint - before, sendCountNow = r.A.Count(Daily(71)) - sentBefore });
 		}
 
 		/// <summary>Friends invited through the platform (none are kept).</summary>

@@ -84,7 +84,7 @@ namespace GameServer
 			foreach (var g in list)
 			{
 				var row = Data.Gear(g.Kind, g.Id);
-				if (row != null && row.Dur > 0) price += (int)Math.Ceiling(row.RepairMax * (Math.Ceiling(row.Dur - g.Dur) / row.Dur));
+				if (row != null && row.Dur > 0) price += (int)MathF.Ceiling(row.RepairMax * (MathF.Ceiling(row.Dur - g.Dur) / row.Dur));
 			}
 			if (r.I("mode") == 2) price = 0;
 			if (!Pay(r.A, price, 0)) return 3;
@@ -93,8 +93,8 @@ namespace GameServer
 		}
 
 		/// <summary>Upgrades a rod (kind 0) or line (1) one level, as the game does: the spare pieces of the
-		/// level (2, 4, 6...) and the upgrade price times them in coins. Mode 2 (the tutorial) is free;
-		/// ret 3 short of coins, 4 at the top level.</summary>
+		/// level (2, 4, 6...) and the upgrade price times them in coins, for the rings the screen shows
+		/// ((level + 1) * (10 + 5 * grade)). Mode 2 (the tutorial) is free; ret 3 short of coins, 4 at the top level.</summary>
 		[P(5003)]
 		object EquipUpgrade(Req r)
 		{
@@ -106,6 +106,7 @@ namespace GameServer
 			int pieces = (g.Level + 1) * 2, price = r.I("mode") == 2 ? 0 : row.UpgradeBase * pieces;
 			if (!Pay(r.A, price, 0)) return 3;
 			g.Count = Math.Max(0, g.Count - pieces);
+			r.A.Token += (g.Level + 1) * (10 + 5 * row.Grade);
 			g.Level++;
 			return Ok(new { SC = r.A.Coins, token = r.A.Token });
 		}
@@ -171,7 +172,7 @@ namespace GameServer
 				int e = Short(coins, bucks);
 				if (e != 0) return e;
 				Pay(a, coins, bucks);
-				getCount = k == 2 ? count : 1;
+				getCount = k == 2 ? 50 * count : 1;	// lures come by 50, as the shop shows
 				var g = AddGear(a, k, id, getCount);
 				(getId, getIndex) = (g.Id, g.Index);
 			}
@@ -179,7 +180,7 @@ namespace GameServer
 			return Ok(new { SC = a.Coins, bucks = a.Bucks, energy = a.Energy, energyTime = a.EnergyTime, getID = getId, getIndex, getCount });
 		}
 
-		/// <summary>Sells gear (type 0 rod, 1 line, 2 lures by the count) for half its coin price.</summary>
+		/// <summary>Sells gear (type 0 rod, 1 line, 2 lures by the count) for half its coin price (lures: per 50).</summary>
 		[P(5020)]
 		object SellGear(Req r)
 		{
@@ -191,14 +192,13 @@ namespace GameServer
 			{
 				if (g.Count < n) return 2;
 				g.Count -= n;
-				r.A.Coins += row.Coins / 20 * n;
+				r.A.Coins += row.Coins / 2 * n / 50;
 			}
 			else
 			{
-				if (g.Count >= n) g.Count -= n;				// spare pieces go first
-				else if (r.A.Equip[type] == g.Index) return 2;	// the equipped piece is not sold
-				else r.A.Gear.Remove(g);
-				r.A.Coins += row.Coins / 2 * n * (g.Level + 1);
+				if (r.A.Equip[type] == g.Index) return 2;	// the equipped piece is not sold
+				r.A.Gear.Remove(g);						// the rod or line goes with its pieces, as the game drops it
+				r.A.Coins += row.Coins / 2 * (g.Level + 1);
 			}
 			return Ok(new { rCount = g.Count, SC = r.A.Coins });
 		}
@@ -252,9 +252,9 @@ namespace GameServer
 		[P(6013)]
 		object ItemAmounts(Req r) => new { ret = 1, itemIndex = 408, itemAmounts = Enumerable.Range(408, 13).Select(r.A.Item) };
 
-		/// <summary>Membership (none: it is bought with cash only).</summary>
+		/// <summary>Membership (bought with cash only, 8001).</summary>
 		[P(6014)]
-		object Membership(Req r) => new { ret = 1, isMember = 0, memberEndTime = 0L, memberFreeEndTime = 0L };
+		object Membership(Req r) => new { ret = 1, isMember = r.A.VipEnd > Now ? 1 : 0, memberEndTime = r.A.VipEnd, memberFreeEndTime = 0L };
 
 		/// <summary>The player's totals, energy and ranks (Result_6023).</summary>
 		object UserTotals(Account a) => new
@@ -276,21 +276,22 @@ namespace GameServer
 
 		static readonly (int id, int tab, string name, int pay, int get)[] Products =
 		{
-			(1, 1, "Bucks 50", 1, 50), (2, 1, "Bucks 110", 2, 110), (3, 1, "Bucks 300", 5, 300), (4, 1, "Bucks 650", 10, 650),
-			(5, 1, "Membership 30", 10, 30), (6, 1, "Membership 7", 3, 7),
+			(1, 1, "Bucks 50", 1, 50), (2, 1, "Bucks 110", 2, 110), (3, 1, "Bucks 300", 5, 300), (4, 1, "Bucks 650", 10, 650), (5, 1, "Bucks 1400", 20, 1400),
+			(6, 10, "Membership 30", 20, 30), (7, 10, "Membership 7", 5, 7),
 			(8, 2, "Coins 10000", 10, 10000), (9, 2, "Coins 20000", 20, 20000), (10, 2, "Coins 50000", 45, 50000), (11, 2, "Coins 70000", 60, 70000), (12, 2, "Coins 100000", 80, 100000),
 			(13, 3, "Energy 50", 10, 50),
 		};
 		const int EnergyBuyMax = 5;
 
-		/// <summary>The bucks store: bucks for cash (tab 1), coins (tab 2) and energy (tab 3) for bucks.</summary>
+		/// <summary>The bucks store: bucks (tab 1) and memberships (tab 10) for cash, coins (tab 2) and energy (tab 3) for bucks.
+		/// paySortID -1 cash, 1 bucks; getSortID 0 coins, 1 bucks, 7 energy.</summary>
 		[P(6015)]
 		object StoreList(Req r) => Ok(new
 		{
 			bucksStoreList = Products.Select((p, i) => new
 			{
-				productID = p.id, tabID = p.tab, productName = p.name, orderNum = i, subFrameSize = 0, iconID = p.id, paySortID = p.tab == 1 ? 0 : 1,
-				payAmount = p.pay, eventPayAmount = p.pay, getSortID = p.tab, getAmount = p.get, bonusAmount = 0, eventAmount = 0, hit = 0, bonusPercent = 0, eventPercent = 0
+				productID = p.id, tabID = p.tab, productName = p.name, orderNum = i, subFrameSize = 0, iconID = p.id, paySortID = p.tab == 1 || p.tab == 10 ? -1 : 1,
+				payAmount = p.pay, eventPayAmount = p.pay, getSortID = p.tab == 2 ? 0 : p.tab == 3 ? 7 : 1, getAmount = p.get, bonusAmount = 0, eventAmount = 0, hit = 0, bonusPercent = 0, eventPercent = 0
 			}),
 			storeVer = 1, eventFlag = 0, energyBuyCount = r.A.Count(Daily(50)), energyBuyCountMax = EnergyBuyMax
 		});
@@ -301,7 +302,7 @@ namespace GameServer
 		{
 			var a = r.A;
 			var p = Products.FirstOrDefault(x => x.id == r.I("productID"));
-			if (p.id == 0 || p.tab == 1) return -1;
+			if (p.tab != 2 && p.tab != 3) return -1;
 			if (p.tab == 3 && a.Count(Daily(50)) >= EnergyBuyMax) return 2;
 			if (!Pay(a, 0, p.pay)) return 2;
 			if (p.tab == 2) a.Coins += p.get;
@@ -386,16 +387,21 @@ namespace GameServer
 			return Ok(new { myCoin = r.A.Token, myBuyCount = r.A.Count(Daily(60 + i)), equipPrice = price, equipIndex = g.Index, equipCount = g.Count, equipLv = g.Level });
 		}
 
-		/// <summary>The maps opened apart from the main quest.</summary>
+		/// <summary>The maps opened apart from the main quest, the energy a cast costs by spend code
+		/// (1 odd map, 2 even map; the tournament, rival and time attack pay on entry), and the battle's guard
+		/// rows from the lowest fish id: seconds before a guard (plus up to the random part), % of 2 and 3 combos.</summary>
 		[P(5017)]
-		object MapList(Req r) => Ok(new { mapOpen = Enumerable.Range(0, 16).Select(i => r.A.Count(7000 + i) > 0 ? 1 : 0) });
+		object MapList(Req r) => Ok(new { mapOpen = Enumerable.Range(0, 16).Select(i => r.A.Count(7000 + i) > 0 ? 1 : 0), spendEnergy = new[] { 0, CastEnergy, CastEnergy, 0, 0 },
+			crazyRatio = new[] { new { fGrade = 0, crazyTime = 6, crazyRandomTime = 4, crazy2Ratio = 20, crazy3Ratio = 5 }, new { fGrade = 501, crazyTime = 4, crazyRandomTime = 3, crazy2Ratio = 30, crazy3Ratio = 15 } } });
+
+		const int CastEnergy = 1;
 
 		[P(5021)]
 		object Ratio(Req r) => Ok(new { ratio = 100 });
 
 		// ---- Gacha ----
 
-		const int NormalPrice = 1000, SpecialPrice = 30, NormalRing = 10, SpecialRing = 30, PresentPrice = 100;
+		const int NormalPrice = 10, SpecialPrice = 30, NormalRing = 10, SpecialRing = 30, PresentPrice = 100;
 		const long NormalFree = 4 * 3600 * 1000L, SpecialFree = 24 * 3600 * 1000L;
 
 		[P(5016)]
@@ -405,8 +411,8 @@ namespace GameServer
 			a_type1 = 3, a_type2 = 5, n_type1 = 1, n_type2 = 3, list_on = 1
 		});
 
-		/// <summary>A gacha pull (shopindex = the kind): normal in coins (10 pulls for 1004001), special
-		/// in bucks (5 pulls for 1004103), friend points, or tokens; free once per period. ret 2 when short.</summary>
+		/// <summary>A gacha pull (shopindex = the kind): normal (10 pulls for 1004001) and special (5 pulls
+		/// for 1004103) in bucks, as the client checks and asks, friend points, or tokens; free once per period. ret 2 when short.</summary>
 		[P(5015, 5022)]
 		object Gacha(Req r)
 		{
@@ -425,7 +431,7 @@ namespace GameServer
 			{
 				bool paid = shop switch
 				{
-					1004100 or 1004001 => Pay(a, NormalPrice * pulls, 0),
+					1004100 or 1004001 => Pay(a, 0, NormalPrice * pulls),
 					1004102 or 1004103 => Pay(a, 0, SpecialPrice * pulls),
 					1004004 => a.FPoint >= PresentPrice && (a.FPoint -= PresentPrice) >= 0,
 					1004104 => a.Token >= NormalRing && (a.Token -= NormalRing) >= 0,

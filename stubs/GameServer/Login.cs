@@ -12,7 +12,7 @@ namespace GameServer
 		{
 			userindex = a.Index, nickName = a.NickName, userLv = a.Level, userExp = a.Exp, nextExp = a.NextExp, totalExp = a.TotalExp,
 			message = a.Message, SC = a.Coins, energy = a.Energy, energyTime = a.EnergyTime, gauge = a.Gauge, coin = a.Bucks, fPoint = a.FPoint,
-			token = a.Token, vipUse = 0, vipEndTime = 0L, vipFreeEndTime = 0L, remainDay = 0, vipMax = 0, nickChangeAble = a.TempNick ? 1 : 0,
+			token = a.Token, vipUse = a.VipEnd > Now ? 1 : 0, vipEndTime = a.VipEnd, vipFreeEndTime = 0L, remainDay = VipDays(a), vipMax = a.VipMax, nickChangeAble = a.TempNick ? 1 : 0,
 			aos = 1, ios = 1, profileShowFlag = a.ProfileShow, chargeCount = a.ChargeCount
 		});
 
@@ -167,10 +167,11 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>Server state: open (ret 1; 80, 81, 90 would be maintenance), the game version of the
-		/// client (so no update), no ads, no notices.</summary>
+		/// <summary>Server state: open (ret 1) or the state's maintenance ret (80, 81, 90) with its texts; the
+		/// client's game version unless the state has a newer one; no ads; the state's notices.</summary>
 		[P(2080, NoAccount = true)]
-		object ServerState(Req r) => new { ret = 1, adStatus = 0, adTime = 0, version = Math.Min(r.I("gamever"), 100), forceUpdate = 0, notice = new object[0], data = new { serverIP = "127.0.0.1", message = "", sStatus = 0 } };
+		object ServerState(Req r) => St.Maintenance != 0 ? new { ret = St.Maintenance, data = St.MaintenanceData } : new { ret = 1, adStatus = 0, adTime = 0,
+			version = St.Version != 0 ? St.Version : Math.Min(r.I("gamever"), 100), forceUpdate = St.ForceUpdate, notice = St.Notices, data = new { serverIP = "127.0.0.1", message = "", sStatus = 0 } };
 
 		/// <summary>No downloadable assets.</summary>
 		[P(2081, NoAccount = true)]
@@ -206,11 +207,12 @@ namespace GameServer
 		object MailList(Req r)
 		{
 			r.A.Mails.RemoveAll(m => m.ExpTime < Now);
+			var mails = r.A.Mails.Where(m => m.Type != GiftType).ToList();	// friends' gifts are listed by 3005
 			return new
 			{
 				ret = 1,
-				mailCount = r.A.Mails.Count,
-				mailList = r.A.Mails.Select(m => new { mailIndex = m.Index, messageType = m.Type, rewardItemType = m.RewardId, rewardItemAmount = m.Amount, expTime = m.ExpTime, sender = m.From })
+				mailCount = mails.Count,
+				mailList = mails.Select(m => new { mailIndex = m.Index, messageType = m.Type, rewardItemType = m.RewardId, rewardItemAmount = m.Amount, expTime = m.ExpTime, sender = m.From })
 			};
 		}
 

@@ -1,22 +1,65 @@
 // The server stand-in: cash purchases and packages (8001-8008). No payment is taken here: a cash
-// purchase needs a store receipt, which only the store could give, and the store stand-in gives
-// none, so each one is refused (ret 0). The package lists are answered.
+// purchase is credited only with a receipt in the store stand-in's form (which it issues only when a
+// test's own call lets a purchase succeed); an empty or other receipt is refused (ret 0). The package
+// lists are answered.
+using System;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
 	public partial class Server
 	{
-		/// <summary>Bucks, memberships and packages bought with cash (8001 one store, 8002 another,
-		/// 8004 the special package, 8005-8007 the package shop): refused, no receipt can be checked.</summary>
-		[P(8001, 8002, 8004, 8005, 8006, 8007)]
-		object CashPurchase(Req r) => new { ret = 0, message = "no payment is taken: the receipt cannot be checked" };
+		/// <summary>A store receipt in the store stand-in's form: Google Play purchase data for the product charged, whose order
+		/// id is "TEST." and the transaction that the signature field carries.</summary>
+		static bool StoreReceipt(Req r)
+		{
+			try
+			{
+				var data = JObject.Parse(r.S("receiptdata"));
+				return Guid.TryParse(r.S("signdata"), out _) && (string)data["orderId"] == "TEST." + r.S("signdata") && (string)data["productId"] == r.S("chargeCode");
+			}
+			catch (Newtonsoft.Json.JsonException) { return false; }
+		}
 
-		/// <summary>The day's special package offer (its picture is a local name, not a download).</summary>
+		/// <summary>Bucks or a membership bought with cash (8001; the store list's product): the bucks, or the days of
+		/// membership added on.</summary>
+		[P(8001)]
+		object CashPurchase(Req r)
+		{
+			var a = r.A;
+			var p = Products.FirstOrDefault(x => x.id == r.I("productID"));
+			if (!StoreReceipt(r) || p.tab != 1 && p.tab != 10) return 0;
+			if (p.tab == 1) { a.Bucks += p.get; a.ChargeCount++; }
+			else { a.VipEnd = Math.Max(a.VipEnd, Now) + p.get * 86400000L; a.VipMax = p.get; }
+			return Ok(new { bucks = a.Bucks, isMember = a.VipEnd > Now ? 1 : 0, memberEndTime = a.VipEnd, memberFreeEndTime = 0L, remainDay = VipDays(a), vipMax = a.VipMax });
+		}
+
+		static int VipDays(Account a) => a.VipEnd > Now ? (int)Math.Ceiling((a.VipEnd - Now) / 86400000.0) : 0;
+
+		/// <summary>A special or package shop pack bought with cash (8004): the package's gear and bucks.</summary>
+		[P(8004)]
+		object PackagePurchase(Req r)
+		{
+			var a = r.A;
+			var p = Packages().FirstOrDefault(x => x.id == r.I("productID"));
+			if (!StoreReceipt(r) || p.id == 0) return 0;
+			a.Bucks += p.bucks;
+			a.Add(8800 + p.id, 1);
+			var rod = AddGear(a, 0, p.rod);
+			var line = AddGear(a, 1, p.line);
+			return Ok(new { bucks = a.Bucks, add_bucks = p.bucks, coin = a.Coins, add_coin = 0, energy = a.Energy, add_energy = 0,
+				rodID = p.rod, rodIndex = rod.Index, rodCount = 1, lineID = p.line, lineIndex = line.Index, lineCount = 1 });
+		}
+
+		/// <summary>A package's picture: an address elsewhere, which the engine stand-in answers with a blank picture.</summary>
+		static string PackagePicture(int id) => "https://pictures.example.com/package/" + id + ".png";
+
+		/// <summary>The day's special package offer: the first package.</summary>
 		[P(8003)]
-		object SpecialPackage(Req r) => Ok(new { pIndex = 1, price = 33000, URL = "" });
+		object SpecialPackage(Req r) => Ok(new { pIndex = 1, price = 33000, URL = PackagePicture(1) });
 
-		/// <summary>The package shop: level packages whose contents are gear and bucks.</summary>
+		/// <summary>The package shop of the type asked (1 item, 2 gear, 3 level packs): packages whose contents are gear and bucks.</summary>
 		[P(8008)]
 		object PackageShop(Req r)
 		{
@@ -24,7 +67,7 @@ namespace GameServer
 			return Ok(new
 			{
 				resetTime = NextDay,
-				package_list = packs.Select(p => new { pIndex = p.id, pType = 1, pURL = "", price = 1100 * p.id, useLv = 5 * (p.id - 1) + 1, maxCount = 1, buyCount = r.A.Count(8800 + p.id) }),
+				package_list = packs.Select(p => new { pIndex = p.id, pType = r.I("type"), pURL = PackagePicture(p.id), price = r.I("type") == 2 ? 33000 : 11000, useLv = 5 * (p.id - 1) + 1, maxCount = 1, buyCount = r.A.Count(8800 + p.id) }),
 				pItemList = packs.SelectMany(p => new[] { new { pIndex = p.id, pID = p.rod, pCount = 1 }, new { pIndex = p.id, pID = p.line, pCount = 1 }, new { pIndex = p.id, pID = 901, pCount = p.bucks } }),
 				buyList = packs.Select(p => new { pIndex = p.id, buyCount = r.A.Count(8800 + p.id) })
 			});

@@ -75,8 +75,8 @@ namespace GameServer
 
 		/// <summary>The day's missions 20000-20007 (reward type and amount, the goal), as the data file
 		/// Data/DailyQuest/Data holds them.</summary>
-		(int type, int amount, int goal) DailyMission(int slot) =>
-			slot == 7 ? (1, 5, 7) : (slot % 2, slot % 2 == 0 ? 100 * (slot + 1) : 2, slot + 1);
+		static readonly (int type, int amount, int goal)[] DailyMissions = { (0, 100, 1), (0, 200, 3), (0, 500, 10), (0, 500, 10), (1, 2, 3), (0, 300, 3), (1, 1, 1), (1, 5, 7) };
+		(int type, int amount, int goal) DailyMission(int slot) => DailyMissions[slot];
 
 		/// <summary>The day's mission progress (1-7) and the all-missions reward.</summary>
 		[P(6012)]
@@ -170,9 +170,9 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>The album missions of the fish caught.</summary>
+		/// <summary>The album missions of every album fish (below 800): the album reads one for each.</summary>
 		[P(6010)]
-		object AlbumQuestList(Req r) => Ok(new { albumList = r.A.Caught.Keys.OrderBy(i => i).Select(f => AlbumQuestRow(r.A, f)) });
+		object AlbumQuestList(Req r) => Ok(new { albumList = Data.Fish.Keys.Where(f => f < 800).OrderBy(i => i).Select(f => AlbumQuestRow(r.A, f)) });
 
 		/// <summary>Takes a fish's album reward (id = the fish; the game shows and adds it): ret 2 before
 		/// the goal. get_count = the rewards taken for it.</summary>

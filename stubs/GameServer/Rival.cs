@@ -10,7 +10,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		const int BattleEnergy = 5, RetryBucks = 2, RivalPending = 320, LastCount = 321, LastTime = 322, TaMax = 5, TaReset = 5;
+		const int BattleEnergy = 5, RetryBucks = 50, RivalPending = 320, LastCount = 321, LastTime = 322, TaMax = 5, TaReset = 5;
 
 		/// <summary>Fish of the player's newest maps, as "id,grade,id,grade...".</summary>
 		string FishList(Account a, int n)
@@ -31,15 +31,15 @@ namespace GameServer
 		// ---- Rival battles (7405-7409) and friend battles (7412, 7413, 7402, 7414) ----
 
 		/// <summary>A battle against a player (bUserIndex; another one when none is given): energy is spent
-		/// and the fish to catch come back with the opponent's last run.</summary>
+		/// and the fish to catch come back with the opponent's last run. ret 2 no opponent, 4 short of energy.</summary>
 		[P(7405, 7412)]
 		object BattleStart(Req r)
 		{
 			var a = r.A;
 			var b = Other(r.I("bUserIndex"));
 			if (b == null || b == a) b = St.Accounts.Where(o => o != a).OrderBy(_ => rnd.Next()).FirstOrDefault();
-			if (b == null) return 3;
-			if (!SpendEnergy(a, BattleEnergy)) return 2;
+			if (b == null) return 2;
+			if (!SpendEnergy(a, BattleEnergy)) return 4;
 			var battle = new Battle { Index = St.NextItem++, Other = b.Index };
 			a.Battles.Add(battle);
 			if (a.Battles.Count > 20) a.Battles.RemoveAt(0);
@@ -72,7 +72,7 @@ namespace GameServer
 		}
 
 		/// <summary>The battle's end: more fish (or as many in less time) than the opponent's last run
-		/// wins (result 1; 0 lost, 2 draw): rival points, tokens to collect and exp.</summary>
+		/// wins (result 1; 0 lost, 2 draw): rival points (none in a friend battle), tokens to collect and exp.</summary>
 		[P(7408, 7402)]
 		object BattleEnd(Req r)
 		{
@@ -84,7 +84,7 @@ namespace GameServer
 			int count = r.I("fishCount"), time = r.I("battleTime");
 			int oc = b?.Count(LastCount) ?? 0, ot = b?.Count(LastTime) ?? 0;
 			int result = count > oc || (count == oc && count > 0 && (ot == 0 || time < ot)) ? 1 : count == oc && time == ot ? 2 : 0;
-			int point = result == 1 ? 10 : result == 2 ? 5 : 1, token = result == 1 ? 3 : result == 2 ? 1 : 0, exp = 10 + 5 * count;
+			int point = r.Comm == 7402 ? 0 : result == 1 ? 10 : result == 2 ? 5 : 1, token = result == 1 ? 3 : result == 2 ? 1 : 0, exp = 10 + 5 * count;
 			battle.Count = count;
 			battle.Time = time;
 			a.Counters[LastCount] = count;
@@ -141,9 +141,27 @@ namespace GameServer
 			};
 		}
 
+		/// <summary>A new week closes the league season: each player in it gets the reward of their rank (the reward table's
+		/// first grade), their rank, points and battles become the last season's result, and the points start again.</summary>
+		void Season()
+		{
+			if (St.RivalWeek == WeekStart) return;
+			if (St.RivalWeek != 0)
+				foreach (var (a, rank, score) in Rank(o => o.RivalPoint).Where(x => x.score > 0 || x.a.RivalRound > 0))
+				{
+					var (id, count) = rank == 1 ? (901, 10) : rank <= 5 ? (901, 5) : rank < GroupUsers ? (1002, 5) : (0, 0);
+					Grant(a, id, count);
+					a.RivalLast = JObject.FromObject(new { myRank = rank, myScore = score, rewardID = id, rewardCount = count, winCount = a.RivalWin, loseCount = a.RivalLose, drawCount = a.RivalDraw, getRivalPoint = score });
+					a.RivalResult = 1;
+					a.RivalPoint = a.RivalWin = a.RivalLose = a.RivalDraw = a.RivalRound = 0;
+				}
+			St.RivalWeek = WeekStart;
+		}
+
 		[P(7401)]
 		object RivalRanking(Req r)
 		{
+			Season();
 			var a = r.A;
 			var ranks = Rank(o => o.RivalPoint);
 			var list = ranks.Take(GroupUsers).Select(x => RivalRow(a, x.a, x.rank, x.score)).ToList();
@@ -158,17 +176,26 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>Last week's league result (none kept: the current standing).</summary>
+		/// <summary>Last season's league result, its reward paid at the close (the list: the players' last ranks); seen once.</summary>
 		[P(7403)]
 		object RivalResult(Req r)
 		{
-			var ranks = Rank(o => o.RivalPoint);
-			int my = ranks.First(x => x.a == r.A).rank;
-			return Ok(new { list = ranks.Take(GroupUsers).Select(x => RivalRow(r.A, x.a, x.rank, x.score)), myRank = my, myScore = r.A.RivalPoint, rivalGroup = 1, myTotalRank = my, newRivalGroup = 1, rewardID = 0, rewardCount = 0, lastLeague = 0 });
+			Season();
+			var l = r.A.RivalLast ?? new JObject { ["myRank"] = 0, ["myScore"] = 0, ["rewardID"] = 0, ["rewardCount"] = 0 };
+			r.A.RivalResult = 0;
+			var list = St.Accounts.Where(o => o.RivalLast != null).OrderBy(o => (int)o.RivalLast["myRank"]).Select(o => RivalRow(r.A, o, (int)o.RivalLast["myRank"], (int)o.RivalLast["myScore"]));
+			return Ok(new { list, myRank = l["myRank"], myScore = l["myScore"], rivalGroup = 1, myTotalRank = l["myRank"], newRivalGroup = 1, rewardID = l["rewardID"], rewardCount = l["rewardCount"], lastLeague = 0 });
 		}
 
+		/// <summary>The battles of last season (the current one before any closed).</summary>
 		[P(7410)]
-		object LastBattle(Req r) => Ok(new { my_info = new { winCount = r.A.RivalWin, loseCount = r.A.RivalLose, drawCount = r.A.RivalDraw, getToken = r.A.Count(RivalPending), getRivalPoint = r.A.RivalPoint } });
+		object LastBattle(Req r)
+		{
+			Season();
+			var l = r.A.RivalLast;
+			return Ok(new { my_info = l != null ? new { winCount = (int)l["winCount"], loseCount = (int)l["loseCount"], drawCount = (int)l["drawCount"], getToken = r.A.Count(RivalPending), getRivalPoint = (int)l["getRivalPoint"] }
+				: new { winCount = r.A.RivalWin, loseCount = r.A.RivalLose, drawCount = r.A.RivalDraw, getToken = r.A.Count(RivalPending), getRivalPoint = r.A.RivalPoint } });
+		}
 
 		/// <summary>Collects the tokens the battles won.</summary>
 		[P(7411)]
@@ -182,13 +209,13 @@ namespace GameServer
 
 		// ---- Time attack (9010-9014) ----
 
-		/// <summary>A time attack run: energy and one of the day's tries are spent; the fish come back.</summary>
+		/// <summary>A time attack run: energy and one of the day's tries are spent; the fish come back. ret 3 no tries left, 4 short of energy.</summary>
 		[P(9010)]
 		object TimeAttackStart(Req r)
 		{
 			var a = r.A;
 			if (a.Count(Daily(80)) >= TaMax) return 3;
-			if (!SpendEnergy(a, BattleEnergy)) return 2;
+			if (!SpendEnergy(a, BattleEnergy)) return 4;
 			a.Add(Daily(80), 1);
 			a.TaIndex = St.NextItem++;
 			return Ok(new { fishList = FishList(a, 20), challengeCount = a.Count(Daily(80)), maxChallenge = TaMax, challengeIDX = a.TaIndex, myEnergy = a.Energy, useEnergy = BattleEnergy });
@@ -232,11 +259,11 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>The day's tries again, for bucks.</summary>
+		/// <summary>The day's tries again, for bucks (ret 3 short).</summary>
 		[P(9014)]
 		object TimeAttackReset(Req r)
 		{
-			if (!Pay(r.A, 0, TaReset)) return 2;
+			if (!Pay(r.A, 0, TaReset)) return 3;
 			r.A.Counters.Remove(Daily(80));
 			return Ok(new { challengeCount = 0, maxChallenge = TaMax, myBucks = r.A.Bucks });
 		}
@@ -298,11 +325,12 @@ namespace GameServer
 		[P(4009)]
 		object ChangeInfo(Req r)
 		{
+			Season();
 			var a = r.A;
 			return Ok(new
 			{
 				SC = a.Coins, bucks = a.Bucks, energy = a.Energy, energyTime = a.EnergyTime, token = a.Token, fPoint = a.FPoint,
-				rGroup = 1, rRank = Rank(o => o.RivalPoint).First(x => x.a == a).rank, rPoint = a.RivalPoint, rResult = 0, rTimes = a.RivalRound, rEndTime = WeekEnd
+				rGroup = 1, rRank = Rank(o => o.RivalPoint).First(x => x.a == a).rank, rPoint = a.RivalPoint, rResult = a.RivalResult, rTimes = a.RivalRound, rEndTime = WeekEnd
 			});
 		}
 
@@ -312,15 +340,19 @@ namespace GameServer
 
 		object ChampRow(Account u, int rank, int score) => new
 		{
-			uIndex = rank, ranking = rank, nickName = u.NickName, country = u.Country, userLv = u.Level, userid = (long)u.Index, goldCount = 0, silverCount = 0, bronzeCount = 0,
+			uIndex = u.Index, ranking = rank, nickName = u.NickName, country = u.Country, userLv = u.Level, userid = (long)u.Index, goldCount = 0, silverCount = 0, bronzeCount = 0,
 			score, so_userid = u.Key, soType = u.SocialType, profileURL = u.ProfileURL
 		};
+
+		/// <summary>The week of the championship: weeks since the server started, from 1 (type 3, last week: none kept, the current standing).</summary>
+		int Weeks => (int)((WeekStart - St.Started + Week - 1) / Week) + 1;
+		const long Week = 7L * 24 * 3600 * 1000;
 
 		[P(7301)]
 		object ChampRanking(Req r)
 		{
 			var ranks = Rank(ChampScore);
-			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, endTime = WeekEnd, myRank = ranks.First(x => x.a == r.A).rank, myScore = ChampScore(r.A) });
+			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), times = Weeks, endTime = WeekEnd, myRank = ranks.First(x => x.a == r.A).rank, myScore = ChampScore(r.A) });
 		}
 
 		/// <summary>The hall of fame: by level and experience.</summary>

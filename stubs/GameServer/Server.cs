@@ -3,7 +3,7 @@
 // One endpoint: an HTTP POST whose JSON body holds the request's fields and the header (comm = the
 // protocol number, facebookid, userIndex...). The reply is the JSON of that protocol's Result_N,
 // "ret" 1 for success. Accounts live in memory and are saved to a JSON file after each change.
-// Plain: no anti-cheat, no payments (a cash purchase needs a store receipt, and none is given).
+// Plain: no anti-cheat, no payments (a cash purchase needs a receipt in the store stand-in's form, see Packages.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -64,11 +64,28 @@ namespace Host
 		public static void Start(string saveDir, string dataPath = null)
 		{
 			EngineHost.Reset();
+			ResetStatics();
 			EngineHost.DataPath = dataPath ?? AppContext.BaseDirectory.TrimEnd('/', '\\');
 			EngineHost.PersistentDataPath = Path.GetFullPath(saveDir);
 			SceneTable.RegisterAll();
 			SceneManager.LoadScene(FirstScene);
 			EngineHost.RunFrame();
+		}
+
+		/// <summary>A start is a new process: the game's singletons (GlobalData, SettingData, each component's
+		/// instance, MonoSingleton's) and the signed-in player start over, as the engine does in EngineHost.Reset.
+		/// Settings, tables and caches (values, strings, arrays, collections) are left as they are.</summary>
+		static void ResetStatics()
+		{
+			var types = new List<Type>(typeof(GameMain).Assembly.GetTypes());
+			types.RemoveAll(t => t.ContainsGenericParameters);
+			foreach (Type t in types.ToArray())
+				if (t.BaseType != null && t.BaseType.IsConstructedGenericType && !types.Contains(t.BaseType)) types.Add(t.BaseType);
+			foreach (Type t in types)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly && (t.IsConstructedGenericType || !(f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(System.Collections.IEnumerable).IsAssignableFrom(f.FieldType))))
+						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			Kakaogame.SDK.KGLocalPlayer.currentPlayer = null;
 		}
 	}
 
@@ -186,6 +203,7 @@ namespace Host
 			if (t != null) return t.gameObject;
 			var go = new GameObject(name);
 			go.transform.SetParent(c.transform, false);
+			go.AddComponent<BoxCollider>();	// an NGUI button takes its touches through its collider
 			return go;
 		}
 

@@ -35,8 +35,82 @@ namespace Host
 			SceneManager.RegisterScene("SceneBattle", BuildBattle);
 			// Prefabs of the absent art that the code finds by type or indexes: the blank stand-in holds the component.
 			Prefab<LoadingFade>("AB_Prefab/UI/LoadingPanel");
-			Prefab<ShopInven>("AB_Prefab/UI/ShopInven_Panel");
-			Prefab<DailyBonusEvent>("AB_Prefab/UI/DailyBonus_Panel");
+			Prefab<LoadingTip>("AB_Prefab/UI/LoadingPanel").Tip_Group[2].AddComponent<ChanpionRankItem>();	// its tips show one of last week's champions
+			// The battle's cast spot: its first child steps a highlight over five spots.
+			VFX_CastingSpotMgr spots = Add<VFX_CastingSpotMgr>("Spots", Resources.Load<GameObject>("AB_Prefab/Battle/UI_CastSpot_new").transform);
+			spots.targetArray = Array.ConvertAll(new int[5], i => Blank("Spot", spots.transform).AddComponent<VFX_CastingSpot>());
+			// The inventory's tab panels (rods, lines, lures, reels) sit on its displays.
+			ShopInven inven = Prefab<ShopInven>("AB_Prefab/UI/ShopInven_Panel");
+			Type[] tabs = { typeof(InvenRod), typeof(InvenLine), typeof(InvenLure), typeof(InvenReel) };
+			for (int i = 0; i < tabs.Length; i++) Arrays(inven.goDisplay[i].AddComponent(tabs[i]), tabs[i], inven.goDisplay[i].transform);
+			foreach (FieldInfo f in typeof(ShopInven).GetFields())	// the repair and upgrade effects tell the screen when they end
+				if (f.Name.StartsWith("VFX_"))
+				{
+					GameObject fx = Blank(f.Name, inven.transform);
+					fx.AddComponent(f.Name.EndsWith("repair") ? typeof(VFX_Repair) : typeof(VFX_Upgrade));
+					f.SetValue(inven, fx);
+				}
+			DailyBonusEvent bonus = Prefab<DailyBonusEvent>("AB_Prefab/UI/DailyBonus_Panel");	// the attendance panel is shown when asked for;
+			bonus.gameObject.AddComponent<TweenScale>().onFinished.Add(new EventDelegate(bonus, "OnFinishScale"));	// its opening scale ends by stamping the day
+			bonus.gameObject.SetActive(false);
+			Prefab<ShopItemGears>("AB_Prefab/prefabs/ShopItem/bShop_Item_gear_new");
+			Prefab<PackageShopUI>("AB_Prefab/UI/PackageShop_Popup");	// the package shop and its rows
+			Prefab<PackageShopItem>("AB_Prefab/prefabs/ShopItem/PackageShop_Item");
+			// The gacha screen, with its prize reveal (which has parts of its own).
+			GotchaUI gotcha = Prefab<GotchaUI>("AB_Prefab/UI/UI Root_prefab_Gotcha_new");
+			Object.DestroyImmediate(gotcha.result.gameObject);	// the engine's blank one, too deep to get parts
+			gotcha.result = Blank("result", gotcha.transform).AddComponent<GotchaResultUI>();
+			gotcha.result.gameObject.AddComponent<BoxCollider>();	// the reveal is touched to go on
+			Arrays(gotcha.result, typeof(GotchaResultUI), gotcha.result.transform);
+			Transform upFx = Obj("UpgradeFX", gotcha.transform).transform;	// the upgrade effects' group, shown when the screen opens
+			gotcha.result.rodUpgradeFX.transform.SetParent(upFx, false);
+			gotcha.result.lineUpgradeFX.transform.SetParent(upFx, false);
+			Prefab<GotchaListItem>("AB_Prefab/UI/Gotcha_Item_gear");	// a row of the odds list
+			foreach (string row in new[] { "FishingFriendItem", "Recommend_item", "AddRequest_item" }) Prefab<FriendID>("AB_Prefab/prefabs/" + row);
+			MailItem mail = Prefab<MailItem>("AB_Prefab/prefabs/InBox_Mail_item");
+			mail.rewardMgr.labRewardCount = Blank("labRewardCount", mail.rewardMgr.transform).AddComponent<UILabel>();
+			mail.receiveButtonMsg.name = "BTN_Receive_back_mail";	// the claim button holds the mail's index
+			mail.inboxPindex = mail.receiveButtonMsg.gameObject.AddComponent<InboxPindex>();
+			Prefab<InBox>("AB_Prefab/UI/Inbox_Panel");
+			Prefab<PlyaerInfo_Panel2>("AB_Prefab/NrUI/12_playerInfo_Panel2");
+			// The settings window: the coupon field's label, the wait block hidden, the Facebook row (text 17) that the server's flag shows, the sliders.
+			Setting_Phone_Panel setting = Prefab<Setting_Phone_Panel>("AB_Prefab/Popup2/Setting_Phone_Panel");
+			setting.couponInput.label = Add<UILabel>("Label", setting.couponInput.transform);
+			setting.goWaitBlock.SetActive(false);
+			setting.UI_FontText[17].transform.SetParent(Add<UIWidget>("FacebookRow", setting.transform).transform, false);
+			setting.Popup_Setting_Phone_Panel.SoundControl[0].onChange.Add(new EventDelegate(setting, "SettingOnValueChange_Music"));	// the volume sliders
+			setting.Popup_Setting_Phone_Panel.SoundControl[1].onChange.Add(new EventDelegate(setting, "SettingOnValueChange_SFX"));
+			Prefab<NoticeItem>("AB_Prefab/prefabs/notice_item").mNoticeTexture.gameObject.AddComponent<BoxCollider>();	// a notice: its picture takes taps
+			// The competition windows (rival league, time attack, championship) and their rows.
+			RivalPopup rival = Prefab<RivalPopup>("AB_Prefab/Popup2/RivalPopup");
+			rival.popupRoot = rival.gameObject;	// the window hides whole while its battle is prepared
+			TimeAttackPopup ta = Prefab<TimeAttackPopup>("AB_Prefab/Popup2/TimeAttackPopup");
+			ta.rankerInfo = new RankerInfo[3];	// the week's top three
+			for (int i = 0; i < 3; i++)
+			{
+				Transform p = Obj("rankerInfo" + i, ta.transform).transform;
+				ta.rankerInfo[i] = new RankerInfo { labLv = Add<UILabel>("labLv", p), labNickName = Add<UILabel>("labNickName", p), labRoundCount = Add<UILabel>("labRoundCount", p),
+					labTime = Add<UILabel>("labTime", p), infoBtn = Blank("14_Info_btn" + (i + 1), p), texProfile = Blank("texProfile", p).AddComponent<UITexture>() };
+			}
+			Prefab<ChampionShipPopup>("AB_Prefab/Popup2/ChampionShipPopup");
+			Prefab<RivalRankItem>("AB_Prefab/prefabs/RivalRankItem");
+			Prefab<RivalRewardItem>("AB_Prefab/prefabs/RivalRewardItem");
+			Prefab<TimeAttackRewardItem>("AB_Prefab/prefabs/TimeAttackRewardItem");
+			Prefab<TournamentResultItem>("AB_Prefab/prefabs/TournamentResultItem");
+			Prefab<ChanpionRankItem>("AB_Prefab/prefabs/ChampionShipItem");
+			// An aquarium slot: each state's labels sit in its group (with a fish, empty, not open).
+			AquariumItem slot = Prefab<AquariumItem>("AB_Prefab/prefabs/Aquarium_Item");
+			foreach (FieldInfo f in typeof(AquariumItem).GetFields())
+				if (f.GetValue(slot) is UILabel l) l.transform.SetParent((f.Name.StartsWith("infish") ? slot.goFront : f.Name.StartsWith("empty") ? slot.goEmpty : slot.goNotOpen).transform, false);
+			// The fish album: a row per fish from its template, the model two levels under FishPoint; the ranking popup is made when asked for.
+			FishAlbum_Panel album = Prefab<FishAlbum_Panel>("AB_Prefab/prefabs/13_FishAlbum_Panel");
+			album.mScrollView.TemplatePrefab = Prefab<AlbumItem>("AB_Prefab/prefabs/AlbumItem").gameObject;
+			Obj("Model", Obj("Pivot", album.FishPoint.transform).transform);
+			Object.DestroyImmediate(album.rankingPopupScript.gameObject);
+			Prefab<AlbumRankPopup>("AB_Prefab/Popup2/AlbumRank");
+			// The fish models (Data/FishData/Fish, prefab name 11th): the model is the prefab's first child; FishMaterial keeps its materials.
+			foreach (object row in FileIO.Instance().loadJsonDataTxt("Data/FishData/Fish").Values)
+				Blank("Model", Prefab<FishMaterial>("AB_Prefab/Fish_prefab/" + ((List<object>)row)[10]).transform);
 			// The inventory's carousel items: the model goes under the first child (a lure item drops the second).
 			foreach (string item in new[] { "ShopItemRod", "ShopItemLine", "ShopItemLure", "ShopItemReel" })
 				foreach (string child in new[] { "Model_pos", "Model_old" }) Obj(child, Resources.Load<GameObject>("AB_Prefab/prefabs/ShopItem/" + item).transform);
@@ -98,7 +172,8 @@ namespace Host
 			foreach (FieldInfo f in c.GetType().GetFields(Fields))
 			{
 				Type t = f.FieldType;
-				if (!Serialized(f) || f.GetValue(c) != null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t.Assembly != typeof(GameMain).Assembly) continue;
+				if (!Serialized(f) || f.GetValue(c) != null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t.Assembly != typeof(GameMain).Assembly
+					|| t == typeof(UIDraggablePanel2)) continue;	// a widget built with the game: each field has its own
 				Component part = Shared(t);
 				bool made = part == null;
 				if (made) part = shared[t] = Blank(f.Name, c.transform).AddComponent(t);
@@ -133,6 +208,16 @@ namespace Host
 					Component one = Shared(f.FieldType);
 					if (one != null && one != c) f.SetValue(c, one);
 				}
+		}
+
+		/// <summary>A tween on the object whose end calls the method; the object starts hidden, so the tween plays when it is shown.</summary>
+		static T Tween<T>(GameObject go, MonoBehaviour target, string method) where T : UITweener
+		{
+			T t = go.AddComponent<T>();
+			t.duration = 0.2f;
+			t.onFinished.Add(new EventDelegate(target, method));
+			go.SetActive(false);
+			return t;
 		}
 
 		/// <summary>A field the scene leaves empty: a removed component reads as null and gets no placeholder.</summary>
@@ -173,11 +258,23 @@ namespace Host
 		/// <summary>The arrays whose length the code relies on (owner type and field).</summary>
 		static readonly Dictionary<string, int> lengths = new Dictionary<string, int>
 		{
+			{ "BingoEventPopup.bingoItems", BingoEvent.BOARD_SIZE },	// a board's squares
+			{ "DailyMissionEvent.missionItem", 8 },					// the day's seven missions and the all-missions one
 			{ "Friend_Panel.UI_FontText", 31 },
+			{ "Friend_Panel.recommandListItems", 5 },				// the recommended players' slots
+			{ "InBox.UI_FontText", 15 },
+			{ "Setting_Phone_Panel.UI_FontText", 24 }, { "Setting_Phone_Panel.LangActive", 12 },	// the Setting texts; a mark per language
 			{ "iTween_Result_Fish._CoinBucksTransformTarget", 4 },	// as many as its saved positions
+			{ "iTween_Result._CoinBucksTransformTarget", 4 },
 			{ "iTween_Result_Fish._TransformTarget", 23 },
+			{ "AlbumRankPopup.rankingItem", 6 },					// the top five and the player
+			{ "Popup_Reward.UI_FontText", 4 },						// the Reward texts
 			{ "RF2UI_Control.BuffIconView_Grp", 3 },				// the reel, coin and lucky buffs
 			{ "ShopInven.Inven_Scroll_Grid", 4 },					// rods, lines, lures, reels
+			{ "PrepareWindow_New.ItemSlot", 5 },					// the consumables 408-410 and the quick items 417, 418
+			{ "MembershipPopup.labLocalize", 9 },
+			{ "ChampionShipPopup.localLabel", 11 }, { "LoadingTip.Tip_Group", 3 }, { "LoadingTip.Item_Icon", 12 },	// the championship texts; the tips: normal, item, champion
+			{ "InvenRod.labLocaliizeText", 15 }, { "InvenLine.labLocaliizeText", 16 }, { "InvenLure.labLocaliizeText", 11 },
 		};
 
 		/// <summary>
@@ -207,10 +304,11 @@ namespace Host
 			}
 		}
 
-		/// <summary>A prefab's blank stand-in holding its component, with the arrays the code indexes.</summary>
+		/// <summary>A prefab's blank stand-in holding its component, with its groups of fields and the arrays the code indexes.</summary>
 		static T Prefab<T>(string path) where T : Component
 		{
 			T c = Resources.Load<GameObject>(path).GetComponent<T>();
+			Groups(c);
 			Arrays(c, typeof(T), c.transform);
 			return c;
 		}
@@ -250,29 +348,117 @@ namespace Host
 			Obj("Meter_pos", Obj("Anchor_T", ui.Root_grp[2].transform).transform).AddComponent<VFX_MeterFlickAction>();
 			Obj("-2_BackgroundWindow", ui.Root_grp[12].transform);
 			Obj("ItemResult_Panel_Point", ui.Root_grp[12].transform);
-			ui.Root_Menu_Bottom_SelectMap = Obj("Root_Menu_Bottom_SelectMap", ui.Root_grp[4].transform);
-			Obj("Menu", ui.Root_Menu_Bottom_SelectMap.transform);
+			ui.Root_Menu_Bottom_SelectMap = Add<UIPlayTween>("Root_Menu_Bottom_SelectMap", ui.Root_grp[4].transform).gameObject;	// slides with the lobby
+			Add<EtcButton2>("EtcButton", Obj("Menu", ui.Root_Menu_Bottom_SelectMap.transform).transform);	// the side menu: settings, attendance, notices
 			ui.reel_pref_org = Children(Obj("Reels", rt).transform, "Reel_", 2);	// the reel models the inventory copies
 			ui.reel_pref_org[0].transform.parent.gameObject.SetActive(false);
+			ui.mReelData = Obj("ReelData", rt);	// the reel skins (800 + place): the second adds power
+			Add<ReelData>("Reel_0", ui.mReelData.transform);
+			ReelData silver = Add<ReelData>("Reel_1", ui.mReelData.transform);
+			silver.bucks = 20;
+			silver.powerPlus = 5;
 			Add<PlayerInfoUI>("PlayerInfo", ui.Root_grp[0].transform);
 			ui.MemberShipGrp = One(Add<MemberShipMgr>("MemberShipGrp", ui.Root_grp[0].transform));
 
 			// The managers and panels the code finds by type.
 			var managers = new List<Component>();
 			foreach (Type t in new[] { typeof(RF2UI_Popup_Control), typeof(TutorialMgr), typeof(EventManager), typeof(DailyAlbum), typeof(NoticeMgr),
-				typeof(SpecialPackageMgr), typeof(PackageShopMgr), typeof(RechargePurchase), typeof(AquariumUI) })
+				typeof(SpecialPackageMgr), typeof(PackageShopMgr), typeof(RechargePurchase), typeof(AquariumUI), typeof(GetItemUI) })
 				managers.Add(shared[t] = Blank(t.Name, rt).AddComponent(t));
+			RF2UI_Popup_Control pc = (RF2UI_Popup_Control)shared[typeof(RF2UI_Popup_Control)];
+			pc.Popup_Account = Add<AccountMgr>("Popup_Account", pc.transform).gameObject;	// the account link popup
+			TournamentRankingPopup tr = Add<TournamentRankingPopup>("Popup_TournementRanking_Panel", pc.transform);	// the tournament ranking and its rows
+			pc.Popup_TournementRanking_Panel.Root = tr.gameObject;
+			(tr.mScrollView = Add<UIDraggablePanel2>("mScrollView", tr.transform)).TemplatePrefab = Prefab<TournamentRakingItem>("AB_Prefab/prefabs/TournamentRakingItem").gameObject;
 			Parts(ui);
 			foreach (Component m in managers) Parts(m);
 			Link();
+			foreach (PrepareItem slot in ui.Prepare_grp.m_PrepareWindow.ItemSlot) slot.prepareWindow = ui.Prepare_grp.m_PrepareWindow;	// the item slots are the prepare window's
+			((GetItemUI)shared[typeof(GetItemUI)]).result.gameObject.AddComponent<BoxCollider>();	// the got-item window takes taps (it starts closed)
 			// Screens that live in a group, which init() hides once everything has woken: prepare and the battle result.
 			shared[typeof(Ready_Prepare)].transform.SetParent(ui.Root_grp[8].transform, false);
 			shared[typeof(ResultFPandPT)].transform.SetParent(ui.Root_grp[12].transform, false);
+			WinGrp board = ui.rival_Manager.rivalBattleWinLose.win_grp;	// the rival win/lose board: each side's labels
+			foreach (string side in new[] { "myInfo", "otherInfo" })
+			{
+				Transform p = Obj(side, board.Root.transform.parent).transform;
+				typeof(WinGrp).GetField(side).SetValue(board, new UserInfo { labLevel = Add<UILabel>("labLevel", p), labNickName = Add<UILabel>("labNickName", p),
+					picture = Add<UITexture>("picture", p), labGetPoint = Add<UILabel>("labGetPoint", p), labGetGotchaPoint = Add<UILabel>("labGetGotchaPoint", p) });
+			}
+			// The board plays as its prefab wires it, each tween's end calling the next step: it scales in, lights a lamp per
+			// fish on each side, opens each side's round text, moves the boards, then spreads the win wings or shows the lose or
+			// draw text (in the lose panel); its effect's end lets it close. Each part starts hidden and plays when shown.
+			RivalBattlFinalResult fr = ui.rival_Manager.rivalBattleWinLose;
+			Transform bp = board.Root.transform.parent;
+			Tween<TweenScale>(board.Root, fr, "OnFinishBoardScale");
+			board.myFishCount = Array.ConvertAll(new int[12], i => new FishCuontLight { go = Tween<TweenAlpha>(Add<TweenScale>("myFish" + i, bp).gameObject, fr, "OnFinishMyLightOn").gameObject });
+			board.otherFishCount = Array.ConvertAll(new int[12], i => new FishCuontLight { go = Tween<TweenAlpha>(Add<TweenScale>("otherFish" + i, bp).gameObject, fr, "OnFinishOtherLightOn").gameObject });
+			foreach (GameObject g in new[] { board.myRoundTxtInfo, board.otherRoundTxtInfo }) Tween<TweenScale>(g, fr, "OnFinishOpenRoundInfo");
+			board.myBoardTP.onFinished.Add(new EventDelegate(fr, "OnFinishMoveBoard"));
+			board.myBoardTP.enabled = board.otherBoardTP.enabled = false;
+			Tween<TweenScale>(board.goWinOn, fr, "StartWingAni");
+			board.sprWingLeft = Array.ConvertAll(new int[8], i => Add<UISprite>("wing", Obj("wingLeft" + i, bp).transform));
+			board.sprWingRight = Array.ConvertAll(new int[8], i => Add<UISprite>("wing", Obj("wingRight" + i, bp).transform));
+			board.goLoseOn.SetActive(false);
+			board.goLoseTxt.transform.SetParent(board.goLoseOn.transform, false);
+			board.goDrawTxt.transform.SetParent(board.goLoseOn.transform, false);
+			Tween<TweenScale>(board.goLoseTxt, fr, "StartLoseEff");
+			Tween<TweenScale>(board.goDrawTxt, fr, "StartDrawEff");
+			ui.Prepare_grp.go_btn_gofishing.name = "8_GoCoins_btn";	// the prepare window's start buttons (normal, rival)
+			ui.Prepare_grp.go_btn_gofishing_rival.name = "8_GoCoins_btn_rival";
+			// The store's tabs sit in its panel, each tab with its list (the gear tabs with their timer and equipped gear).
+			RechargePurchase rp = (RechargePurchase)shared[typeof(RechargePurchase)];
+			rp.Recharge_Panel = Obj("Recharge_Panel", rp.transform);
+			foreach (string tab in new[] { "Bucks:transformBucks", "Coins:transformCoin", "Energy:transformEnergy", "Rod:transformRod:labTimerRod:equipRod_grp", "Line:transformLine:labTimerLine:equipLine_grp" })
+			{
+				string[] w = tab.Split(':');
+				GameObject g = Obj("Grp_" + w[0], rp.Recharge_Panel.transform);
+				typeof(RechargePurchase).GetField("Grp_" + w[0]).SetValue(rp, g);
+				typeof(RechargePurchase).GetField(w[1]).SetValue(rp, Obj(w[1], g.transform).transform);
+				if (w.Length > 2) { rp.transform.Find(w[3]).SetParent(g.transform, false); typeof(RechargePurchase).GetField(w[2]).SetValue(rp, Add<UILabel>(w[2], g.transform)); }
+			}
 
+			// The friend request row and the inbox rows are prefabs, not scene objects.
+			((Friend_Panel)shared[typeof(Friend_Panel)]).addRequestPrefab = Resources.Load<GameObject>("AB_Prefab/prefabs/AddRequest_item");
+			FriendEvent fe = (FriendEvent)shared[typeof(FriendEvent)];
+			fe.pref_InBox_Mail = Resources.Load<GameObject>("AB_Prefab/prefabs/InBox_Mail_item");
+			fe.pref_InBox_Receive = Resources.Load<GameObject>("AB_Prefab/prefabs/InBox_Receive_item");
+			// The other closed windows stay hidden until opened (an open one takes the battle's touches); no package shop is open.
+			DailyMissionEvent dm = ui.mDailyMissionEvent;
+			DailyAlbum da = (DailyAlbum)shared[typeof(DailyAlbum)];
+			AquariumUI aqu = (AquariumUI)shared[typeof(AquariumUI)];
+			foreach (GameObject g in new List<GameObject>(fe.Friend_Panel_Popup) { (dm.DailyMission_Panel = Blank("DailyMission_Panel", dm.transform)), (da.DailyAlbumPanel = Blank("DailyAlbumPanel", da.transform)), ui.buyItemWindow.gameObject, aqu.mAquaDetail.gameObject, (aqu.goAquariumPanel = Blank("goAquariumPanel", aqu.transform)) }) g.SetActive(false);
+			((PackageShopMgr)shared[typeof(PackageShopMgr)]).packageShopUI = None<PackageShopUI>();
+			SpecialPackageMgr sp = (SpecialPackageMgr)shared[typeof(SpecialPackageMgr)];	// the special offer opens when its check answers; its item is a prefab
+			(sp.PackagePopupPanel = Add<UIPanel>("PackagePopupPanel", sp.transform)).gameObject.SetActive(false);
+			Object.DestroyImmediate(sp.specialPackageItem.gameObject);
+			// The tutorials by number (0 to 18), each with its end flag and its steps, and the copies of the buttons they point at.
+			TutorialMgr tm = (TutorialMgr)shared[typeof(TutorialMgr)];
+			tm.tutorials = Array.ConvertAll(TutorialSteps, t => new TUTO_DATA { step_data = Array.ConvertAll(t.Split(' '), s =>
+			{
+				int[] v = Array.ConvertAll(s.Split(','), int.Parse);
+				return new TUTO_Action { action = v[0], bg_kind = v[1], dialogue_num = v[2], next_num = v[3] };
+			}) });
+			foreach (string b in new[] { "7_Btn_Road", "15_Enter_btn" }) Add<BoxCollider>(b, tm.transform);
+			foreach (GameObject bg in tm.goBGs) bg.SetActive(false);
+			RoadPoint point = Add<RoadPoint>("Point_1", tm.goBGs[2].transform);	// the road's first stage, shown by the road step
+			point.bIsTutorialPoint = true;
+			Arrays(point, typeof(RoadPoint), point.transform);
+			tm.trRoadPoint = point.transform;
 			// The event popups stay hidden until their event is opened.
 			EventManager ev = (EventManager)shared[typeof(EventManager)];
 			foreach (Component p in new Component[] { ev.GoldFishPopup, ev.GoldBarPopup, ev.MarblePopup, ev.RoulettePopup, ev.BingoPopup }) p.gameObject.SetActive(false);
 		}
+
+		/// <summary>Each tutorial's steps: "action,background,help text (Data/Help/),next step" (-1 ends). 0 leads the first visit
+		/// along the road to stage 1 (talk, road button, road, stage point, talk, start button) and 10 to the quest's stage;
+		/// 7 and 11 pause the battle at the crazy guard; the others are one talk.</summary>
+		static readonly string[] TutorialSteps =
+		{
+			"1,0,0,1 2,1,0,2 0,0,2,3 3,2,0,4 5,4,4,5 6,5,0,-1", "1,0,10,-1", "1,0,20,-1", "1,0,30,-1", "1,0,40,-1", "1,0,50,-1", "1,0,60,-1",
+			"57,6,70,1 58,6,71,-1", "1,0,80,-1", "1,0,90,-1", "2,1,0,1 0,0,101,2 3,2,0,3 6,5,0,4 0,-1,0,-1", "57,6,110,1 58,6,111,-1",
+			"1,0,120,-1", "1,0,130,-1", "1,0,140,-1", "1,0,150,-1", "1,0,160,-1", "1,0,170,-1", "1,0,180,-1",
+		};
 
 		// ---- TitleScene / maintitle: the title and the login screen ----
 		static void BuildTitle()
@@ -334,26 +520,53 @@ namespace Host
 			c.uiObject = ui;
 			s.selectMapControl = c;
 			Link();
+			(s.selectmapPanel.bgTweenAlpha = Add<TweenAlpha>("bgTweenAlpha", s.selectmapPanel.transform)).onFinished.Add(new EventDelegate(s.selectmapPanel, "OnFinishFade"));	// the road shows once the lobby has faded
 		}
 
 		// ---- Scene_Map_N: the map the battle is fought on ----
 		static void BuildMap(int id)
 		{
-			One(Add<MapSetting>("Map_" + id, null, "MapObject"));
+			MapSetting m = One(Add<MapSetting>("Map_" + id, null, "MapObject"));
+			m.mapIndex = id;
+			m.gameObject.AddComponent<AudioSource>();
+			Add<Camera>("Main Camera", m.transform, "MapCamera").gameObject.AddComponent<CameraControl>();
 			Link();
 		}
 
 		// ---- SceneBattle: the fishing battle ----
 		static void BuildBattle()
 		{
-			Transform rt = Obj("SceneRoot_Battle", null, "SceneRoot").transform;
-			var managers = new List<Component> { Add<Camera>("Main Camera", rt, "MapCamera").gameObject.AddComponent<CameraManager>() };
-			foreach (Type t in new[] { typeof(MapManager), typeof(GameData), typeof(StateManager), typeof(FishStateManager), typeof(BattleUI), typeof(FishManager),
+			GameObject root = Blank("SceneRoot_Battle", null);
+			root.tag = "SceneRoot";
+			Transform rt = root.transform;
+			var managers = new List<Component> { Add<Animation>("CameraRig", rt).gameObject.AddComponent<CameraManager>() };
+			foreach (Type t in new[] { typeof(MapManager), typeof(Fish_Preview), typeof(GameData), typeof(StateManager), typeof(FishStateManager), typeof(BattleUI), typeof(FishManager),
 				typeof(FishLineManager), typeof(RodManager), typeof(LureManager), typeof(SetTheHookMgr), typeof(FlickActionManager), typeof(ParticleManager), typeof(LiftAniManager) })
 				managers.Add(Blank(t.Name, rt).AddComponent(t));
+			managers.Add(managers.Find(m => m is LureManager).gameObject.AddComponent<lureControl>());	// the lure's control sits on LureManager's body
 			foreach (Component m in managers) One(m);
 			foreach (Component m in managers) Parts(m);
 			Link();
+			LiftAniManager lift = (LiftAniManager)shared[typeof(LiftAniManager)];	// the landed fish is lifted for two seconds before the result
+			(lift.RootAni = Blank("RootAni", lift.transform).AddComponent<Animation>()).AddClip(new AnimationClip { length = 2f }, "F_Lift_Ani_CamAndSpawnPoint");
+			FishManager fm = (FishManager)shared[typeof(FishManager)];	// no fish object is shown until the game sets one
+			fm.fishObject = Obj("fishObject");
+			Object.DestroyImmediate(fm.fishObject);
+			// The hooked fish's mood: a range per fish level (0-6), frames per step and the steps of each pattern.
+			FishStateManager fs = (FishStateManager)shared[typeof(FishStateManager)];
+			fs.stateRange = Array.ConvertAll(new int[7], i => new Vector2(30 + 5 * i, 60 + 5 * i));
+			fs.timePattern = new[] { new Vector3(30, 60, 30), new Vector3(60, 30, 60), new Vector3(45, 45, 45), new Vector3(20, 40, 60) };
+			fs.statePattern = new[] { new Vector3(10, -10, 0), new Vector3(-10, 10, 0), new Vector3(20, -10, -10), new Vector3(-20, 10, 10), new Vector3(15, 0, -15) };
+			// The battle camera under its pivot: the loading zoom and the fish zooms turn it.
+			Fish_Preview fp = (Fish_Preview)shared[typeof(Fish_Preview)];
+			fp.CameraPivot = Blank("CameraPivot", fp.transform).transform;
+			Blank("Camera", fp.CameraPivot);
+			// The rival and time attack screens: each part shows when the battle opens it.
+			BattleUI bu = (BattleUI)shared[typeof(BattleUI)];
+			RivalBattleUI rb = bu.rivalBattleUI;
+			TimeAttackBattleUI tb = bu.timeAttackBattleUI;
+			foreach (GameObject g in new[] { rb.VS_Grp.Root, rb.round_Grp.Root, rb.inBattleRound_Grp.Root, rb.succ_grp.Root, rb.result_grp.Root,
+				tb.round_Grp.Root, tb.inBattleRound_Grp.Root, tb.succ_grp.Root, tb.result_grp.Root }) g.SetActive(false);
 		}
 	}
 }

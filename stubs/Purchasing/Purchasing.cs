@@ -1,4 +1,5 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing; no store here): the store answers unpaid, every purchase fails unless a test allows the next one.
+// Stand-in for Unity IAP (UnityEngine.Purchasing; no store here): the store answers unpaid, every purchase fails unless a test allows the next one,
+// which it completes with a receipt of its own (recorded here; only the validator stand-in and the server stand-in accept that form).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,6 +75,7 @@ namespace UnityEngine.Purchasing
 	public class StandardPurchasingModule : IPurchasingModule
 	{
 		internal static bool nextPurchaseSucceeds;
+		internal static readonly System.Collections.Generic.HashSet<string> issuedReceipts = new System.Collections.Generic.HashSet<string>();
 
 		public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
 
@@ -147,8 +149,13 @@ namespace UnityEngine.Purchasing
 				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 				return;
 			}
+			// A Google Play receipt in Unity IAP's wrapper: the purchase data says the order is this stand-in's ("TEST." + the
+			// transaction), and the signature field holds the transaction, since no store key signs it.
 			string transactionId = Guid.NewGuid().ToString();
-			product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + transactionId + "\",\"Payload\":\"ThisIsFakeReceiptData\"}";
+			string json = Newtonsoft.Json.JsonConvert.SerializeObject(new { orderId = "TEST." + transactionId, productId = product.definition.id, purchaseState = 0 });
+			string payload = Newtonsoft.Json.JsonConvert.SerializeObject(new { json, signature = transactionId });
+			product.receipt = Newtonsoft.Json.JsonConvert.SerializeObject(new { Store = "GooglePlay", TransactionID = transactionId, Payload = payload });
+			lock (StandardPurchasingModule.issuedReceipts) StandardPurchasingModule.issuedReceipts.Add(product.receipt);
 			listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 		}
 

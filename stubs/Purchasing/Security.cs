@@ -1,4 +1,5 @@
-// Stand-in for Unity IAP's receipt validation (UnityEngine.Purchasing.Security) and its obfuscated key classes: no keys, every receipt is refused.
+// Stand-in for Unity IAP's receipt validation (UnityEngine.Purchasing.Security) and its obfuscated key classes: no store keys, so it accepts only
+// a receipt that the store stand-in issued itself (once) and refuses every other.
 using System;
 
 namespace UnityEngine.Purchasing.Security
@@ -19,10 +20,22 @@ namespace UnityEngine.Purchasing.Security
 	{
 		public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId) { }
 
-		/// <summary>There are no store keys to check a receipt against, so none is valid.</summary>
+		/// <summary>A receipt the store stand-in issued (each once) gives its purchase; any other is refused.</summary>
 		public IPurchaseReceipt[] Validate(string unityIAPReceipt)
 		{
-			throw new IAPSecurityException("no store keys: the receipt cannot be validated");
+			lock (StandardPurchasingModule.issuedReceipts)
+				if (unityIAPReceipt == null || !StandardPurchasingModule.issuedReceipts.Remove(unityIAPReceipt))
+					throw new IAPSecurityException("the receipt was not issued by the store");
+			var r = Newtonsoft.Json.Linq.JObject.Parse(unityIAPReceipt);
+			var data = Newtonsoft.Json.Linq.JObject.Parse(Newtonsoft.Json.Linq.JObject.Parse((string)r["Payload"])["json"].ToString());
+			return new IPurchaseReceipt[] { new Receipt { productID = (string)data["productId"], purchaseDate = DateTime.UtcNow, transactionID = (string)r["TransactionID"] } };
+		}
+
+		class Receipt : IPurchaseReceipt
+		{
+			public string productID { get; set; }
+			public DateTime purchaseDate { get; set; }
+			public string transactionID { get; set; }
 		}
 	}
 

@@ -42,7 +42,18 @@ namespace UnityEngine
 		}
 		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
+		public Transform GetChild(int index)
+		{
+			while (owner.placeholderDepth > 0 && index >= children.Count) BlankChild("Child" + children.Count);
+			return children[index];
+		}
+		/// <summary>A blank placeholder holds the child the code asks of it, as the absent scene or asset would have.</summary>
+		Transform BlankChild(string name)
+		{
+			var go = new GameObject(name) { placeholderDepth = owner.placeholderDepth, isAsset = owner.isAsset, sceneHandle = owner.sceneHandle };
+			go.transform.SetParent(this, false);
+			return go.transform;
+		}
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -51,8 +62,8 @@ namespace UnityEngine
 				if (part.Length == 0) continue;
 				Transform next = null;
 				foreach (Transform c in t.children) if (c.owner.name == part && !c.destroyed) { next = c; break; }
-				if (next == null) return null;
-				t = next;
+				if (next == null && t.owner.placeholderDepth == 0) return null;
+				t = next ?? t.BlankChild(part);
 			}
 			return t;
 		}

@@ -3,7 +3,9 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		static System.Random rng = new System.Random();
+
+		public static void InitState(int seed) { rng = new System.Random(seed); }
 
 		// The int overload excludes max; the float one includes it.
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's legacy Animation, AnimationState and AnimationClip (the engine is
-// not rebuilt): clips and states keep their values, nothing moves, and a played clip has ended at
-// once, so callers that wait for the end go on.
+// not rebuilt): clips and states keep their values, nothing moves, and a played clip plays for its
+// length in simulated time (an absent clip has none, so it has ended at once and callers that wait go on).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,6 +17,7 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float speed = 1f;
 		public float time;
+		internal float ends;	// Time.time when the played clip ends
 
 		public float length => clip != null ? clip.length : 0f;
 		public float normalizedTime
@@ -44,18 +45,19 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying => false;
-		public bool IsPlaying(string name) => false;
+		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (Time.time < s.ends) return true; return false; } }
+		public bool IsPlaying(string name) => states.TryGetValue(name, out AnimationState s) && Time.time < s.ends;
 
 		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string animation)
 		{
 			AnimationState s = this[animation];
 			s.time = 0f;
+			s.ends = Time.time + s.length;
 			return true;
 		}
 
-		public void Stop() { foreach (AnimationState s in states.Values) s.time = 0f; }
+		public void Stop() { foreach (AnimationState s in states.Values) s.time = s.ends = 0f; }
 		public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0f; }
 		public void Sample() { }
 

@@ -1,0 +1,115 @@
+using Xunit;
+
+/// <summary>A player who has seen the tutorials goes fishing on the first map (the lobby, the battle, the result).</summary>
+public abstract class FishingTest : AppTest
+{
+	/// <summary>A new guest whose tutorials (and the first main quests, if asked) are done on the server, started again so the game
+	/// reads them; the engine's random numbers are seeded so a battle plays the same each run.</summary>
+	protected void LogInAsAngler(int questsDone = 0)
+	{
+		UnityEngine.Random.InitState(3);
+		LogInAsNewGuest();
+		for (int n = 0; n < 19; n++) Server.St.Accounts[0].Counters[7100 + n] = 1;
+		for (int q = 0; q < questsDone; q++) Server.St.Accounts[0].QuestDone.Add(1001 + q);
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+	}
+
+	protected static eState State() { return StateManager.Instance().gameState; }
+
+	/// <summary>Go on the first map, then a swipe up casts; returns once the lure is in the water.</summary>
+	protected void CastOnTheFirstMap()
+	{
+		Run("press SelectMapItem.OnClickGo 7_Go_btn_day", "wait 5", "swipe 640 100 640 600");
+		for (int i = 0; i < 100 && State() != eState.state_Lure; i++) Run("wait 0.1");
+		Assert.Equal(eState.state_Lure, State());
+	}
+
+	/// <summary>Casts and waits for the bite (one always comes after four seconds).</summary>
+	protected void HookAFish()
+	{
+		CastOnTheFirstMap();
+		Run("wait 4.5");
+		Assert.Equal(eState.state_Battle, State());
+	}
+
+	/// <summary>Reels the hooked fish in with held touches, to the result.</summary>
+	protected void LandIt()
+	{
+		for (int i = 0; i < 10 && State() == eState.state_Battle; i++) Run("hold 2 1100 200");
+		Run("wait 3");
+		Assert.Equal(eState.state_Result, State());
+	}
+}
+
+public class BattleTests : FishingTest
+{
+	[Fact]
+	public void TheLobbyPagesThroughTheMapsAndShowsALockedOne()
+	{
+		LogInAsNewGuest();
+		Run("press SelectMapPanel.OnClickLobby 7_Btn_GoFishing", "press SelectMapPanel.OnClickNextPage");
+		string next = Screen();
+		Assert.Contains("mapItem/mapSetting/labMapName: River Bend", next);
+		Assert.Contains("mapItem/labOpenLvDay:", next);
+		Run("press SelectMapPanel.OnClickPrePage");
+		Assert.Contains("mapItem/mapSetting/labMapName: Harbor Pier", Screen());
+	}
+
+	[Fact]
+	public void GoingFishingLoadsTheMapAndACastSpendsEnergyOnTheServer()
+	{
+		LogInAsAngler();
+		CastOnTheFirstMap();
+		Assert.Contains("scene: Scene_Map_101 (loaded: Scene_Map_101, SceneBattle)", Screen());
+		Assert.Equal(49, Server.St.Accounts[0].Energy);
+	}
+
+	[Fact]
+	public void NoFishBitesInTheFirstSecondAndOneAlwaysBitesAfterFour()
+	{
+		LogInAsAngler();
+		CastOnTheFirstMap();
+		Run("wait 0.9");
+		Assert.Equal(eState.state_Lure, State());
+		Run("wait 3.5");
+		Assert.Equal(eState.state_Battle, State());
+	}
+
+	[Fact]
+	public void AHeldReelLandsTheHookedFishAndTheCatchIsRecorded()
+	{
+		LogInAsAngler();
+		HookAFish();
+		LandIt();
+		var a = Server.St.Accounts[0];
+		Assert.Single(a.Caught);
+		Assert.True(a.Exp > 0);
+		Assert.Equal(a.Exp, Player.Instance().CurExp);
+	}
+
+	[Fact]
+	public void PauseStopsTheFightAndResumeGoesOn()
+	{
+		LogInAsAngler();
+		HookAFish();
+		Run("press RF2UI_Control.OnClickBTN 165_Pause_btn");
+		Assert.Equal(eState.state_Pause, State());
+		float distance = GameData.Instance().Distance;
+		Run("wait 5");
+		Assert.Equal(distance, GameData.Instance().Distance);
+		Run("press RF2UI_Popup_Control.OnClickQuestInfo Pause_Resume_btn");
+		Assert.Equal(eState.state_Battle, State());
+	}
+
+	[Fact]
+	public void ALineLeftSlackSnapsAndTheLureIsLost()
+	{
+		LogInAsAngler();
+		HookAFish();
+		int lures = Server.St.Accounts[0].Gear.Find(g => g.Kind == 2).Count;
+		for (int i = 0; i < 60 && State() == eState.state_Battle; i++) Run("wait 1");
+		Assert.Equal(eState.state_Failed, State());
+		Assert.Equal(lures - 1, Server.St.Accounts[0].Gear.Find(g => g.Kind == 2).Count);
+	}
+}

@@ -1,0 +1,25 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>J24-J27: the rival league, time attack and the tournament from the lobby, against the server stand-in.</summary>
+public class CompetitionTests : AppTest
+{
+	[Fact]
+	public void TheRivalButtonShowsTheLeagueRankingWithMyRow()
+	{
+		LogInAsNewGuest();
+		Server.St.Accounts.Single().RivalPoint = 25;
+		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_Rival", "wait 1", "screen");
+		Assert.Contains("RivalPopup(Clone)/currentRankGrp/labMyScore: 25 P", screen);
+		Assert.Contains("RivalRankItem(Clone)/labNickName: Angler1", screen);
+		Assert.True(RF2UI_Control.instance().rival_Manager.IsInitRival);	// the reward table (7404) came at login
+	}
+
+	[Fact]
+	public void TheTimeAttackButtonOpensItsWindowWithTheWeeksState()
+	{
+		LogInAsNewGuest();
+		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_TimeAttack", "wait 1", "screen");
+		Assert.Contains("TimeAttackPopup(Clone)/labNoRanking: ", screen);
+	}
+}

@@ -1,0 +1,41 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>The nickname step of a first start and the login of a later one.</summary>
+public class LoginTests : AppTest
+{
+	/// <summary>Types a nickname and registers it, once the last error has gone (it shows for 1.5 s).</summary>
+	string Nick(string nick)
+	{
+		return Run("wait 2", "type nickInput " + nick, "press FaceBookID_Login_NGUI.OnClickBtn_Login NickRegistBtn") + Screen();
+	}
+
+	[Fact]
+	public void ARefusedNicknameShowsWhyAndStaysOnTheNicknameStep()
+	{
+		Server.St.Accounts.Add(new GameServer.Account { Index = 99, Key = "someone", NickName = "Taken1", TempNick = false });
+		Run("wait 10", "press TermPolicy.OnTogglePolicy Policy", "press TermPolicy.OnToggleTerm Term",
+			"press FaceBookID_Login_NGUI.OnClickBtn_Login Guest_Btn", "press RF2UI_Popup_Control.OnClickBTN 2_positive_btn");
+
+		Assert.Contains("nickErrorMsg: Enter a nickname.", Nick(""));
+		Assert.Contains("nickErrorMsg: That nickname contains words that cannot be used.", Nick("TheAdmin"));	// a word of the server's 2001 list
+		Assert.Single(Server.St.Accounts);	// neither was sent
+		string screen = Nick("Taken1");
+		Assert.Contains("nickErrorMsg: That nickname is already taken.", screen);
+		Assert.Contains("scene: Title_New", screen);
+		Assert.Single(Server.St.Accounts);
+	}
+
+	[Fact]
+	public void ASecondStartLogsInToTheSameAccountByItself()
+	{
+		LogInAsNewGuest("Angler7");
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+
+		string screen = Screen();
+		Assert.Contains("scene: SceneMapSelect_New", screen);
+		Assert.Contains("PlayerInfo/lb_UserNickName: Angler7", screen);
+		Assert.Equal("Angler7", Server.St.Accounts.Single().NickName);
+	}
+}

@@ -1,0 +1,52 @@
+using Xunit;
+
+/// <summary>The battle result (J9) and the catch to the aquarium (J10).</summary>
+public class ResultTests : FishingTest
+{
+	[Fact]
+	public void TheResultShowsTheFishAndSellingItRaisesCoins()
+	{
+		LogInAsAngler();
+		HookAFish();
+		LandIt();
+		string screen = Screen();
+		Assert.Contains("BattleResult_grp/FishName_Label: ", screen);
+		Assert.Contains("BattleResult_grp/Weight_value: ", screen);
+		int price = int.Parse(RF2UI_Control.instance().BattleResult_grp.Btn_Price_Label.text);
+		Assert.True(price > 0);
+		Run("press RF2UI_Control.OnClickBTN_BattleResult 2_CATCH_btn", "wait 3");
+		Assert.Equal(3000 + price, Server.St.Accounts[0].Coins);
+		Assert.Equal(3000 + price, (int)Player.Instance().Coins);
+		Assert.Equal(eState.state_Idle, State());
+	}
+
+	[Fact]
+	public void ReleasingKeepsTheCoinsAndTheNextCatchLevelsUpWhenTheExpIsDue()
+	{
+		LogInAsAngler();
+		Server.St.Accounts[0].Exp = 95;	// 100 makes level 2
+		HookAFish();
+		LandIt();
+		Assert.Equal(2, Server.St.Accounts[0].Level);
+		Assert.Equal(1, Player.Instance().Rank);
+		Assert.True(Player.Instance().IsLevelUp);
+		Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
+		Assert.Equal(eState.state_Idle, State());
+		Assert.Equal(3000, Server.St.Accounts[0].Coins);
+	}
+
+	[Fact]
+	public void TheCatchGoesToTheAquariumToGrowForEnergy()
+	{
+		LogInAsAngler();
+		HookAFish();
+		LandIt();
+		Run("press RF2UI_Control.OnClickBTN_BattleResult 3_Aqua_btn", "press FishTankToAquaPanel.OnClickBtn 20_EnergyGrowBtn", "wait 3");
+		var a = Server.St.Accounts[0];
+		GameServer.AquaSlot slot = Assert.Single(a.Aqua);
+		Assert.Equal(FishManager.Instance().fishId, slot.FishId);
+		Assert.Equal(1, slot.GrowType);
+		Assert.Equal(a.Energy, (int)Player.Instance().Energy);
+		Assert.Equal(eState.state_Idle, State());
+	}
+}

@@ -1,0 +1,39 @@
+using Xunit;
+
+/// <summary>The guided tutorials (J20): started by the screens, their help text from Data/Help/, ended on the server.</summary>
+public class TutorialTests : AppTest
+{
+	[Fact]
+	public void TheFirstLobbyVisitLeadsAlongTheRoadToTheFirstBattleWhichStartsItsOwnTutorial()
+	{
+		LogInAsNewGuest();
+		Run("press RF2UI_Control.OnClickBTN 2_xBtn_DailyBonus", "press SpecialPackageMgr.OnClickClose", "wait 1");
+		Assert.Contains("TutorialMgr/labTalk0: Welcome, angler! Let's catch your first fish.", Screen());
+		Run("press TutorialMgr.OnClickTalk", "press TutorialMgr.OnClickBtn 7_Btn_Road", "wait 2");
+		Assert.Contains("TutorialMgr/labTalk0: This is the anglers' road: each point is a stage.", Screen());
+		Run("press RoadPoint.OnSelect", "press TutorialMgr.OnClickTalk", "press TutorialMgr.OnClickBtn 15_Enter_btn", "wait 5");
+		Assert.Equal(1, Server.St.Accounts[0].Counters[7100]);
+		string screen = Screen();
+		Assert.Contains("scene: Scene_Map_101", screen);
+		Assert.Contains("TutorialMgr/labTalk0: Swipe up to cast, then reel the fish in.", screen);
+		Run("press TutorialMgr.OnClickTalk");
+		Assert.Equal(1, Server.St.Accounts[0].Counters[7101]);
+		Assert.False(TutorialMgr.Instance().IsPlayingTutorial());
+	}
+
+	[Fact]
+	public void TheStoreTutorialTalksOnceAndItsEndIsKeptByTheServer()
+	{
+		LogInAsNewGuest();
+		Run("press RF2UI_Control.OnClickBTN 160_Shop_btn");
+		Assert.Contains("TutorialMgr/labTalk0: Buy bucks, coins, energy and gear here.", Screen());
+		Run("press TutorialMgr.OnClickTalk");
+		Assert.False(TutorialMgr.Instance().IsPlayingTutorial());
+		Assert.Equal(1, Server.St.Accounts[0].Counters[7114]);
+		// A later start reads the ended tutorials from the server: the store opens without it, the first-visit one is still due.
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10", "press RF2UI_Control.OnClickBTN 160_Shop_btn");
+		Assert.False(TutorialMgr.Instance().IsPlayingTutorial());
+		Assert.False(TutorialMgr.Instance().isEndTutorial(0));
+	}
+}
