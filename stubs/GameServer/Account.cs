@@ -15,6 +15,7 @@ namespace GameServer
 		public long NextItem = 1;
 		public List<Account> Accounts = new List<Account>();
 		public long EventEnd;		// UTC ms the events end (0: the current week's end)
+		public int TournamentStart, TournamentEnd = 2400;	// the day's tournament hours (HHMM, local time as the client reads them); past its end, its result
 		public long Started = Server.Now;	// UTC ms the server began (the championship's weeks count from it)
 		public long RivalWeek;		// UTC ms the league season began (its week's start; 0 none yet)
 		// The server state's reply (2080): its notices (nIndex, bodyURL, action, redirectURL, stTime, endTime); a
@@ -61,6 +62,8 @@ namespace GameServer
 		public int Other, Count, Time;
 		public List<JObject> Log = new List<JObject>();
 		public JObject Result;		// the reply of its end, seen again later
+		public bool Friend, Seen;	// a friend battle; its answer's result seen by its player
+		public long Answers;		// the friend's battle (waiting for an answer) that this one answers
 	}
 
 	public class Account
@@ -112,8 +115,8 @@ namespace GameServer
 		public int NextExp => Level * 100;
 	}
 
-	/// <summary>The game's data files: Data/ItemData/{Rod,Line,Lure,Item}.json and Data/FishData/Fish.json
-	/// (rows keyed by id, each a positional array as the game reads it).</summary>
+	/// <summary>The game's data files: Data/ItemData/{Rod,Line,Lure,Item}.json and Data/FishData/Fish.json,
+	/// the grades of Data/{Rod,Line}Name/EN.json (rows keyed by id, each a positional array as the game reads it).</summary>
 	public class Catalog
 	{
 		public class Row { public int Id, Rank, MaxLevel, Coins, Bucks; public float Dur, RepairMax; public int UpgradeBase, Map1, Map2, Grade; public float PriceRatio; }

@@ -9,13 +9,17 @@ namespace GameServer
 	{
 		const int GiftType = 100, GiftPoint = 10, GiftMax = 50;
 
-		object FriendRow(Account me, Account u) => new
+		object FriendRow(Account me, Account u)
 		{
-			username = u.NickName, userLv = u.Level, totalExp = u.TotalExp, message = u.Message, fuserid = u.Index.ToString(), userIndex = u.Index,
-			lastPacketTime = u.Seen, so_userid = u.Key, soType = u.SocialType, sendtime = me.GiftSent.TryGetValue(u.Index, out var d) ? d : 0,
-			requestFriend = u.Requests.Contains(me.Index), profileURL = u.ProfileURL, fuserIndex = u.Index, questID = u.QuestDone.Count == 0 ? 1000 : u.QuestDone.Max(),
-			myBIndex = 0L, otherBIndex = 0L, withBIndex = 0L, otherDelTime = 0L
-		};
+			var (myB, otherB, withB) = FriendBattles(me, u);
+			return new
+			{
+				username = u.NickName, userLv = u.Level, totalExp = u.TotalExp, message = u.Message, fuserid = u.Index.ToString(), userIndex = u.Index,
+				lastPacketTime = u.Seen, so_userid = u.Key, soType = u.SocialType, sendtime = me.GiftSent.TryGetValue(u.Index, out var d) ? d : 0,
+				requestFriend = u.Requests.Contains(me.Index), profileURL = u.ProfileURL, fuserIndex = u.Index, questID = u.QuestDone.Count == 0 ? 1000 : u.QuestDone.Max(),
+				myBIndex = myB, otherBIndex = otherB, withBIndex = withB, otherDelTime = 0L
+			};
+		}
 
 		object FriendList(Account me, IEnumerable<Account> users) => new { ret = 1, GetData = users.Where(u => u != null).Select(u => FriendRow(me, u)) };
 

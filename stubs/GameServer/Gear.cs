@@ -461,7 +461,7 @@ namespace GameServer
 			t1000_time = a.Count(80) * 1000L, t1001_time = a.Count(81) * 1000L, items
 		};
 
-		/// <summary>One prize: special pulls give rods and lines, normal ones lures and items.</summary>
+		/// <summary>One prize: special pulls give rods and lines, normal ones lures and the quick and anti-leak items.</summary>
 		object Draw(Account a, bool special)
 		{
 			int id;
@@ -473,7 +473,7 @@ namespace GameServer
 			}
 			else
 			{
-				var keys = Data.Lure.Keys.Concat(new[] { 408, 409, 410 }).ToList();
+				var keys = Data.Lure.Keys.Concat(new[] { 417, 418, 420, 421, 422 }).ToList();	// the items the result screen names
 				id = keys[rnd.Next(keys.Count)];
 			}
 			int count = id >= 300 && id < 400 ? 10 : id >= 400 ? 1 : 1;

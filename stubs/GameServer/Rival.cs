@@ -40,10 +40,11 @@ namespace GameServer
 			if (b == null || b == a) b = St.Accounts.Where(o => o != a).OrderBy(_ => rnd.Next()).FirstOrDefault();
 			if (b == null) return 2;
 			if (!SpendEnergy(a, BattleEnergy)) return 4;
-			var battle = new Battle { Index = St.NextItem++, Other = b.Index };
+			var ch = r.Comm == 7412 ? Challenge(b, a) : null;
+			var battle = new Battle { Index = St.NextItem++, Other = b.Index, Friend = r.Comm == 7412, Answers = ch?.Index ?? 0 };
 			a.Battles.Add(battle);
 			if (a.Battles.Count > 20) a.Battles.RemoveAt(0);
-			var other = b.Battles.LastOrDefault(x => x.Log.Count > 0 || x.Count > 0);
+			var other = ch ?? b.Battles.LastOrDefault(x => x.Log.Count > 0 || x.Count > 0);
 			return Ok(new
 			{
 				battleIndex = battle.Index, other_battle = b.Count(LastCount) > 0 ? 1 : 0, fishList = FishList(a, 10), useEnergy = BattleEnergy, myEnergy = a.Energy,
@@ -82,7 +83,8 @@ namespace GameServer
 			if (battle.Result != null) return new { ret = 1, data = battle.Result };
 			var b = Other(battle.Other);
 			int count = r.I("fishCount"), time = r.I("battleTime");
-			int oc = b?.Count(LastCount) ?? 0, ot = b?.Count(LastTime) ?? 0;
+			var ch = battle.Answers == 0 ? null : b?.Battles.FirstOrDefault(x => x.Index == battle.Answers);	// a friend's battle answered
+			int oc = ch?.Count ?? b?.Count(LastCount) ?? 0, ot = ch?.Time ?? b?.Count(LastTime) ?? 0;
 			int result = count > oc || (count == oc && count > 0 && (ot == 0 || time < ot)) ? 1 : count == oc && time == ot ? 2 : 0;
 			int point = r.Comm == 7402 ? 0 : result == 1 ? 10 : result == 2 ? 5 : 1, token = result == 1 ? 3 : result == 2 ? 1 : 0, exp = 10 + 5 * count;
 			battle.Count = count;
@@ -100,12 +102,13 @@ namespace GameServer
 				viewResult = 1, result, getPoint = point, myRivalPoint = a.RivalPoint, myToken = a.Token, myGetToken = token, myCount = count, myTime = time,
 				otherGetPoint = 0, otherRivalPoint = b?.RivalPoint ?? 0, otherCount = oc, otherTime = ot, otherGetToken = 0, battle_round = a.RivalRound,
 				myLv = a.Level, plusExp = exp, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, myEnergy = a.Energy, myEnergyTime = a.EnergyTime,
-				my_battle_log = battle.Log, other_battle_log = b?.Battles.LastOrDefault(x => x.Log.Count > 0)?.Log ?? new List<JObject>()
+				my_battle_log = battle.Log, other_battle_log = ch?.Log ?? b?.Battles.LastOrDefault(x => x.Log.Count > 0)?.Log ?? new List<JObject>()
 			});
 			return new { ret = 1, data = battle.Result };
 		}
 
-		/// <summary>A finished battle's result again (mine, or a friend's battle against me).</summary>
+		/// <summary>A finished battle's result again (mine, or another's battle against me, seen from my side: an answer
+		/// to my friend battle is unseen (viewResult 0) until viewed with type 1).</summary>
 		[P(7409, 7414)]
 		object BattleView(Req r)
 		{
@@ -114,7 +117,29 @@ namespace GameServer
 			var battle = idx != 0 ? r.A.Battles.FirstOrDefault(x => x.Index == idx) ?? other?.Battles.FirstOrDefault(x => x.Index == idx)
 				: r.A.Battles.LastOrDefault(x => x.Other == other?.Index && x.Result != null) ?? other?.Battles.LastOrDefault(x => x.Other == r.A.Index && x.Result != null);
 			if (battle?.Result == null) return 2;
-			return new { ret = 1, data = battle.Result };
+			if (r.A.Battles.Contains(battle)) return new { ret = 1, data = battle.Result };
+			var d = (JObject)battle.Result.DeepClone();
+			d["result"] = (int)d["result"] == 2 ? 2 : 1 - (int)d["result"];
+			foreach (var k in new[] { "Count", "Time", "GetToken", "_battle_log" }) (d["my" + k], d["other" + k]) = (d["other" + k], d["my" + k]);
+			(d["getPoint"], d["otherGetPoint"]) = (d["otherGetPoint"], d["getPoint"]);
+			d["myToken"] = r.A.Token;
+			var mine = r.A.Battles.FirstOrDefault(x => battle.Answers != 0 && x.Index == battle.Answers);
+			d["viewResult"] = mine == null || mine.Seen ? 1 : 0;
+			if (mine != null && r.I("type") == 1) mine.Seen = true;
+			return new { ret = 1, data = d };
+		}
+
+		/// <summary>a's last finished friend battle against b that b has not answered yet.</summary>
+		static Battle Challenge(Account a, Account b) => a.Battles.LastOrDefault(x => x.Friend && x.Answers == 0 && x.Other == b.Index && x.Result != null
+			&& !b.Battles.Any(y => y.Answers == x.Index && y.Result != null));
+
+		/// <summary>The friend battle rows' states: my battle waiting for b's answer, b's waiting for mine, and the last
+		/// answered pair (its answer), unless a newer battle waits.</summary>
+		static (long mine, long other, long with) FriendBattles(Account a, Account b)
+		{
+			long mine = Challenge(a, b)?.Index ?? 0, other = Challenge(b, a)?.Index ?? 0;
+			long with = a.Battles.Where(x => x.Other == b.Index).Concat(b.Battles.Where(x => x.Other == a.Index)).Where(x => x.Answers != 0 && x.Result != null).Select(x => x.Index).DefaultIfEmpty().Max();
+			return (mine, other, with > Math.Max(mine, other) ? with : 0);
 		}
 
 		// ---- The league (7401, 7403, 7404, 7410, 7411) ----
@@ -268,7 +293,7 @@ namespace GameServer
 			return Ok(new { challengeCount = 0, maxChallenge = TaMax, myBucks = r.A.Bucks });
 		}
 
-		// ---- Tournament: one a day on the first map, the heaviest fish wins ----
+		// ---- Tournament: one a day on the first map, in its hours (State.TournamentStart/End), the heaviest fish wins ----
 
 		object TournamentRow(Account a, int day, bool result)
 		{
@@ -276,13 +301,13 @@ namespace GameServer
 			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
 			return new
 			{
-				tKind = 1, tIndex = day, tMap = 101, tFish = fish.Count == 0 ? 0 : fish[day % fish.Count], tType = 1, tDay = (int)DateTime.UtcNow.DayOfWeek, tStTime = 0, tEndTime = 2400,
+				tKind = 1, tIndex = day, tMap = 101, tFish = fish.Count == 0 ? 0 : fish[day % fish.Count], tType = 1, tDay = (int)DateTime.UtcNow.DayOfWeek, tStTime = St.TournamentStart, tEndTime = St.TournamentEnd,
 				tIsOpen = !result, myRanking = ranks.IndexOf(a) + 1, myScore = a.Tournament.TryGetValue(101, out var s) ? s : 0f, tIsResult = result
 			};
 		}
 
 		[P(7100)]
-		object TournamentList(Req r) => Ok(new { myTournament = Today, list = new[] { TournamentRow(r.A, Today, false) } });
+		object TournamentList(Req r) => Ok(new { myTournament = Today, list = new[] { TournamentRow(r.A, Today, DateTime.Now.Hour * 100 + DateTime.Now.Minute >= St.TournamentEnd) } });
 
 		[P(7105)]
 		object TournamentRecord(Req r)

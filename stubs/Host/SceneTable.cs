@@ -210,14 +210,21 @@ namespace Host
 				}
 		}
 
-		/// <summary>A tween on the object whose end calls the method; the object starts hidden, so the tween plays when it is shown.</summary>
+		/// <summary>A tween on the object whose end calls the method; the object starts hidden, so the tween plays each time it is shown.</summary>
 		static T Tween<T>(GameObject go, MonoBehaviour target, string method) where T : UITweener
 		{
+			if (go.GetComponent<Replay>() == null) go.AddComponent<Replay>();
 			T t = go.AddComponent<T>();
 			t.duration = 0.2f;
 			t.onFinished.Add(new EventDelegate(target, method));
 			go.SetActive(false);
 			return t;
+		}
+
+		/// <summary>Plays the object's tweens from their start whenever it is shown (a finished tween stays off).</summary>
+		sealed class Replay : MonoBehaviour
+		{
+			void OnEnable() { foreach (UITweener t in GetComponents<UITweener>()) { t.ResetToBeginning(); t.enabled = true; } }
 		}
 
 		/// <summary>A field the scene leaves empty: a removed component reads as null and gets no placeholder.</summary>

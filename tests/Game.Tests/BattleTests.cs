@@ -3,11 +3,10 @@ using Xunit;
 /// <summary>A player who has seen the tutorials goes fishing on the first map (the lobby, the battle, the result).</summary>
 public abstract class FishingTest : AppTest
 {
-	/// <summary>A new guest whose tutorials (and the first main quests, if asked) are done on the server, started again so the game
-	/// reads them; the engine's random numbers are seeded so a battle plays the same each run.</summary>
+	/// <summary>A new guest whose tutorials (and the first main quests, if asked) are done on the server,
+	/// started again so the game reads them.</summary>
 	protected void LogInAsAngler(int questsDone = 0)
 	{
-		UnityEngine.Random.InitState(3);
 		LogInAsNewGuest();
 		for (int n = 0; n < 19; n++) Server.St.Accounts[0].Counters[7100 + n] = 1;
 		for (int q = 0; q < questsDone; q++) Server.St.Accounts[0].QuestDone.Add(1001 + q);
@@ -33,12 +32,22 @@ public abstract class FishingTest : AppTest
 		Assert.Equal(eState.state_Battle, State());
 	}
 
-	/// <summary>Reels the hooked fish in with held touches, to the result.</summary>
-	protected void LandIt()
+	/// <summary>Hooks and lands a fish: held reeling with short rests (a maxed tension freezes the fight until it
+	/// falls). The fight is not the same each run: an item (id 900 and up) is taken, a lost fish waited out, and the
+	/// line cast again.</summary>
+	protected void CatchAFish()
 	{
-		for (int i = 0; i < 10 && State() == eState.state_Battle; i++) Run("hold 2 1100 200");
-		Run("wait 3");
-		Assert.Equal(eState.state_Result, State());
+		HookAFish();
+		for (int i = 0; i < 60; i++)
+		{
+			eState s = State();
+			if (s == eState.state_Result && FishManager.Instance().fishId < 900) return;
+			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
+			else if (s == eState.state_Result) Run("press RF2UI_Control.OnClickBTN_BattleResult 2_CATCH_Item_btn", "wait 3");
+			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
+			else Run("wait 1");
+		}
+		Assert.Fail("no fish landed");
 	}
 }
 
@@ -80,8 +89,7 @@ public class BattleTests : FishingTest
 	public void AHeldReelLandsTheHookedFishAndTheCatchIsRecorded()
 	{
 		LogInAsAngler();
-		HookAFish();
-		LandIt();
+		CatchAFish();
 		var a = Server.St.Accounts[0];
 		Assert.Single(a.Caught);
 		Assert.True(a.Exp > 0);

@@ -27,6 +27,14 @@ public class EquipTests : AppTest
 		Run("press ShopInven.ChangedScrollBarValue");
 	}
 
+	/// <summary>Each rod and line the server holds is owned in the client's inventory with its spare pieces.</summary>
+	static void InventoryHoldsTheServersGear()
+	{
+		Inventory inv = Player.Instance().Inventory;
+		foreach (Gear g in Me.Gear.Where(g => g.Kind < 2))
+			Assert.Equal((g.Index, g.Count), g.Kind == 0 ? (inv.GetRodDataFromID(g.Id).longIndex, inv.GetRodDataFromID(g.Id).CurCount) : (inv.GetLineDataFromID(g.Id).longIndex, inv.GetLineDataFromID(g.Id).CurCount));
+	}
+
 	[Fact]
 	public void AnUpgradeSpendsPiecesAndCoinsForTheRingsShownAndIsRefusedWithoutPieces()
 	{
@@ -96,9 +104,9 @@ public class EquipTests : AppTest
 		UnityEngine.Object.FindObjectsOfType<MailItem>().Last(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null).receiveButtonMsg.SendMessage("OnClick");
 		Run("wait 3");
 		Assert.Contains("result/getLabel: You got a ", Screen());
-		Gear prize = Me.Gear.Last();
-		Assert.True(prize.Kind < 2 && Me.Mails.Count == 1);		// a rod or a line; the day's bonus mail is left
-		Assert.Equal(prize.Kind == 0 ? prize.Index : 0, Player.Instance().Inventory.GetRodDataFromID(prize.Id)?.longIndex ?? 0);
+		Assert.Single(Me.Mails);		// the day's bonus mail is left
+		Assert.Equal(3, Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count));	// a rod or a line (or a spare piece of one held)
+		InventoryHoldsTheServersGear();
 		Run("press GotchaResultUI.OnClick", "wait 2");
 		Assert.Null(GotchaUI.Instance);
 		Assert.Contains("Inbox_Panel(Clone)", Screen());
@@ -111,12 +119,11 @@ public class EquipTests : AppTest
 		Run("press RF2UI_Control.OnClickBTN 160_Shop_btn", "wait 1", "press RechargePurchase.OnClickGoGotcha", "wait 2",
 			"press GotchaUI.OnGotcha SpecialGotchaBtn", "press RF2UI_Popup_Control.OnClickBTN 2_positive_btn", "wait 3");
 		Assert.Contains("result/celebLabel: Congratulations!", Screen());
-		Assert.Equal((100, 2), (Me.Count(90), Me.Gear.Count(g => g.Kind < 2 && g.Index > 4) + 1));	// the gauge full, the draw's prize held
+		Assert.Equal(100, Me.Count(90));
 		Run("press GotchaResultUI.OnClick", "wait 3");
 		Assert.Equal(0, Me.Count(90));
 		Assert.Contains("result/getLabel: You got a ", Screen());
-		Inventory inv = Player.Instance().Inventory;
-		foreach (Gear g in Me.Gear.Where(g => g.Kind < 2))		// both prizes were added to the inventory as they were shown
-			Assert.Equal(g.Index, g.Kind == 0 ? inv.GetRodDataFromID(g.Id).longIndex : inv.GetLineDataFromID(g.Id).longIndex);
+		Assert.Equal(4, Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count));
+		InventoryHoldsTheServersGear();		// both prizes were added as they were shown
 	}
 }

@@ -7,8 +7,7 @@ public class ResultTests : FishingTest
 	public void TheResultShowsTheFishAndSellingItRaisesCoins()
 	{
 		LogInAsAngler();
-		HookAFish();
-		LandIt();
+		CatchAFish();
 		string screen = Screen();
 		Assert.Contains("BattleResult_grp/FishName_Label: ", screen);
 		Assert.Contains("BattleResult_grp/Weight_value: ", screen);
@@ -25,8 +24,7 @@ public class ResultTests : FishingTest
 	{
 		LogInAsAngler();
 		Server.St.Accounts[0].Exp = 95;	// 100 makes level 2
-		HookAFish();
-		LandIt();
+		CatchAFish();
 		Assert.Equal(2, Server.St.Accounts[0].Level);
 		Assert.Equal(1, Player.Instance().Rank);
 		Assert.True(Player.Instance().IsLevelUp);
@@ -39,8 +37,7 @@ public class ResultTests : FishingTest
 	public void TheCatchGoesToTheAquariumToGrowForEnergy()
 	{
 		LogInAsAngler();
-		HookAFish();
-		LandIt();
+		CatchAFish();
 		Run("press RF2UI_Control.OnClickBTN_BattleResult 3_Aqua_btn", "press FishTankToAquaPanel.OnClickBtn 20_EnergyGrowBtn", "wait 3");
 		var a = Server.St.Accounts[0];
 		GameServer.AquaSlot slot = Assert.Single(a.Aqua);
