@@ -108,6 +108,7 @@ namespace Host
 			Obj("Model", Obj("Pivot", album.FishPoint.transform).transform);
 			Object.DestroyImmediate(album.rankingPopupScript.gameObject);
 			Prefab<AlbumRankPopup>("AB_Prefab/Popup2/AlbumRank");
+			Prefab<MapFishInfo>("AB_Prefab/Popup2/MapFishInfo");	// a map's spot album, its reward icons by kind
 			// The fish models (Data/FishData/Fish, prefab name 11th): the model is the prefab's first child; FishMaterial keeps its materials.
 			foreach (object row in FileIO.Instance().loadJsonDataTxt("Data/FishData/Fish").Values)
 				Blank("Model", Prefab<FishMaterial>("AB_Prefab/Fish_prefab/" + ((List<object>)row)[10]).transform);

@@ -515,6 +515,7 @@ namespace UnityEngine
 			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); deferred.Clear();
 			deferDepth = 0;
 			Time.Reset();
+			Random.InitState(0); WellRandom.Well512.Seed(0);	// with simulated time, a run is repeatable
 			Input.Reset();
 			SceneManagement.SceneManager.ResetState();
 			Application.ResetState();

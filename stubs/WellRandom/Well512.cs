@@ -9,12 +9,13 @@ namespace WellRandom
 		static int index;
 		static readonly object gate = new object();
 
-		static Well512()
+		static Well512() { Seed(0); }
+
+		/// <summary>Restarts the sequence (the engine stand-in does it on reset, so a run is repeatable).</summary>
+		internal static void Seed(int seed)
 		{
-			// Seeded once per run from the system's random source.
-			var seed = new byte[64];
-			System.Security.Cryptography.RandomNumberGenerator.Fill(seed);
-			Buffer.BlockCopy(seed, 0, state, 0, 64);
+			var r = new Random(seed);
+			lock (gate) { for (int i = 0; i < 16; i++) state[i] = (uint)r.Next() ^ ((uint)r.Next() << 16); index = 0; }
 		}
 
 		/// <summary>The next 32-bit output of WELL512a.</summary>

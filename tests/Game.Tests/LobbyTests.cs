@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The lobby (J6): a map's spot album; the new-fish popup and the battle's back button (J9).</summary>
+public class LobbyTests : FishingTest
+{
+	[Fact]
+	public void TheFirstFishOfAKindShowsTheNewFishPopupUntilClosed()
+	{
+		LogInAsAngler();
+		CatchAFish();
+		Run("wait 3");
+		Assert.Contains("GoNewFishPopup/labNewFishCount: +1", Screen());
+		Run("press NewFishPopup.OnClickClose");
+		Assert.DoesNotContain("GoNewFishPopup/", Screen());
+	}
+
+	[Fact]
+	public void TheBattlesBackButtonLeavesForTheLobbyWithoutSpendingEnergy()
+	{
+		LogInAsAngler();
+		Run("press SelectMapItem.OnClickGo 7_Go_btn_day", "wait 5", "press RF2UI_Control.OnClickBTN 164_Back_btn", "wait 5");
+		Assert.StartsWith("scene: SceneMapSelect_New (loaded: SceneMapSelect_New)", Screen());
+		Assert.Equal(GameMain.SceneNum.MapSelect, GameMain.Instance().CurrentScene);
+		Assert.Equal(50, Server.St.Accounts[0].Energy);
+	}
+
+	[Fact]
+	public void TheSpotAlbumShowsTheMapsCatchAndPaysItsQuestOnceTheGoalIsReached()
+	{
+		LogInAsAngler();
+		var a = Server.St.Accounts[0];
+		a.SpotFish[101] = new HashSet<int> { 1, 2 };
+		Run("press SelectMapPanel.OnclickMapInfo", "wait 2");
+		Assert.Contains("MapFishInfo(Clone)/labFishCount: 2 / 4", Screen());
+		Assert.False(Object.FindObjectOfType<MapFishInfo>().GoDoneButton.GetComponent<Collider>().enabled);
+		a.SpotFish[101].Add(3);
+		Run("press MapFishInfo.ClickClose", "press SelectMapPanel.OnclickMapInfo", "wait 2", "press MapFishInfo.OnClickDone", "wait 2");
+		Assert.Equal(33, a.Bucks);
+		Assert.Equal(33, (int)Player.Instance().Bucks);
+		string screen = Screen();
+		Assert.Contains("Popup_Reward/Win_ani/Reward_Value: 3", screen);
+		Assert.Contains("MapFishInfo(Clone)/labMission: Catch every fish here (3 / 4)", screen);
+	}
+}
