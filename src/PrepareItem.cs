@@ -173,14 +173,15 @@ public class PrepareItem : MonoBehaviour
 
 
     /// <summary>
-    /// Toggle first, then move the focus; SetItemFocus needs buyItemWindow set.
+    /// Toggle first, then move the focus of the window the slot is in.
     /// </summary>
     public void OnClickItem()
     {
         OnClickUse();
         if (m_bIsFocus == false)
         {
-            buyItemWindow.SetItemFocus(m_iItemIndex);
+            if (prepareWindow != null) prepareWindow.SetItemFocus(m_iItemIndex);
+            else buyItemWindow.SetItemFocus(m_iItemIndex);
         }
     }
 

@@ -1723,7 +1723,8 @@ public class RF2UI_Control : MonoBehaviour
 
 	public void SetItemSlotCount()
 	{
-		buyItemWindow.UpdateItemCount();
+		if (Root_grp[8].activeSelf) Prepare_grp.m_PrepareWindow.UpdateItemCount();	// bought in the prepare window
+		else buyItemWindow.UpdateItemCount();
 	}
 
 	public void ShowPrepare(int kind)	//200->리벌 300-> 타임어택

@@ -115,7 +115,7 @@ namespace GameServer
 		const int ReelBucks = 20, EnergyPackBucks = 10;
 
 		/// <summary>Buys with bucks or coins by the product code: kind 0 coins (1000600+n), 1 energy
-		/// (1000610+n), 2 consumables (1000700+n: items 408-410, 1003000+n: 413-414), 3 gear (the id in
+		/// (1000610+n), 2 consumables (1000700+n: items 408-410, 1003000+n: 417-418), 3 gear (the id in
 		/// coins, 1000000+id in bucks, 1000400+n a reel, 1000500+n a tackle box). ret 2 short of bucks,
 		/// 3 short of coins.</summary>
 		[P(5004)]
@@ -136,7 +136,7 @@ namespace GameServer
 			}
 			else if (kind == 2)
 			{
-				getId = code >= 1003000 ? 413 + code - 1003000 : 408 + code - 1000700;
+				getId = code >= 1003000 ? 417 + code - 1003000 : 408 + code - 1000700;
 				if (!Data.Item.TryGetValue(getId, out var row)) return 0;
 				int e = Short(row.Coins * count, row.Bucks * count);
 				if (e != 0) return e;

@@ -18,11 +18,18 @@ namespace Kakaogame.SDK.Kakao
 		public bool isAllowedMessage;
 		public KGKakaoTalkOS kakaoTalkOS;
 
-		/// <summary>There are no KakaoTalk friends to invite: the list is empty.</summary>
+		/// <summary>There are no KakaoTalk friends to invite: the list is empty. It answers on the next frame, as the SDK answers after its request.</summary>
 		public static void LoadRecommendedInvitableFriendProfiles(int offset, int limit, Action<KGResult, int, List<KGKakaoProfile>> callback)
 		{
-			callback(KGResult.Ok(), 0, new List<KGKakaoProfile>());
+			new UnityEngine.GameObject("KGAnswer").AddComponent<KGAnswer>().Do = () => callback(KGResult.Ok(), 0, new List<KGKakaoProfile>());
 		}
+	}
+
+	/// <summary>Calls an answer back on the next frame, then goes.</summary>
+	class KGAnswer : UnityEngine.MonoBehaviour
+	{
+		public Action Do;
+		void Update() { Do(); Destroy(gameObject); }
 	}
 
 	public static class KGKakaoTalkMessage
