@@ -100,6 +100,43 @@ public class EventManager : MonoBehaviour {
 		return EventInfo.data.event_body_img;
 	}
 
+	// The gold bar event check (3015): a running event shows its buttons and, if asked, its popup.
+	public void CheckGoldBarEvent(bool isOpenPopup) {
+		isExistEvent = false;
+		m_bIsCheckAfterPopup = isOpenPopup;
+		if (m_bIsCheckAfterPopup) {
+			RF2UI_Control.instance().BlockCollider(true);
+		}
+		RF2UI_Control.instance().facebook_json.SetJsonData(3015, false, OnReceiveCheckGoldBarEvent);
+	}
+
+	/// <summary>
+	/// Result 1 keeps the event info, shows the buttons and, if asked, opens the popup; any other
+	/// result hides them and, if asked, shows the error (0) or event-ended message.
+	/// </summary>
+	private void OnReceiveCheckGoldBarEvent(string wwwdata) {
+		EventInfo = JsonReader.Deserialize<Result_3015>(wwwdata);
+		isExistEvent = EventInfo.ret == 1;
+		EventGrp.SetActive(isExistEvent);
+		EventGrpBattle.SetActive(isExistEvent);
+		if (m_bIsCheckAfterPopup == true) {
+			if (isExistEvent) {
+				GoldBarPopup.OpenPopup();
+			}
+			else if (EventInfo.ret == 0) {
+				RF2UI_Control.instance().popup_control.ShowGeneralPopup(32, RF2UI_Popup_Control.PopupType.PB_OK);
+			}
+			else {
+				RF2UI_Control.instance().popup_control.ShowGeneralPopup(RF2UI_Popup_Control.PopupType.PB_OK, RF2UI_Control.instance().m_UI_SystemFont.GetGoldBarEvent(9), 0);
+			}
+			RF2UI_Control.instance().BlockCollider(false);
+		}
+	}
+
+	public void ClickGoldBarEvent() {
+		CheckGoldBarEvent(true);
+	}
+
 	public int GetMyEventGoldBar() {
 		return EventInfo.data.myECoin;
 	}
@@ -572,6 +609,7 @@ public class EventManager : MonoBehaviour {
 	/// </summary>
 	public void CheckAllEvent() {
 		mGoldFishEvent.CheckEvent(false);
+		CheckGoldBarEvent(false);
 		mBingoEvent.CheckEvent(false);
 		RF2UI_Control.instance().facebook_json.CheckMessageCount();
 	}

@@ -3076,6 +3076,10 @@ public class RF2UI_Control : MonoBehaviour
 			case "164_EventGoldFish_btn":
                 EventManager.instance().ClickGoldFishEvent();
 				break;
+			// 164_EventGoldBar_btn	the gold bar event
+			case "164_EventGoldBar_btn":
+				EventManager.instance().ClickGoldBarEvent();
+				break;
 			// 164_BingoEvent_btn		이벤트_2_빙고
 			case "164_BingoEvent_btn":
                 EventManager.instance().ClickBingoEvent();

@@ -8,7 +8,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		const int MainQuests = 46;
+		const int MainQuests = 410;	// a quest per stage of the lobby's road (SelectMapPanel.MAX_STAGE)
 		static readonly int[] MapOpenQuest = { 0, 1009, 1026, 1052, 1074, 1106, 1136, 1153, 1181, 1197, 1232, 1246, 1259, 1272, 1284, 1304 };
 
 		/// <summary>Main quest id (1001...): every third one asks for N fish, grade 2 or better, or a

@@ -279,6 +279,7 @@ namespace Host
 			{ "Popup_Reward.UI_FontText", 4 },						// the Reward texts
 			{ "RF2UI_Control.BuffIconView_Grp", 3 },				// the reel, coin and lucky buffs
 			{ "ShopInven.Inven_Scroll_Grid", 4 },					// rods, lines, lures, reels
+			{ "RoadPoint.goBg", 2 }, { "RoadPoint.goStatus", 5 },	// a road point's backgrounds (the current stage's second) and its states
 			{ "PrepareWindow_New.ItemSlot", 5 },					// the consumables 408-410 and the quick items 417, 418
 			{ "MembershipPopup.labLocalize", 9 },
 			{ "ChampionShipPopup.localLabel", 11 }, { "LoadingTip.Tip_Group", 3 }, { "LoadingTip.Item_Icon", 12 },	// the championship texts; the tips: normal, item, champion
@@ -529,6 +530,19 @@ namespace Host
 			s.selectMapControl = c;
 			Link();
 			(s.selectmapPanel.bgTweenAlpha = Add<TweenAlpha>("bgTweenAlpha", s.selectmapPanel.transform)).onFinished.Add(new EventDelegate(s.selectmapPanel, "OnFinishFade"));	// the road shows once the lobby has faded
+			// The quest road: a point per stage in groups of ten named by their first stage (RoadPoint reads its index from the
+			// names), higher stages further up; they wake together once the last is in place.
+			RoadGrp road = s.selectmapPanel.roadGrp;
+			road.goStageGrp.SetActive(false);
+			for (int i = 0; i < SelectMapPanel.MAX_STAGE; i++)
+			{
+				Transform group = i % 10 == 0 ? Obj(i.ToString(), road.goStageGrp.transform).transform : road.lastStage.transform.parent;
+				RoadPoint p = Add<RoadPoint>("Point_" + (i % 10 + 1), group);
+				p.transform.localPosition = new Vector3(0, 60 * i, 0);
+				Arrays(p, typeof(RoadPoint), p.transform);
+				road.lastStage = p.gameObject;
+			}
+			road.goStageGrp.SetActive(true);
 		}
 
 		// ---- Scene_Map_N: the map the battle is fought on ----

@@ -10,6 +10,7 @@ namespace UnityEngine
 		[ThreadStatic] internal static GameObject constructingOwner;
 		internal GameObject owner;
 		internal bool awoken, enableCalled, started, pendingAwake;
+		internal int frameMethods = -1;	// which frame messages its type has (Engine.Broadcast), found on the first frame
 
 		public Component() { owner = constructingOwner; }
 

@@ -360,8 +360,9 @@ namespace UnityEngine
 			{
 				foreach (Component c in g.components.ToArray()) Release(c);
 				g.destroyed = true;
-				objects.Remove(g);
 			}
+			objects.RemoveAll(g => g.destroyed);	// once for the whole subtree
+			components.RemoveAll(c => c.destroyed);
 		}
 
 		static void DestroyComponent(Component c)
@@ -370,13 +371,13 @@ namespace UnityEngine
 			Disable(c);
 			Release(c);
 			c.owner.components.Remove(c);
+			components.Remove(c);
 		}
 
 		static void Release(Component c)
 		{
 			if (c.awoken) Message(c, "OnDestroy");
 			c.destroyed = true;
-			components.Remove(c);
 			if (c is MonoBehaviour mb)
 			{
 				StopCoroutines(mb, co => true);
@@ -466,11 +467,11 @@ namespace UnityEngine
 				Input.BeginFrame();
 				foreach (Component c in components.ToArray())
 					if (!c.started && c.enableCalled && !c.destroyed) { c.started = true; Message(c, "Start"); }
-				Broadcast("FixedUpdate");
-				Broadcast("Update");
+				Broadcast("FixedUpdate", 1);
+				Broadcast("Update", 2);
 				RunInvokes();
 				RunCoroutines(false);
-				Broadcast("LateUpdate");
+				Broadcast("LateUpdate", 4);
 				RunCoroutines(true);
 				ProcessDestroys();
 				Input.EndFrame();
@@ -478,10 +479,15 @@ namespace UnityEngine
 			finally { inFrame = false; }
 		}
 
-		static void Broadcast(string message)
+		/// <summary>Sends a frame message (bit 1 FixedUpdate, 2 Update, 4 LateUpdate) to the started components whose type has it.</summary>
+		static void Broadcast(string message, int bit)
 		{
 			foreach (Component c in components.ToArray())
-				if (c.started && c.enableCalled && !c.destroyed && FindMethod(c.GetType(), message) != null) Message(c, message);
+			{
+				if (c.frameMethods < 0)
+					c.frameMethods = (FindMethod(c.GetType(), "FixedUpdate") != null ? 1 : 0) | (FindMethod(c.GetType(), "Update") != null ? 2 : 0) | (FindMethod(c.GetType(), "LateUpdate") != null ? 4 : 0);
+				if ((c.frameMethods & bit) != 0 && c.started && c.enableCalled && !c.destroyed) Message(c, message);
+			}
 		}
 
 		static void RunInvokes()

@@ -111,6 +111,25 @@ public class BattleTests : FishingTest
 	}
 
 	[Fact]
+	public void ATensionHeldAtTheTopBreaksTheFightOnceTheFirstStagesAreDoneAndOnlyFreezesItBefore()
+	{
+		LogInAsAngler(7);
+		HookAFish();
+		MainQuestMgr quests = RF2UI_Control.instance().mainQuest_Mamanger;
+		Run("touch 1100 200 began");	// the reel held
+		foreach (int last in new[] { 1006, 1007 })
+		{
+			quests.lastQuestID = last;
+			GameData.Instance().Tension = Player.Instance().Tension;
+			Run("frames 2");
+			System.Threading.Thread.Sleep(150);	// the game times the top tension by the clock (over 100 ms fails)
+			Run("frames 2");
+			Assert.Equal(last < 1007 ? eState.state_Battle : eState.state_Failed, State());
+		}
+		Assert.Equal(2, RF2UI_Control.instance().popup_control.m_iPopupState_Battle);	// the tension failure's popup
+	}
+
+	[Fact]
 	public void ALineLeftSlackSnapsAndTheLureIsLost()
 	{
 		LogInAsAngler();

@@ -14,8 +14,9 @@ public class EventTests : AppTest
 	{
 		LogInAsNewGuest();
 		EventManager ev = EventManager.instance();
-		Assert.True(Shown(ev.GoldFishEventGrp) && Shown(ev.MarbleEventGrp) && Shown(ev.RouletteEventGrp) && Shown(ev.BingoEventGrp));
+		Assert.True(Shown(ev.GoldFishEventGrp) && Shown(ev.EventGrp) && Shown(ev.MarbleEventGrp) && Shown(ev.RouletteEventGrp) && Shown(ev.BingoEventGrp));
 		Me.Counters[310] = 1;	// a gold fish caught
+		Me.Counters[301] = 10;	// ten gold bars
 		Me.Counters[303] = 2;	// two dice
 		Me.Counters[307] = 1;	// one spin
 		Me.Counters[331] = 1;	// a bingo ticket 1
@@ -23,6 +24,12 @@ public class EventTests : AppTest
 		Run("press RF2UI_Control.OnClickBTN 164_EventGoldFish_btn", "press GoldFishEventPopup.OnClickReceive", "wait 1");
 		Assert.Equal(4000, Me.Coins);
 		Assert.Equal(1, Me.Count(311));
+
+		Run("press RF2UI_Control.OnClickBTN 164_EventGoldBar_btn", "wait 1");
+		Assert.Equal("10", ev.GoldBarPopup.labCountValue.text);
+		Run("press GoldBarEventPopup.OnClickReceive", "wait 1");
+		Assert.Equal(4500, Me.Coins);
+		Assert.Equal(1, Me.Count(302));
 
 		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn", "press MarbleEventPopup.OnClickRoll", "wait 1");
 		Assert.Equal(1, Me.Count(303));
@@ -45,7 +52,7 @@ public class EventTests : AppTest
 		Server.St.EventEnd = GameServer.Server.Now - 1000;
 		LogInAsNewGuest();
 		EventManager ev = EventManager.instance();
-		Assert.False(Shown(ev.GoldFishEventGrp) || Shown(ev.MarbleEventGrp) || Shown(ev.RouletteEventGrp) || Shown(ev.BingoEventGrp));
+		Assert.False(Shown(ev.GoldFishEventGrp) || Shown(ev.EventGrp) || Shown(ev.MarbleEventGrp) || Shown(ev.RouletteEventGrp) || Shown(ev.BingoEventGrp));
 		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn");
 		Assert.Contains("Popup_General_Panel/text_Label: " + RF2UI_Control.instance().m_UI_SystemFont.GetGoldBarEvent(9), Screen());
 	}

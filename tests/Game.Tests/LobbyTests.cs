@@ -2,9 +2,30 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The lobby (J6): a map's spot album; the new-fish popup and the battle's back button (J9).</summary>
+/// <summary>The lobby (J6): the quest road and its stages; a map's spot album; the new-fish popup and the battle's back button (J9).</summary>
 public class LobbyTests : FishingTest
 {
+	[Fact]
+	public void TheRoadOpensTheCurrentStageOnlyAndItsDoneButtonFinishesTheQuestOnTheRoad()
+	{
+		LogInAsAngler(5);
+		Server.St.Accounts[0].QuestCount[1006] = 1;	// stage 6's goal (one rare fish) is reached
+		Host.Boot.Start(EngineHost.PersistentDataPath);
+		Run("wait 10", "press SelectMapPanel.OnClickLobby 7_Btn_Road", "wait 2");
+		RoadPoint[] road = SelectMapPanel.Instance().mRoadPoint;
+		Assert.True(road[5].goRedDot.activeSelf);
+		road[6].OnSelect();
+		Assert.False(RF2UI_Control.instance().popup_control.stageInfoPopup.gameObject.activeSelf);
+		road[5].OnSelect();
+		Assert.Contains("stageInfoPopup/labStageNum: 6", Screen());
+		int bucks = Server.St.Accounts[0].Bucks;
+		Run("press StageInfoPopup.OnClickBTN 15_Done_btn", "wait 2");
+		Assert.Contains(1006, Server.St.Accounts[0].QuestDone);
+		Assert.Equal(bucks + 5, Server.St.Accounts[0].Bucks);
+		Assert.Contains("questResult/labQuestNumber: 6", Screen());
+		Assert.True(road[5].goStatus[0].activeSelf);	// the road shows the stage's first finish
+	}
+
 	[Fact]
 	public void TheFirstFishOfAKindShowsTheNewFishPopupUntilClosed()
 	{
