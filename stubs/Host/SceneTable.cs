@@ -279,6 +279,7 @@ namespace Host
 			{ "Popup_Reward.UI_FontText", 4 },						// the Reward texts
 			{ "RF2UI_Control.BuffIconView_Grp", 3 },				// the reel, coin and lucky buffs
 			{ "ShopInven.Inven_Scroll_Grid", 4 },					// rods, lines, lures, reels
+			{ "SetTheHookMgr.GaugeGet", 3 },						// the set-the-hook point effects, used in turn
 			{ "RoadPoint.goBg", 2 }, { "RoadPoint.goStatus", 5 },	// a road point's backgrounds (the current stage's second) and its states
 			{ "PrepareWindow_New.ItemSlot", 5 },					// the consumables 408-410 and the quick items 417, 418
 			{ "MembershipPopup.labLocalize", 9 },
@@ -457,6 +458,12 @@ namespace Host
 			// The event popups stay hidden until their event is opened.
 			EventManager ev = (EventManager)shared[typeof(EventManager)];
 			foreach (Component p in new Component[] { ev.GoldFishPopup, ev.GoldBarPopup, ev.MarblePopup, ev.RoulettePopup, ev.BingoPopup }) p.gameObject.SetActive(false);
+			// A ticket square's goals in the bingo popup's target panel: one per ticket kind.
+			ev.BingoPopup.targetItem = Array.ConvertAll(new int[3], i =>
+			{
+				Transform t = Obj("targetItem" + i, ev.BingoPopup.transform).transform;
+				return new TargetItem { root = t.gameObject, redDot = Blank("redDot", t), sprTicket = Add<UISprite>("sprTicket", t), labCount = Add<UILabel>("labCount", t), goDone = Blank("goDone", t) };
+			});
 		}
 
 		/// <summary>Each tutorial's steps: "action,background,help text (Data/Help/),next step" (-1 ends). 0 leads the first visit

@@ -97,6 +97,20 @@ public class BattleTests : FishingTest
 	}
 
 	[Fact]
+	public void TensionRaisedPastASetTheHookPointFillsTheFeverBar()
+	{
+		LogInAsAngler();
+		HookAFish();
+		Run("wait 3");	// a point shows on the tension bar 2.5 s into the fight
+		Assert.True(SetTheHookMgr.Instance().PointSprite.gameObject.activeSelf);
+		GameData.Instance().Tension = 0;
+		Run("frames 1");
+		GameData.Instance().Tension = Player.Instance().Tension * 0.97f;	// past any point, below the top
+		Run("hold 0.1 1100 200", "wait 1");
+		Assert.True(Player.Instance().SetTheHookBarValue > 0);
+	}
+
+	[Fact]
 	public void PauseStopsTheFightAndResumeGoesOn()
 	{
 		LogInAsAngler();
