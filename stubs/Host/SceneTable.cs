@@ -279,7 +279,9 @@ namespace Host
 			{ "Popup_Reward.UI_FontText", 4 },						// the Reward texts
 			{ "RF2UI_Control.BuffIconView_Grp", 3 },				// the reel, coin and lucky buffs
 			{ "ShopInven.Inven_Scroll_Grid", 4 },					// rods, lines, lures, reels
-			{ "SetTheHookMgr.GaugeGet", 3 },						// the set-the-hook point effects, used in turn
+			{ "SetTheHookMgr.GaugeGet", 3 }, { "TUTO_FEVER_GAUGE.GaugeGet", 3 },	// the set-the-hook point effects (used in turn; the fever tutorial's three)
+			{ "BuyItemWindow.ItemSlot", 5 },						// as the prepare window's
+			{ "RouletteRewardInfoGrp.item", 5 }, { "BingoHowToGrp.ticketInfo", 3 },	// the roulette's finish rewards; the bingo tickets' odds
 			{ "RoadPoint.goBg", 2 }, { "RoadPoint.goStatus", 5 },	// a road point's backgrounds (the current stage's second) and its states
 			{ "PrepareWindow_New.ItemSlot", 5 },					// the consumables 408-410 and the quick items 417, 418
 			{ "MembershipPopup.labLocalize", 9 },

@@ -38,6 +38,8 @@ public class EventTests : AppTest
 
 		Run("press RF2UI_Control.OnClickBTN 164_RouletteEvent_btn");
 		Assert.Equal("1", ev.RoulettePopup.labRemainCountValue.text);
+		Run("press RouletteEevnetPopup.OnClickBtn 2_reward_btn");
+		Assert.Equal("5", ev.RoulettePopup.rewardInfoGrp.item[4].labRewardCount901.text);	// the fifth finish reward: 5 of item 901
 
 		int mails = Me.Mails.Count;
 		Run("press RF2UI_Control.OnClickBTN 164_BingoEvent_btn", "press BingoEventPopup.OnClickBuy", "press BingoEventPopup.OnClickBuyPopp 2_positive_btn", "wait 1");

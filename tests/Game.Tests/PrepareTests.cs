@@ -1,10 +1,28 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J7: the prepare window of a rival battle: consumables on and off, quick items, buying one with bucks.</summary>
+/// <summary>J7: the prepare window of a rival battle: consumables on and off, quick items, buying one with bucks; the battle's own buy window.</summary>
 public class PrepareTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();
+
+	[Fact]
+	public void TheBattlesBuyWindowBuysAConsumableWithBucksAndSwitchesItOn()
+	{
+		LogInAsNewGuest();
+		for (int n = 0; n < 19; n++) Me.Counters[7100 + n] = 1;	// the tutorials are done
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10", "press SelectMapItem.OnClickGo 7_Go_btn_day", "wait 5", "press RF2UI_Control.OnClickBuyItem");
+		BuyItemWindow w = RF2UI_Control.instance().buyItemWindow;
+		Assert.True(w.gameObject.activeSelf);
+		int had = Me.Item(408), bucks = Me.Bucks;
+		w.OnClickBuyItem();	// the first slot, Auto Reel
+		RF2UI_Control.instance().popup_control.popup_ItemPurchase.OnClickPurchase();
+		Run("wait 2");
+		Assert.Equal(had + 1, Me.Item(408));
+		Assert.True(Me.Bucks < bucks);
+		Assert.True(Player.Instance().UseReelItem);
+	}
 
 	[Fact]
 	public void BuyingInThePrepareWindowPaysBucksFillsTheSlotAndSwitchesTheConsumableOn()
