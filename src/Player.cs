@@ -105,6 +105,7 @@ public class Player : MonoBehaviour
 	{
 		if (inst == null)
 			inst = this;
+		Inventory.InitInventory();	// the gear catalogs, which the inventory screen is built from at login
 	}
 
 	public int Rank

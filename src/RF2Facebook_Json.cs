@@ -1014,6 +1014,8 @@ public class RF2Facebook_Json : MonoBehaviour
 		popup.m_iPopupComplete = -1;
 		if (ShopInven.Instance != null)
 			ShopInven.Instance.ReflashItemInfo();
+		if (gear == 99)	// the battle's equipment window, where all is repaired
+			BattleUI.Instance().EquipmentWindow_grp.ChangeData();
 	}
 
 	/// <summary>

@@ -577,7 +577,7 @@ public class RF2UI_Popup_Control : MonoBehaviour
 			switch (m_iRewardIcon)
 			{
 			case 0: case 11: effect = 0; break;
-			case 1: effect = 1; break;
+			case 1: case 2: effect = 1; break;	// 2: the daily missions' bucks (DailyMissionEvent's reward type 1)
 			case 7: effect = 3; break;
 			}
 		}

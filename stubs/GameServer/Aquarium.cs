@@ -93,14 +93,21 @@ namespace GameServer
 			return Ok(new { b_reward = 1, bucks = r.A.Bucks, SC = r.A.Coins });
 		}
 
-		/// <summary>Sells a grown fish for its grown price.</summary>
+		/// <summary>A grown fish's sale: its grown price in coins, or 2 bucks (4 when grown with energy) for a rare one (500-799).</summary>
+		static void PaySale(Account a, AquaSlot s)
+		{
+			if (s.FishId >= 500 && s.FishId < 800) a.Bucks += s.GrowType == 0 ? 2 : 4;
+			else a.Coins += s.GrowPrice;
+		}
+
+		/// <summary>Sells a grown fish.</summary>
 		[P(9005)]
 		object SellGrown(Req r)
 		{
 			var s = Slot(r);
 			if (s == null || Now < s.End) return 0;
 			r.A.Aqua.Remove(s);
-			r.A.Coins += s.GrowPrice;
+			PaySale(r.A, s);
 			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks });
 		}
 
@@ -132,7 +139,7 @@ namespace GameServer
 		{
 			var sold = r.A.Aqua.Where(s => s.Lock == 0 && Now >= s.End).ToList();
 			if (sold.Count == 0) return 0;
-			foreach (var s in sold) { r.A.Aqua.Remove(s); r.A.Coins += s.GrowPrice; }
+			foreach (var s in sold) { r.A.Aqua.Remove(s); PaySale(r.A, s); }
 			return Ok(new { SC = r.A.Coins, bucks = r.A.Bucks, aqua_list = r.A.Aqua.Select(s => new { position = s.Position }) });
 		}
 	}

@@ -25,7 +25,12 @@ namespace Host
 			SceneManager.RegisterScene("TitleScene", BuildTitle);
 			SceneManager.RegisterScene("maintitle", BuildTitle);
 			SceneManager.RegisterScene("LogoScene2", () => Add<csLogoPlayer>("LogoPlayer"));
-			SceneManager.RegisterScene("Splash", () => Add<Splash>("Splash").mVideoPlayer = Add<MyVideoPlayer>("VideoPlayer"));
+			SceneManager.RegisterScene("Splash", () =>	// the start-up clips (by screen shape) on the video player
+			{
+				Splash s = Add<Splash>("Splash");
+				(s.mVideoPlayer = Add<MyVideoPlayer>("VideoPlayer")).gameObject.AddComponent<UnityEngine.Video.VideoPlayer>();
+				s.clips_and = new[] { new UnityEngine.Video.VideoClip(), new UnityEngine.Video.VideoClip() };
+			});
 			SceneManager.RegisterScene("SceneMapSelect_New", BuildMapSelect);
 			foreach (int map in Maps)
 			{
@@ -84,6 +89,7 @@ namespace Host
 			// The competition windows (rival league, time attack, championship) and their rows.
 			RivalPopup rival = Prefab<RivalPopup>("AB_Prefab/Popup2/RivalPopup");
 			rival.popupRoot = rival.gameObject;	// the window hides whole while its battle is prepared
+			rival.mDraggablePanelReward = rival.descGrp.mDraggablePanel;	// the rules page lists the rewards in its own panel
 			TimeAttackPopup ta = Prefab<TimeAttackPopup>("AB_Prefab/Popup2/TimeAttackPopup");
 			ta.rankerInfo = new RankerInfo[3];	// the week's top three
 			for (int i = 0; i < 3; i++)
@@ -108,10 +114,16 @@ namespace Host
 			Obj("Model", Obj("Pivot", album.FishPoint.transform).transform);
 			Object.DestroyImmediate(album.rankingPopupScript.gameObject);
 			Prefab<AlbumRankPopup>("AB_Prefab/Popup2/AlbumRank");
+			Prefab<iTween_Result>("AB_Prefab/UI/itemResult_Panel");	// the result of a caught item (ids 900 and up)
 			Prefab<MapFishInfo>("AB_Prefab/Popup2/MapFishInfo");	// a map's spot album, its reward icons by kind
 			// The fish models (Data/FishData/Fish, prefab name 11th): the model is the prefab's first child; FishMaterial keeps its materials.
 			foreach (object row in FileIO.Instance().loadJsonDataTxt("Data/FishData/Fish").Values)
-				Blank("Model", Prefab<FishMaterial>("AB_Prefab/Fish_prefab/" + ((List<object>)row)[10]).transform);
+			{
+				GameObject model = Blank("Model", Prefab<FishMaterial>("AB_Prefab/Fish_prefab/" + ((List<object>)row)[10]).transform);
+				model.transform.SetAsFirstSibling();
+				model.AddComponent<Animation>().clip = new AnimationClip { name = "F_Battle_T1", length = 1f };	// its fight clip, whose third part names its jump
+				Children(model.transform, "Bone", 2);	// the line is tied to the second
+			}
 			// The inventory's carousel items: the model goes under the first child (a lure item drops the second).
 			foreach (string item in new[] { "ShopItemRod", "ShopItemLine", "ShopItemLure", "ShopItemReel" })
 				foreach (string child in new[] { "Model_pos", "Model_old" }) Obj(child, Resources.Load<GameObject>("AB_Prefab/prefabs/ShopItem/" + item).transform);
@@ -228,6 +240,14 @@ namespace Host
 			void OnEnable() { foreach (UITweener t in GetComponents<UITweener>()) { t.ResetToBeginning(); t.enabled = true; } }
 		}
 
+		/// <summary>An event at the end of an Animation's clip (the engine's stand-in plays no events): sends the message when the played clip ends.</summary>
+		sealed class ClipEnd : MonoBehaviour
+		{
+			public string message;
+			bool playing;
+			void Update() { bool now = GetComponent<Animation>().isPlaying; if (playing && !now) SendMessage(message); playing = now; }
+		}
+
 		/// <summary>A field the scene leaves empty: a removed component reads as null and gets no placeholder.</summary>
 		static T None<T>() where T : Component
 		{
@@ -274,7 +294,7 @@ namespace Host
 			{ "Setting_Phone_Panel.UI_FontText", 24 }, { "Setting_Phone_Panel.LangActive", 12 },	// the Setting texts; a mark per language
 			{ "iTween_Result_Fish._CoinBucksTransformTarget", 4 },	// as many as its saved positions
 			{ "iTween_Result._CoinBucksTransformTarget", 4 },
-			{ "iTween_Result_Fish._TransformTarget", 23 },
+			{ "iTween_Result_Fish._TransformTarget", 23 }, { "iTween_Result_Fish._AlphaTarget", 11 },	// its fades: 8 the daily album, 9 the gold fish, 10 the bingo ticket
 			{ "AlbumRankPopup.rankingItem", 6 },					// the top five and the player
 			{ "Popup_Reward.UI_FontText", 4 },						// the Reward texts
 			{ "RF2UI_Control.BuffIconView_Grp", 3 },				// the reel, coin and lucky buffs
@@ -371,6 +391,11 @@ namespace Host
 			silver.powerPlus = 5;
 			Add<PlayerInfoUI>("PlayerInfo", ui.Root_grp[0].transform);
 			ui.MemberShipGrp = One(Add<MemberShipMgr>("MemberShipGrp", ui.Root_grp[0].transform));
+			MemberShipMgr ms = ui.MemberShipGrp;	// the join button's texts, and the remaining time shown to a member
+			ms.sprMembershipBtn = Obj("sprMembershipBtn", ms.transform);
+			ms.labNoMemberTxt = Add<UILabel>("labNoMemberTxt", ms.sprMembershipBtn.transform);
+			ms.labTapTxt = Add<UILabel>("labTapTxt", ms.sprMembershipBtn.transform);
+			ms.labRemainTime = Add<UILabel>("labRemainTime", (ms.sprMebershipRemain = Add<UISprite>("sprMebershipRemain", ms.transform)).transform);
 
 			// The managers and panels the code finds by type.
 			var managers = new List<Component>();
@@ -466,6 +491,15 @@ namespace Host
 				Transform t = Obj("targetItem" + i, ev.BingoPopup.transform).transform;
 				return new TargetItem { root = t.gameObject, redDot = Blank("redDot", t), sprTicket = Add<UISprite>("sprTicket", t), labCount = Add<UILabel>("labCount", t), goDone = Blank("goDone", t) };
 			});
+			// The board game: its 20 squares round a 6 x 6 board's edge; the dice's clip ends with DiceAni's event (the piece moves),
+			// and the piece's pass and stop marks play when shown, ending by moving it on.
+			MarbleEventPopup mp = ev.MarblePopup;
+			mp.vecPos = new Vector2[20];
+			for (int i = 0; i < 20; i++) { int k = i % 5; mp.vecPos[i] = 80f * new[] { new Vector2(k, 0), new Vector2(5, k), new Vector2(5 - k, 5), new Vector2(0, 5 - k) }[i / 5]; }
+			(mp.diceAnimation = Add<Animation>("diceAnimation", mp.transform)).clip = new AnimationClip { name = "dice", length = 0.5f };
+			mp.diceAnimation.gameObject.AddComponent<DiceAni>();
+			mp.diceAnimation.gameObject.AddComponent<ClipEnd>().message = "EndAni";
+			for (int i = 1; i < 3; i++) Tween<TweenScale>(mp.goPositionState[i], mp, "EndMoveAni");
 		}
 
 		/// <summary>Each tutorial's steps: "action,background,help text (Data/Help/),next step" (-1 ends). 0 leads the first visit
@@ -580,6 +614,8 @@ namespace Host
 			Link();
 			LiftAniManager lift = (LiftAniManager)shared[typeof(LiftAniManager)];	// the landed fish is lifted for two seconds before the result
 			(lift.RootAni = Blank("RootAni", lift.transform).AddComponent<Animation>()).AddClip(new AnimationClip { length = 2f }, "F_Lift_Ani_CamAndSpawnPoint");
+			lift.FishLift_small_group = Obj("FishLift_small_group", lift.transform).transform;	// its lifted models, by fish id
+			foreach (object id in FileIO.Instance().loadJsonDataTxt("Data/FishData/Fish").Keys) Obj("FL_" + id.ToString().PadLeft(2, '0'), lift.FishLift_small_group);
 			FishManager fm = (FishManager)shared[typeof(FishManager)];	// no fish object is shown until the game sets one
 			fm.fishObject = Obj("fishObject");
 			Object.DestroyImmediate(fm.fishObject);
@@ -592,6 +628,15 @@ namespace Host
 			Fish_Preview fp = (Fish_Preview)shared[typeof(Fish_Preview)];
 			fp.CameraPivot = Blank("CameraPivot", fp.transform).transform;
 			Blank("Camera", fp.CameraPivot);
+			fp.fish_jumpAni = new[] { new AnimationClip { name = "F_Jump_Ani_T1", length = 1.5f } };	// the jump clips, by the fight clip they go with
+			// The battle's effects are objects of their own; the fight's effect (the hit splash) shows the hooked fish.
+			ParticleManager pm = (ParticleManager)shared[typeof(ParticleManager)];
+			foreach (string f in new[] { "basic", "lureFalll", "fishBite", "catchFish", "fishBattle" })
+			{
+				ParticleControl c = Blank(f, pm.transform).AddComponent<ParticleControl>();
+				c.particlePrefab = Blank(f == "fishBattle" ? "particle-H_" : "particlePrefab", c.transform);
+				typeof(ParticleManager).GetField(f).SetValue(pm, c);
+			}
 			// The rival and time attack screens: each part shows when the battle opens it.
 			BattleUI bu = (BattleUI)shared[typeof(BattleUI)];
 			RivalBattleUI rb = bu.rivalBattleUI;

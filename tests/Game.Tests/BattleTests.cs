@@ -111,6 +111,15 @@ public class BattleTests : FishingTest
 	}
 
 	[Fact]
+	public void TheHookedFishIsShownOnTheLineAndCanJumpAtTheCrazyGuard()
+	{
+		LogInAsAngler();
+		HookAFish();
+		Run("wait 2");	// its first leap, as it comes on the line, has ended
+		Assert.True(Fish_Preview.Instance().FishJump());	// as the crazy guard's start makes it
+	}
+
+	[Fact]
 	public void PauseStopsTheFightAndResumeGoesOn()
 	{
 		LogInAsAngler();
@@ -152,5 +161,18 @@ public class BattleTests : FishingTest
 		for (int i = 0; i < 60 && State() == eState.state_Battle; i++) Run("wait 1");
 		Assert.Equal(eState.state_Failed, State());
 		Assert.Equal(lures - 1, Server.St.Accounts[0].Gear.Find(g => g.Kind == 2).Count);
+	}
+
+	[Fact]
+	public void AGoldFishCaughtDuringItsEventShowsTheEventMarkOnTheResult()
+	{
+		LogInAsAngler();
+		Server.St.Accounts[0].Counters[310 + 801] = 100;	// the gold fish check answers it as F801, the odds of fish 801
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+		CatchAFish();
+		Run("wait 3");
+		Assert.Equal(801, FishManager.Instance().fishId);
+		Assert.True(RF2UI_Control.instance().BattleResult_grp.iTween_Result_fish._AlphaTarget[9].GetComponent<UISprite>().alpha > 0.9f);	// the event mark faded in
 	}
 }

@@ -89,4 +89,18 @@ public class CashTests : AppTest
 		Assert.Equal(50, Me.Bucks);
 		Assert.Equal(6, Me.Gear.Count);		// the package's rod and line
 	}
+
+	[Fact]
+	public void AMembershipTheTestLetsSucceedShowsItsRemainingTime()
+	{
+		LogInAsNewGuest();
+		Assert.Contains("MemberShipGrp/sprMembershipBtn/labNoMemberTxt: No membership", Screen());
+		Run("press RF2UI_Control.OnClickBTN 160_Shop_btn", "wait 1", "press RF2UI_Control.OnClickBTN_Recharge 164_MemberShip_btn", "wait 1");
+		StandardPurchasingModule.TestMakeNextPurchaseSucceed();
+		Run("press MembershipPopup.OnClickBuy30", "wait 2", "press RF2UI_Popup_Control.OnClickBTN 3_positive_btn_ok", "press MembershipPopup.OnClickClose", "wait 1");
+		string screen = Screen();
+		Assert.Contains("MemberShipGrp/sprMebershipRemain/labRemainTime: 29d 23h 59m", screen);
+		Assert.DoesNotContain("No membership", screen);
+		Assert.True(Me.VipEnd > 0);
+	}
 }

@@ -46,6 +46,26 @@ public class CollectionTests : AppTest
 	}
 
 	[Fact]
+	public void GrownFishSoldFromTheirSlotsPayTheTopBarAndARareOneSellsForBucks()
+	{
+		LogInWithFish();
+		Account.Aqua.Add(new GameServer.AquaSlot { Position = 4, FishId = 501, GrowType = 1, BasePrice = 100, GrowPrice = 300, Start = 1, End = 2 });
+		Run("press RF2UI_Control.OnClickBTN 162_Aqua_btn");
+		foreach (int slot in new[] { 1, 3 })
+		{
+			var sell = new GameObject("11_DoneBtn");
+			sell.AddComponent<BoxCollider>();
+			Object.FindObjectsOfType<AquariumItem>()[slot].OnClickBtn(sell);
+			Run("wait 2");
+		}
+		Assert.Equal(3300, Account.Coins);	// slot 2's grown mackerel; the rare fish grown with energy brings 4 bucks
+		Assert.Equal(34, Account.Bucks);
+		string screen = Run("press AquariumUI.OnClickAquarium AquariumBackBtn", "screen");
+		Assert.Contains("PlayerInfo/lb_Coin: 3300", screen);
+		Assert.Contains("PlayerInfo/lb_Bucks: 34", screen);
+	}
+
+	[Fact]
 	public void AquariumSlotIsBoughtWithBucksAndRefusedWhenShort()
 	{
 		LogInAsNewGuest();

@@ -139,6 +139,17 @@ public class DailyTests : FishingTest
 	}
 
 	[Fact]
+	public void ADailyMissionsBucksRewardReachesTheTopBar()
+	{
+		LogInAsNewGuest();
+		RF2UI_Control.instance().mDailyMissionEvent.CheckDailyMission(6);	// a gift sent to a friend: 1 buck
+		Run("frames 10", "press RF2UI_Control.OnClickBTN 164_Mission_btn", "press DailyMissionEvent.OnClickDailyMission 14_btn_complete_6");
+		Assert.Equal(31, Account.Bucks);
+		Run("press RF2UI_Popup_Control.OnClickReward_030 620_positive_btn", "wait 2");
+		Assert.Contains("PlayerInfo/lb_Bucks: 31", Screen());
+	}
+
+	[Fact]
 	public void TheDaysFirstStartStampsTheAttendanceAndItsCloseButtonShowsAfterTheOpening()
 	{
 		LogInAsNewGuest();

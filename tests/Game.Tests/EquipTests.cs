@@ -126,4 +126,31 @@ public class EquipTests : AppTest
 		Assert.Equal(4, Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count));
 		InventoryHoldsTheServersGear();		// both prizes were added as they were shown
 	}
+
+	[Fact]
+	public void ALineIsSoldThenTheInventoryOpensAgainOnTheRods()
+	{
+		LogInWith(a => a.Gear.Add(new Gear { Index = Server.St.NextItem++, Kind = 1, Id = 201, Dur = 120 }));
+		Run("press RF2UI_Control.OnClickBTN 160_Inven_btn", "wait 2", "press ShopInven.OnClickSideTab 185_1_Line_deActive", "wait 2");
+		ShopInven.Instance.Panel_Scroll_View[1].transform.localPosition = new Vector3(-372f, 0, 0);
+		Run("press ShopInven.ChangedScrollBarValue", "press ShopInven.OnClickSellLine", "press SellEquipment_Panel.OnClickBtn 2_positive_btn", "wait 2",
+			"press SellEquipment_Panel.OnClickBtn 2_positive_btn", "wait 1", "press ShopInven.OnClickClose", "wait 1");
+		Assert.Equal((1, 3500), (Me.Gear.Count(g => g.Kind == 1), Me.Coins));		// half of the line's 1000 coins
+		string screen = Run("press RF2UI_Control.OnClickBTN 160_Inven_btn", "wait 2", "screen");
+		Assert.Contains("goDisplay0/labRodName: Bamboo Rod", screen);
+		Assert.DoesNotContain("goDisplay1/", screen);
+	}
+
+	[Fact]
+	public void TheBattleSceneRepairsAllTheEquippedGearForItsCoins()
+	{
+		LogInWith(a => { a.Gear.First(g => g.Kind == 0).Dur = 60; a.Gear.First(g => g.Kind == 1).Dur = 40; });
+		Run("press SelectMapItem.OnClickGo 7_Go_btn_day", "wait 5", "press EquipmentWindow.OnClickBTN_AllRepair 220_2_0_orange_btn", "wait 1");
+		Assert.Contains(Popup + "Repair the equipped gear for 101 coins?", Screen());
+		Run("press RF2UI_Popup_Control.OnClickBTN 2_positive_btn", "wait 3");
+		Assert.Equal((2899, 100f, 100f), (Me.Coins, Mine(0).Dur, Mine(1).Dur));
+		string screen = Screen();
+		Assert.Contains("BattleUI/EquipmentWindow_grp/Label_Rod: 100/100", screen);
+		Assert.Contains("BattleUI/EquipmentWindow_grp/Label_Line: 100/100", screen);
+	}
 }

@@ -70,4 +70,17 @@ public class EventTests : AppTest
 		Assert.Equal(0, Me.Counters.Keys.Count(k => k > 340 && k <= 390));	// a line before its squares: nothing done
 		Assert.True(EventManager.instance().BingoPopup.goDoneBtnMask.activeSelf);
 	}
+
+	[Fact]
+	public void TheBoardGamesPieceWalksToTheRolledSquareAndTheDiceRollAgain()
+	{
+		LogInAsNewGuest();
+		Me.Counters[303] = 2;	// two dice
+		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn", "press MarbleEventPopup.OnClickRoll", "wait 5");
+		MarbleEventPopup board = EventManager.instance().MarblePopup;
+		Assert.True(board.eventWindow.activeSelf);
+		Vector2 square = board.vecPos[Me.Count(305)];
+		Assert.Equal(new Vector3(square.x, square.y, 0), board.goMyPosition.transform.localPosition);
+		Assert.True(board.goRollBtn.GetComponent<Collider>().enabled);
+	}
 }

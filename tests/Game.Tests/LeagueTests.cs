@@ -44,4 +44,16 @@ public class LeagueTests : AppTest
 		Assert.Equal(4, (int)Player.Instance().GotchaPoint);
 		Assert.Contains("Reward_Value: 4", Screen());
 	}
+
+	[Fact]
+	public void TheInfoButtonShowsTheRulesWithEachLeaguesRewardsAndClosesBackToTheRanking()
+	{
+		LogInAsNewGuest();
+		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_Rival", "wait 1", "press RivalPopup.OnClickButton 10_Info_btn", "screen");
+		Assert.Equal(12, UnityEngine.Object.FindObjectsOfType<RivalRewardItem>().Count(r => r.name == "RivalRewardItem(Clone)"));	// per league: its title and three rows
+		Assert.Contains("RivalRewardItem(Clone)/labRewardCount: X 10", screen);
+		Run("press RivalPopup.OnClickButton 2_ok_btn");
+		Assert.False(RivalPopup.Instance.goRivalDesc.activeSelf);
+		Assert.Contains("RivalPopup(Clone)/currentRankGrp/labMyScore: 0 P", Screen());
+	}
 }

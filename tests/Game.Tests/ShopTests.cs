@@ -126,4 +126,17 @@ public class ShopTests : AppTest
 		Run("press GotchaResultUI.OnClick", "wait 1", "press GotchaUI.OnGotcha SpecialGotchaBtn");
 		Assert.Contains("Not enough bucks", Screen());
 	}
+
+	[Fact]
+	public void ALureIsShownWithItsBonusesAndEquipped()
+	{
+		LogInAsNewGuest();
+		Run("press RF2UI_Control.OnClickBTN 160_Inven_btn", "wait 2", "press ShopInven.OnClickSideTab 185_2_Lure_deActive", "wait 2");
+		Drag(2, 1);
+		Run("press ShopInven.OnclickEquipLure", "wait 1");
+		string screen = Screen();
+		Assert.Contains("goDisplay2/labLureName: Spoon", screen);
+		Assert.Contains("goDisplay2/labBonusValue: Power +1\\nTension +1", screen);
+		Assert.Equal(301, Player.Instance().Inventory.GetEquipLureData().id);
+	}
 }

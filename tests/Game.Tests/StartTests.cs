@@ -14,4 +14,12 @@ public class StartTests : AppTest
 		Assert.Contains("PlayerInfo/lb_ticketCount: 50/50", screen);
 		Assert.Contains("PlayerInfo/lb_playerLv: Lv 1", screen);
 	}
+
+	[Fact]
+	public void TheStartUpClipPlaysThenTheLogoSceneLeadsToTheTitle()
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Splash");
+		Run("wait 5");
+		Assert.Contains("scene: Title_New", Screen());
+	}
 }
