@@ -105,7 +105,11 @@ public class Player : MonoBehaviour
 	{
 		if (inst == null)
 			inst = this;
-		Inventory.InitInventory();	// the gear catalogs, which the inventory screen is built from at login
+	}
+
+	void Start()
+	{
+		Inventory.InitInventory();	// the gear catalogs (the reels are the UI's), which the inventory screen is built from at login
 	}
 
 	public int Rank

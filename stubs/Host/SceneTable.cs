@@ -90,6 +90,7 @@ namespace Host
 			RivalPopup rival = Prefab<RivalPopup>("AB_Prefab/Popup2/RivalPopup");
 			rival.popupRoot = rival.gameObject;	// the window hides whole while its battle is prepared
 			rival.mDraggablePanelReward = rival.descGrp.mDraggablePanel;	// the rules page lists the rewards in its own panel
+			foreach (GameObject g in rival.ResultGrp.goParticle) g.AddComponent<Particle_firework>()._AudioSource.clip = new AudioClip();	// the season result's fireworks and their bang
 			TimeAttackPopup ta = Prefab<TimeAttackPopup>("AB_Prefab/Popup2/TimeAttackPopup");
 			ta.rankerInfo = new RankerInfo[3];	// the week's top three
 			for (int i = 0; i < 3; i++)
