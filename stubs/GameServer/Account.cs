@@ -15,6 +15,7 @@ namespace GameServer
 		public long NextItem = 1;
 		public List<Account> Accounts = new List<Account>();
 		public long EventEnd;		// UTC ms the events end (0: the current week's end)
+		public int F801 = 8, F802 = 2;	// the gold fish event's odds (percent) that a bite is gold fish 801 or 802
 		public int TournamentStart, TournamentEnd = 2400;	// the day's tournament hours (HHMM, local time as the client reads them); past its end, its result
 		public long Started = Server.Now;	// UTC ms the server began (the championship's weeks count from it)
 		public long RivalWeek;		// UTC ms the league season began (its week's start; 0 none yet)

@@ -29,7 +29,7 @@ namespace GameServer
 			a.Add(ECoin, 1);
 			if (a.Count(Daily(DayDice)) < MaxDayDice) { a.Add(Daily(DayDice), 1); a.Add(Dice, 1); }
 			if (a.Count(Daily(DaySpin)) < MaxDayDice) { a.Add(Daily(DaySpin), 1); a.Add(Spin, 1); }
-			if (fish == 801 || fish == 802) { a.Add(Gold, 1); a.Add(Gold + fish, 1); }
+			if (fish == 801 || fish == 802) a.Add(Gold, 1);
 		}
 
 		// ---- Gold bars ----
@@ -127,7 +127,7 @@ namespace GameServer
 		[P(3026)]
 		object GoldFishEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
-			startTime = EventStart, endTime = EventEnd, F801 = r.A.Count(Gold + 801), F802 = r.A.Count(Gold + 802), myGoldFish = r.A.Count(Gold),
+			startTime = EventStart, endTime = EventEnd, F801 = St.F801, F802 = St.F802, myGoldFish = r.A.Count(Gold),
 			getEventReward = r.A.Count(GoldStep), event_body_img = "",
 			event_reward_list = GoldRewards.Select(x => new { goldFish = x.need, rewardID = x.id, rewardCount = x.count, rewardID2 = x.id2, rewardCount2 = x.count2 })
 		});

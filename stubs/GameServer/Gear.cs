@@ -26,6 +26,7 @@ namespace GameServer
 			a.Coins += Math.Max(0, r.I("getSC"));
 			a.Bucks += Math.Max(0, r.I("getBucks"));
 			AddExp(a, r.I("gExp"));
+			UseQuickItems(r);
 			foreach (int id in new[] { 408, 409, 410 })
 				a.Items[id] = Math.Max(0, a.Item(id) - r.I("item" + id) + r.I("getitem" + id));
 			foreach (var (idx, dur) in new[] { ("rodIndex", "rodDur"), ("lineIndex", "lineDur") })
@@ -46,9 +47,19 @@ namespace GameServer
 				if (a.Tank.Count > 50) a.Tank.RemoveAt(0);
 				a.Add(Daily(1), 1);
 				EventCatch(a, fish);
-				if (r.I("tournamentFlag") == 1 && we > (a.Tournament.TryGetValue(map, out var s) ? s : 0)) a.Tournament[map] = we;
+				if (r.I("tournamentFlag") == 1 && map == 101 && fish == TournamentFish) a.Tournament[map] = (a.Tournament.TryGetValue(map, out var s) ? s : 0) + 1;
 			}
 			return Ok(UserTotals(a));
+		}
+
+		/// <summary>The fight's quick items (the battle log's powerUPFlag: the power item 417; comboCount: the hook
+		/// item 418, once per use): each use takes one held, or its bucks price when none is held.</summary>
+		void UseQuickItems(Req r)
+		{
+			foreach (var (id, n) in new[] { (417, r.I("powerUPFlag")), (418, r.I("comboCount")) })
+				for (int i = 0; i < n; i++)
+					if (r.A.Item(id) > 0) r.A.Items[id]--;
+					else Pay(r.A, 0, Data.Item.TryGetValue(id, out var row) ? row.Bucks : 0);
 		}
 
 		/// <summary>A count kept per day (daily missions and the like).</summary>
@@ -238,10 +249,12 @@ namespace GameServer
 		[P(6008)]
 		object AutoReelCount(Req r) => Ok(new { item408 = r.A.Item(408) });
 
-		/// <summary>A lure lost with the fish or used up by the catch: one fewer; the count left comes back.</summary>
+		/// <summary>A lure lost with the fish (its battle log's quick items used) or used up by the catch: one fewer;
+		/// the count left comes back.</summary>
 		[P(2061, 6009)]
 		object LureLost(Req r)
 		{
+			UseQuickItems(r);
 			var g = r.A.GearAt(r.L("lureIndex"));
 			if (g == null || g.Kind != 2) return 0;
 			if (g.Count > 0) g.Count--;

@@ -18,11 +18,12 @@ namespace GameServer
 
 		bool NickTaken(string nick, Account self) => St.Accounts.Any(o => o != self && o.NickName == nick);
 
-		/// <summary>Which sign-in this id was last used with.</summary>
+		/// <summary>Which sign-in this id was last used with. The sign-in protocols (4020-4023) find the account by
+		/// the sign-in id alone: after a logout the client still sends the old user index.</summary>
 		[P(4023, NoAccount = true)]
 		object SocialCheck(Req r)
 		{
-			var a = r.A ?? St.Accounts.FirstOrDefault(o => o.Key == r.S("socialID"));
+			var a = St.Accounts.FirstOrDefault(o => o.Key == r.S("socialID"));
 			if (a == null) return Ok(new { socialType = r.I("socialType"), socialID = r.S("socialID"), userid = r.S("userid") });
 			return Ok(new { socialType = a.SocialType, socialID = a.Key, userid = a.Key });
 		}
@@ -31,7 +32,7 @@ namespace GameServer
 		[P(4021, NoAccount = true)]
 		object CheckAccount(Req r)
 		{
-			var a = r.A;
+			var a = St.Accounts.FirstOrDefault(o => o.Key == LoginKey(r));
 			if (a == null) return Ok(new { userindex = 0, nickName = "", userLv = 1, bucks = 0, SC = 0, lastCon = "", nickChangeAble = 1 });
 			return Ok(new { userindex = a.Index, nickName = a.NickName, userLv = a.Level, bucks = a.Bucks, SC = a.Coins, lastCon = a.Seen.ToString(), nickChangeAble = a.TempNick ? 1 : 0 });
 		}
@@ -45,7 +46,7 @@ namespace GameServer
 			if (key == "") return 0;
 			string nick = r.S("nickName");
 			bool named = nick != "" && nick != "0";
-			var a = r.A ?? St.Accounts.FirstOrDefault(o => o.Key == key);
+			var a = St.Accounts.FirstOrDefault(o => o.Key == key);
 			if (named && NickTaken(nick, a)) return 2;
 			if (a == null) a = NewAccount(key, r.I("socialType"));
 			if (named && (a.TempNick || a.NickName == nick)) { a.NickName = nick; a.TempNick = false; }

@@ -70,14 +70,16 @@ namespace Kakaogame.SDK
 	public class KGLocalPlayer : KGPlayer
 	{
 		public static KGLocalPlayer currentPlayer;
+		internal static int logouts;
 
-		/// <summary>The player id and nickname come from GAME_PLAYER_ID and GAME_PLAYER_NAME.</summary>
+		/// <summary>The player id and nickname come from GAME_PLAYER_ID and GAME_PLAYER_NAME; a guest after a logout is a new player with its own id.</summary>
 		internal static void SignIn(bool kakao)
 		{
 			string id = Environment.GetEnvironmentVariable("GAME_PLAYER_ID");
 			string name = Environment.GetEnvironmentVariable("GAME_PLAYER_NAME");
 			if (string.IsNullOrEmpty(id)) id = "local-player";
 			if (string.IsNullOrEmpty(name)) name = "Player";
+			if (!kakao && logouts > 0) id += "-guest" + logouts;
 			KGIdpProfile profile = kakao
 				? new KGKakaoProfile { idpCode = KGIdpCodeString.Kakao, nickname = name, thumbnailImageUrl = "", idpUserId = id, uuid = id, isAppRegistered = true }
 				: new KGIdpProfile { idpCode = KGIdpCodeString.Guest };
@@ -105,6 +107,7 @@ namespace Kakaogame.SDK
 		public static void Logout(Action<KGResult> callback)
 		{
 			KGLocalPlayer.currentPlayer = null;
+			KGLocalPlayer.logouts++;
 			callback(KGResult.Ok());
 		}
 
@@ -116,7 +119,9 @@ namespace Kakaogame.SDK
 				callback(new KGResult(401, "not signed in"));
 				return;
 			}
+			string id = KGLocalPlayer.currentPlayer.playerId;
 			KGLocalPlayer.SignIn(true);
+			KGLocalPlayer.currentPlayer.playerId = id;
 			callback(KGResult.Ok());
 		}
 	}

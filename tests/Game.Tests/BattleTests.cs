@@ -164,15 +164,59 @@ public class BattleTests : FishingTest
 	}
 
 	[Fact]
+	public void GoldFishBiteANewAnglerAtTheEventsOdds()
+	{
+		LogInAsAngler();
+		Server.St.Accounts[0].Gear.Find(g => g.Kind == 2).Count = 100;	// lures for many casts
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+		HookAFish();
+		for (int i = 0; i < 300 && !(State() == eState.state_Battle && FishManager.Instance().fishId is 801 or 802); i++)	// fish on, releasing, till a gold fish bites
+		{
+			eState s = State();
+			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
+			else if (s == eState.state_Result) Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
+			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
+			else Run("wait 1");
+		}
+		Assert.True(FishManager.Instance().fishId is 801 or 802);
+	}
+
+	[Fact]
 	public void AGoldFishCaughtDuringItsEventShowsTheEventMarkOnTheResult()
 	{
 		LogInAsAngler();
-		Server.St.Accounts[0].Counters[310 + 801] = 100;	// the gold fish check answers it as F801, the odds of fish 801
+		Server.St.F801 = 100;	// the gold fish check answers it: every bite is fish 801
 		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
 		Run("wait 10");
 		CatchAFish();
 		Run("wait 3");
 		Assert.Equal(801, FishManager.Instance().fishId);
 		Assert.True(RF2UI_Control.instance().BattleResult_grp.iTween_Result_fish._AlphaTarget[9].GetComponent<UISprite>().alpha > 0.9f);	// the event mark faded in
+	}
+
+	[Fact]
+	public void TheHookItemStartsTheFeverWhoseBannerLeadsToTheFlick()
+	{
+		LogInAsAngler();
+		Server.St.Accounts[0].Bucks = 100;	// none held: paid in bucks
+		Player.Instance().Bucks = 100;
+		HookAFish();
+		Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Hook_btn");	// the banner shows for 0.2 s, then the flick starts
+		Assert.True(FlickActionManager.Instance().PowerMode);
+	}
+
+	[Fact]
+	public void APowerItemUsedWithNoneHeldIsPaidInBucksOnTheServer()
+	{
+		LogInAsAngler();
+		var a = Server.St.Accounts[0];
+		a.Bucks = 100;
+		HookAFish();
+		Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Power_btn");
+		for (int i = 0; i < 60 && State() == eState.state_Battle; i++) Run("wait 1");	// the slack line snaps
+		Assert.Equal(eState.state_Failed, State());
+		Run("wait 1");	// the loss is reported from the failed state's first frame
+		Assert.Equal(100 - Player.Instance().QuickItemPrice417, a.Bucks);
 	}
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>J27's championship and tournament ranking, J23's roulette spin, and the friend battles and the battle
 /// board of J25, from the lobby against the server stand-in.</summary>
-public class ChampionshipTests : AppTest
+public class ChampionshipTests : FishingTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();
 	const long Week = 7L * 24 * 3600 * 1000;
@@ -68,6 +68,28 @@ public class ChampionshipTests : AppTest
 		Assert.Contains("Popup_TournementRanking_Panel/labRecord: 3", screen);
 		Assert.Contains("TournamentRakingItem(Clone)/", screen);
 		Assert.Equal(new[] { "Ann", "Angler1" }, RF2UI_Control.instance().TournamentRanking.rankList.Select(r => r.userName));
+	}
+
+	[Fact]
+	public void ATournamentsRecordCountsItsTargetFishCaught()
+	{
+		LogInAsAngler();
+		Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5", "press QuestPopup.OnClickOK", "swipe 640 100 640 600", "wait 6");
+		int target = RF2UI_Control.instance().mTournamentDataMgr.CurrentTournament.tFish, targets = 0, others = 0;
+		for (int i = 0; i < 100 && (targets == 0 || others == 0); i++)	// fish on, releasing, till the target and another fish are caught
+		{
+			eState s = State();
+			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
+			else if (s == eState.state_Result)
+			{
+				if (FishManager.Instance().fishId == target) targets++; else if (FishManager.Instance().fishId < 900) others++;
+				Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
+			}
+			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
+			else Run("wait 1");
+		}
+		Assert.Equal(targets, Me.Tournament[101]);
+		Assert.Contains("Popup_TournementRanking_Panel/labRecord: " + targets, Run("press RF2UI_Control.OnClickBTN 164_Ranking_btn", "wait 1", "screen"));
 	}
 
 	[Fact]

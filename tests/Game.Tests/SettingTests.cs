@@ -78,6 +78,15 @@ public class SettingTests : AppTest
 		Assert.Equal(4, GlobalData.Instance().login_SocialType);
 		Run("press Setting_Phone_Panel.OnClick_Setting 9_KakaoLogoutBtn");
 		Assert.Contains("scene: Title_New", Screen());
+		// The title signs in a new guest (a new player id), who names a new account; the linked one is kept.
+		Run("type nickInput Ann", "press FaceBookID_Login_NGUI.OnClickBtn_Login NickRegistBtn", "wait 5");
+		Assert.Contains("PlayerInfo/lb_UserNickName: Ann", Screen());
+		// This guest linked in the settings (4024) and logged out: the next guest reaches the lobby too.
+		OpenSettings(false);
+		Run("press Setting_Phone_Panel.OnClick_Setting 9_KakaoLoginBtn", "press RF2UI_Popup_Control.OnClickBTN 3_positive_btn_ok", "press Setting_Phone_Panel.OnClick_Setting FBLogoutBtn",
+			"type nickInput Cy", "press FaceBookID_Login_NGUI.OnClickBtn_Login NickRegistBtn", "wait 5");
+		Assert.Contains("PlayerInfo/lb_UserNickName: Cy", Screen());
+		Assert.Equal(new[] { "Bob", "Ann", "Cy" }, Server.St.Accounts.Select(a => a.NickName));
 	}
 
 	[Fact]
