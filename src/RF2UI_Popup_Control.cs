@@ -590,6 +590,9 @@ public class RF2UI_Popup_Control : MonoBehaviour
 		Popup_Reward.gameObject.SetActive(false);
 		Popup_Back.SetActive(false);
 		RewardButton().GetComponent<BoxCollider>().enabled = true;
+		// A bought package shows its next reward (as GetItemUI.CloseGetItem does after a gear).
+		if (SpecialPackageMgr.Instance().IsGetAfterBuy())
+			SpecialPackageMgr.Instance().GetPackageItem();
 	}
 
 	/// <summary>

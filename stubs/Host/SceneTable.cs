@@ -629,11 +629,16 @@ namespace Host
 			Fish_Preview fp = (Fish_Preview)shared[typeof(Fish_Preview)];
 			fp.CameraPivot = Blank("CameraPivot", fp.transform).transform;
 			Blank("Camera", fp.CameraPivot);
-			// The fever's banner (the set-the-hook sign): its tween ends by starting the flick (TweenAniEvent.ShowOff).
-			GameObject banner = rt.Find("UI Root_prefab_Reel").Find("AniText_Panel").Find("SetTheHook_grp_new").gameObject;
-			TweenAniEvent te = banner.AddComponent<TweenAniEvent>();
-			te.TweenA = new[] { Tween<TweenAlpha>(banner, te, "ShowOff") };
-			te.TweenS = new TweenScale[0]; te.TweenP = new TweenPosition[0]; te.TweenC = new TweenColor[0];
+			// The battle's banners (the swipe sign, the catch, the fever's set-the-hook sign): each tween ends in TweenAniEvent.ShowOff,
+			// which hides it and goes on (the tutorial's next step; the flick).
+			foreach (string b in new[] { "Swipe_v01", "Sucess_grp_new", "SetTheHook_grp_new" })
+			{
+				GameObject banner = rt.Find("UI Root_prefab_Reel").Find("AniText_Panel").Find(b).gameObject;
+				TweenAniEvent te = banner.AddComponent<TweenAniEvent>();
+				te.TweenA = new[] { Tween<TweenAlpha>(banner, te, "ShowOff") };
+				te.TweenS = new TweenScale[0]; te.TweenP = new TweenPosition[0]; te.TweenC = new TweenColor[0];
+				te._SFXclip = new[] { new AudioClip() };
+			}
 			fp.fish_jumpAni = new[] { new AnimationClip { name = "F_Jump_Ani_T1", length = 1.5f } };	// the jump clips, by the fight clip they go with
 			// The battle's effects are objects of their own; the fight's effect (the hit splash) shows the hooked fish.
 			ParticleManager pm = (ParticleManager)shared[typeof(ParticleManager)];

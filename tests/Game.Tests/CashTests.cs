@@ -88,6 +88,9 @@ public class CashTests : AppTest
 		Assert.Contains("Popup_Reward/Win_ani/Reward_Value: 20", Screen());
 		Assert.Equal(50, Me.Bucks);
 		Assert.Equal(6, Me.Gear.Count);		// the package's rod and line
+		Run("press RF2UI_Popup_Control.OnClickReward_030 620_positive_btn", "wait 2");	// the bucks taken, the rod is shown next
+		Assert.Equal(50, (int)Player.Instance().Bucks);
+		Assert.True(GetItemUI.Instance.bgWindow.activeSelf);
 	}
 
 	[Fact]
