@@ -23,7 +23,7 @@ namespace GameServer
 		{
 			var a = r.A;
 			int fish = r.I("fishid"), grade = r.I("fishgrade"), map = r.I("mapIndex");
-			a.Coins += Math.Max(0, r.I("getSC"));
+			a.Coins += Math.Max(0, r.I("getSC")) + (fish == 900 ? 25 : 0);	// a can cleaned from the sea: the result's 25 coins
 			a.Bucks += Math.Max(0, r.I("getBucks"));
 			AddExp(a, r.I("gExp"));
 			UseQuickItems(r);

@@ -37,15 +37,20 @@ namespace GameServer
 
 		static int VipDays(Account a) => a.VipEnd > Now ? (int)Math.Ceiling((a.VipEnd - Now) / 86400000.0) : 0;
 
-		/// <summary>A special or package shop pack bought with cash (8004): the package's gear and bucks.</summary>
+		/// <summary>A special or package shop pack bought with cash (8004): the package's gear and bucks (an item pack's by mail).</summary>
 		[P(8004)]
 		object PackagePurchase(Req r)
 		{
 			var a = r.A;
 			var p = Packages().FirstOrDefault(x => x.id == r.I("productID"));
 			if (!StoreReceipt(r) || p.id == 0) return 0;
-			a.Bucks += p.bucks;
 			a.Add(8800 + p.id, 1);
+			if (r.S("chargeCode").EndsWith("itempack1") || r.S("chargeCode").EndsWith("itempack2"))	// an item pack goes to the inbox, as the client says
+			{
+				foreach (var (id, n) in new[] { (p.rod, 1), (p.line, 1), (901, p.bucks) }) SendMail(a, 1, id, n);
+				return Ok(new { bucks = a.Bucks, add_bucks = 0, coin = a.Coins, add_coin = 0, energy = a.Energy, add_energy = 0 });
+			}
+			a.Bucks += p.bucks;
 			var rod = AddGear(a, 0, p.rod);
 			var line = AddGear(a, 1, p.line);
 			return Ok(new { bucks = a.Bucks, add_bucks = p.bucks, coin = a.Coins, add_coin = 0, energy = a.Energy, add_energy = 0,

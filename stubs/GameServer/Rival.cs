@@ -293,7 +293,7 @@ namespace GameServer
 			return Ok(new { challengeCount = 0, maxChallenge = TaMax, myBucks = r.A.Bucks });
 		}
 
-		// ---- Tournament: one a day on the first map, in its hours (State.TournamentStart/End); type 1: the most of its target fish wins ----
+		// ---- Tournament: one a day on the first map (kind 0, the beginners' contest), in its hours (State.TournamentStart/End); type 1: the most of its target fish wins ----
 
 		/// <summary>Today's target fish.</summary>
 		int TournamentFish { get { var f = Data.MapFish(101); return f.Count == 0 ? 0 : f[Today % f.Count]; } }
@@ -303,7 +303,7 @@ namespace GameServer
 			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
 			return new
 			{
-				tKind = 1, tIndex = day, tMap = 101, tFish = TournamentFish, tType = 1, tDay = (int)DateTime.UtcNow.DayOfWeek, tStTime = St.TournamentStart, tEndTime = St.TournamentEnd,
+				tKind = 0, tIndex = day, tMap = 101, tFish = TournamentFish, tType = 1, tDay = (int)DateTime.UtcNow.DayOfWeek, tStTime = St.TournamentStart, tEndTime = St.TournamentEnd,
 				tIsOpen = !result, myRanking = ranks.IndexOf(a) + 1, myScore = a.Tournament.TryGetValue(101, out var s) ? s : 0f, tIsResult = result
 			};
 		}

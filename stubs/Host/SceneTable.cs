@@ -58,7 +58,8 @@ namespace Host
 			DailyBonusEvent bonus = Prefab<DailyBonusEvent>("AB_Prefab/UI/DailyBonus_Panel");	// the attendance panel is shown when asked for;
 			bonus.gameObject.AddComponent<TweenScale>().onFinished.Add(new EventDelegate(bonus, "OnFinishScale"));	// its opening scale ends by stamping the day
 			bonus.gameObject.SetActive(false);
-			Prefab<ShopItemGears>("AB_Prefab/prefabs/ShopItem/bShop_Item_gear_new");
+			ShopItemGears gear = Prefab<ShopItemGears>("AB_Prefab/prefabs/ShopItem/bShop_Item_gear_new");
+			gear.labSoldOutTxt.transform.SetParent(gear.goSoldOutBtn.transform, false);	// "Sold out" shows on the sold-out button only
 			Prefab<PackageShopUI>("AB_Prefab/UI/PackageShop_Popup");	// the package shop and its rows
 			Prefab<PackageShopItem>("AB_Prefab/prefabs/ShopItem/PackageShop_Item");
 			// The gacha screen, with its prize reveal (which has parts of its own).
@@ -92,6 +93,10 @@ namespace Host
 			rival.mDraggablePanelReward = rival.descGrp.mDraggablePanel;	// the rules page lists the rewards in its own panel
 			foreach (GameObject g in rival.ResultGrp.goParticle) g.AddComponent<Particle_firework>()._AudioSource.clip = new AudioClip();	// the season result's fireworks and their bang
 			TimeAttackPopup ta = Prefab<TimeAttackPopup>("AB_Prefab/Popup2/TimeAttackPopup");
+			ta.rankingGrp.root = ta.rankingGrp.root.transform.parent.gameObject;	// the ranking and reward pages: each whole group, hidden till opened
+			ta.rewardInfoGrp.root = ta.rewardInfoGrp.root.transform.parent.gameObject;
+			ta.rankingGrp.root.SetActive(false);
+			ta.rewardInfoGrp.root.SetActive(false);
 			ta.rankerInfo = new RankerInfo[3];	// the week's top three
 			for (int i = 0; i < 3; i++)
 			{
@@ -412,6 +417,7 @@ namespace Host
 			foreach (Component m in managers) Parts(m);
 			Link();
 			foreach (PrepareItem slot in ui.Prepare_grp.m_PrepareWindow.ItemSlot) slot.prepareWindow = ui.Prepare_grp.m_PrepareWindow;	// the item slots are the prepare window's
+			foreach (PrepareItem slot in ui.buyItemWindow.ItemSlot) slot.prepareWindow = None<PrepareWindow_New>();	// the battle's buy window's slots are its own (a tap moves its focus)
 			((GetItemUI)shared[typeof(GetItemUI)]).result.gameObject.AddComponent<BoxCollider>();	// the got-item window takes taps (it starts closed)
 			// Screens that live in a group, which init() hides once everything has woken: prepare and the battle result.
 			shared[typeof(Ready_Prepare)].transform.SetParent(ui.Root_grp[8].transform, false);

@@ -106,4 +106,16 @@ public class CashTests : AppTest
 		Assert.DoesNotContain("No membership", screen);
 		Assert.True(Me.VipEnd > 0);
 	}
+
+	[Fact]
+	public void AnItemPackTheTestLetsSucceedIsSentToTheInbox()
+	{
+		LogInAsNewGuest();
+		int mails = Me.Mails.Count;
+		Run("press PackageShopMgr.OnClickPackageBtn 197_package1_btn", "wait 3");
+		StandardPurchasingModule.TestMakeNextPurchaseSucceed();
+		Run("press PackageShopItem.OnClickBuy", "wait 3");
+		Assert.Contains(Popup + "Purchase complete. The items were sent to your inbox.", Screen());
+		Assert.Equal((4, 30, mails + 3), (Me.Gear.Count, Me.Bucks, Me.Mails.Count));		// its rod, line and bucks wait in the inbox
+	}
 }

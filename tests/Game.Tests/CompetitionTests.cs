@@ -22,4 +22,23 @@ public class CompetitionTests : AppTest
 		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_TimeAttack", "wait 1", "screen");
 		Assert.Contains("TimeAttackPopup(Clone)/labNoRanking: ", screen);
 	}
+
+	[Fact]
+	public void TheTimeAttackWindowsCloseButtonClosesItAtOnce()
+	{
+		LogInAsNewGuest();
+		Assert.DoesNotContain("TimeAttackPopup(Clone)/rankingGrp/", Run("press SelectMapPanel.OnClickLobby 7_Btn_TimeAttack", "wait 1", "screen"));	// the ranking page waits for its button
+		Run("press TimeAttackPopup.OnClickButton 10_xBtn_popup", "frames 2");
+		Assert.False(TimeAttackPopup.Instance);
+	}
+
+	[Fact]
+	public void AfterTheDaysContestTheContestButtonShowsItsResultRowAsTheBeginnersContest()
+	{
+		Server.St.TournamentEnd = 0;	// the day's contest is over
+		LogInAsNewGuest();
+		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 2", "screen");
+		Assert.Contains("TournamentResultItem(Clone)/labContestKind: " + RF2UI_Control.instance().m_UI_SystemFont.GetLocalString(2), screen);
+		Assert.Contains("TournamentResultItem(Clone)/labContestCondition: " + RF2UI_Control.instance().m_UI_SystemFont.GetLocalString(6).Replace("#", "30"), screen);
+	}
 }

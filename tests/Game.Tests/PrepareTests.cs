@@ -25,6 +25,19 @@ public class PrepareTests : AppTest
 	}
 
 	[Fact]
+	public void ASlotTappedInTheBattlesBuyWindowSwitchesItsConsumableAndTakesTheFocus()
+	{
+		LogInAsNewGuest();
+		for (int n = 0; n < 19; n++) Me.Counters[7100 + n] = 1;
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10", "press SelectMapItem.OnClickGo 7_Go_btn_day", "wait 5", "press RF2UI_Control.OnClickBuyItem");
+		BuyItemWindow w = RF2UI_Control.instance().buyItemWindow;
+		w.ItemSlot[1].OnClickItem();	// the coin buff (409): three held
+		Assert.True(Player.Instance().UsePeromon);
+		Assert.Equal(RF2UI_Control.instance().m_UI_SystemFont.GetConsumName(409), w.labItemName.text);	// its name and price are shown
+	}
+
+	[Fact]
 	public void BuyingInThePrepareWindowPaysBucksFillsTheSlotAndSwitchesTheConsumableOn()
 	{
 		LogInAsNewGuest();

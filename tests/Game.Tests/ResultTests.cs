@@ -50,6 +50,20 @@ public class ResultTests : FishingTest
 	}
 
 	[Fact]
+	public void ACanOnTheLinePaysTheCoinsItsResultShows()
+	{
+		LogInAsAngler();
+		HookAFish();
+		foreach (object s in (System.Collections.ArrayList)typeof(StateManager).GetField("gameSystems", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(StateManager.Instance()))
+			if (s is cSystemLure lure) typeof(cSystemLure).GetMethod("ItemSelect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(lure, new object[] { 0 });	// the can (item kind 0) is on the line
+		for (int i = 0; i < 30 && State() == eState.state_Battle; i++) Run("hold 2 1100 200", "wait 0.5");
+		Run("wait 3");
+		Assert.Contains("2_CleanSea_Sprite/4_Coin_Value: + 25", Screen());
+		Assert.Equal(3025, Server.St.Accounts[0].Coins);
+		Assert.Equal(3025, (int)Player.Instance().Coins);
+	}
+
+	[Fact]
 	public void TheCatchGoesToTheAquariumToGrowForEnergy()
 	{
 		LogInAsAngler();
