@@ -34,6 +34,22 @@ public class ResultTests : FishingTest
 	}
 
 	[Fact]
+	public void ABeatenRecordShowsItsRingsAndTheServerPaysThem()
+	{
+		LogInAsAngler();
+		var a = Server.St.Accounts[0];
+		foreach (int id in Server.Data.MapFish(101)) { a.Best[id] = 0.01f; a.Caught[id] = 1; }	// the map's fish all caught before, tiny
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+		int rings = a.Token;
+		CatchAFish();
+		Run("wait 3");
+		Assert.Contains("labNewRecordCount: +10", Screen());
+		Assert.Equal(rings + 10, a.Token);
+		Assert.Equal(a.Token, (int)Player.Instance().GotchaPoint);
+	}
+
+	[Fact]
 	public void AnItemOnTheLineShowsItsOwnResult()
 	{
 		LogInAsAngler();
