@@ -485,10 +485,17 @@ namespace Host
 			}) });
 			foreach (string b in new[] { "7_Btn_Road", "15_Enter_btn" }) Add<BoxCollider>(b, tm.transform);
 			foreach (GameObject bg in tm.goBGs) bg.SetActive(false);
+			Tween<TweenAlpha>(tm.goBGs[6], tm.goBGs[6].AddComponent<TutorialAniEvent>(), "OnFinishAni");	// the crazy tutorials' panel: its fade's end lets the talk go on
 			RoadPoint point = Add<RoadPoint>("Point_1", tm.goBGs[2].transform);	// the road's first stage, shown by the road step
 			point.bIsTutorialPoint = true;
 			Arrays(point, typeof(RoadPoint), point.transform);
 			tm.trRoadPoint = point.transform;
+			// The crazy guard's marks scale in when shown: the gauge's end opens the block window (and the crazy tutorial),
+			// the rage's and the block's ends settle the guard.
+			CrazyIndicate ci = ui.TensionGague_grp.crazyIndicator;
+			ci.goCrazyGauge = Tween<TweenScale>(Blank("goCrazyGauge", ci.transform), ci, "FinishScaleGauge").gameObject;
+			ci.goCrazy = Tween<TweenScale>(Blank("goCrazy", ci.transform), ci, "FinishScaleCrazy").gameObject;
+			ci.goCrazyBlock = Tween<TweenScale>(Blank("goCrazyBlock", ci.transform), ci, "FinishCancelDone").gameObject;
 			// The event popups stay hidden until their event is opened.
 			EventManager ev = (EventManager)shared[typeof(EventManager)];
 			foreach (Component p in new Component[] { ev.GoldFishPopup, ev.GoldBarPopup, ev.MarblePopup, ev.RoulettePopup, ev.BingoPopup }) p.gameObject.SetActive(false);

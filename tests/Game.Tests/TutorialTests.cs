@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>The guided tutorials (J20): started by the screens, their help text from Data/Help/, ended on the server.</summary>
-public class TutorialTests : AppTest
+public class TutorialTests : FishingTest
 {
 	[Fact]
 	public void TheFirstLobbyVisitLeadsAlongTheRoadToTheFirstBattleWhichStartsItsOwnTutorial()
@@ -35,5 +35,22 @@ public class TutorialTests : AppTest
 		Run("wait 10", "press RF2UI_Control.OnClickBTN 160_Shop_btn");
 		Assert.False(TutorialMgr.Instance().IsPlayingTutorial());
 		Assert.False(TutorialMgr.Instance().isEndTutorial(0));
+	}
+
+	[Fact]
+	public void TheCrazyGuardPausesTheFightForItsTutorialThenASwipeUpBlocksTheRush()
+	{
+		LogInAsAngler(6);	// the crazy guard comes from quest 6 on
+		TutorialMgr.Instance().SetEndFlag(7, false);
+		Server.St.Accounts[0].Counters.Remove(7107);
+		HookAFish();
+		for (int i = 0; i < 60 && !TutorialMgr.Instance().IsPlayingTutorial(7); i++) Run(i % 4 == 0 ? "hold 0.3 1100 200" : "wait 0.3");	// reeled gently until it rushes
+		Assert.Equal(eState.state_HelpPause, State());
+		Assert.Contains("TutorialMgr/labTalk23: The fish is going crazy!", Screen());
+		Run("wait 1", "press TutorialMgr.OnClickTalk", "wait 1", "press TutorialMgr.OnClickTalk");
+		Assert.Equal(1, Server.St.Accounts[0].Counters[7107]);
+		Assert.Equal(eState.state_Battle, State());
+		Run("swipe 1100 100 1100 600", "frames 3");
+		Assert.Equal(1, RF2UI_Control.instance().TensionGague_grp.crazyIndicator.GetState());	// blocked
 	}
 }
