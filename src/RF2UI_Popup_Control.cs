@@ -790,9 +790,19 @@ public class RF2UI_Popup_Control : MonoBehaviour
 		return true;
 	}
 
-	// No code here opens a spot album, fish tank upgrade or fish sale question, so the back key
-	// passes on.
-	public bool CheckSpotAlbumBackKey()						{ return false; }
+	/// <summary>
+	/// The back key closes an open spot album (RF2Facebook_Json opens it as a prefab instance).
+	/// </summary>
+	public bool CheckSpotAlbumBackKey()
+	{
+		MapFishInfo info = FindObjectOfType<MapFishInfo>();
+		if (info == null)
+			return false;
+		info.ClickClose();
+		return true;
+	}
+
+	// No code here opens a fish tank upgrade or fish sale question, so the back key passes on.
 	public bool CheckBackKeyUpgradeFishTank()				{ return false; }
 	public bool CheckBackKeySellFish()						{ return false; }
 	public bool CheckBackKeySellFish_SelectMap()			{ return false; }

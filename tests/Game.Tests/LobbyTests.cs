@@ -57,7 +57,10 @@ public class LobbyTests : FishingTest
 		Assert.Contains("MapFishInfo(Clone)/labFishCount: 2 / 4", Screen());
 		Assert.False(Object.FindObjectOfType<MapFishInfo>().GoDoneButton.GetComponent<Collider>().enabled);
 		a.SpotFish[101].Add(3);
-		Run("press MapFishInfo.ClickClose", "press SelectMapPanel.OnclickMapInfo", "wait 2", "press MapFishInfo.OnClickDone", "wait 2");
+		Input.PressKey(KeyCode.Escape);	// the back key closes it
+		Run("frames 2");
+		Assert.Null(Object.FindObjectOfType<MapFishInfo>());
+		Run("press SelectMapPanel.OnclickMapInfo", "wait 2", "press MapFishInfo.OnClickDone", "wait 2");
 		Assert.Equal(33, a.Bucks);
 		Assert.Equal(33, (int)Player.Instance().Bucks);
 		string screen = Screen();
