@@ -40,14 +40,21 @@ public abstract class FishingTest : AppTest
 		HookAFish();
 		for (int i = 0; i < 60; i++)
 		{
-			eState s = State();
-			if (s == eState.state_Result && FishManager.Instance().fishId < 900) return;
-			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
-			else if (s == eState.state_Result) Run("press RF2UI_Control.OnClickBTN_BattleResult 2_CATCH_Item_btn", "wait 3");
-			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
-			else Run("wait 1");
+			if (State() == eState.state_Result && FishManager.Instance().fishId < 900) return;
+			FishStep("2_CATCH_Item_btn");
 		}
 		Assert.Fail("no fish landed");
+	}
+
+	/// <summary>One step of play: a fish on is reeled (held, then a short rest), a result is left by its button,
+	/// the line is cast when idle; otherwise a second passes.</summary>
+	protected void FishStep(string resultButton)
+	{
+		eState s = State();
+		if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
+		else if (s == eState.state_Result) Run("press RF2UI_Control.OnClickBTN_BattleResult " + resultButton, "wait 3");
+		else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
+		else Run("wait 1");
 	}
 }
 
@@ -172,13 +179,7 @@ public class BattleTests : FishingTest
 		Run("wait 10");
 		HookAFish();
 		for (int i = 0; i < 300 && !(State() == eState.state_Battle && FishManager.Instance().fishId is 801 or 802); i++)	// fish on, releasing, till a gold fish bites
-		{
-			eState s = State();
-			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
-			else if (s == eState.state_Result) Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
-			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
-			else Run("wait 1");
-		}
+			FishStep("2_RELEASE_btn");
 		Assert.True(FishManager.Instance().fishId is 801 or 802);
 	}
 

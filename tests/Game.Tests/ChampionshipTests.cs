@@ -78,15 +78,11 @@ public class ChampionshipTests : FishingTest
 		int target = RF2UI_Control.instance().mTournamentDataMgr.CurrentTournament.tFish, targets = 0, others = 0;
 		for (int i = 0; i < 100 && (targets == 0 || others == 0); i++)	// fish on, releasing, till the target and another fish are caught
 		{
-			eState s = State();
-			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
-			else if (s == eState.state_Result)
+			if (State() == eState.state_Result)
 			{
 				if (FishManager.Instance().fishId == target) targets++; else if (FishManager.Instance().fishId < 900) others++;
-				Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
 			}
-			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
-			else Run("wait 1");
+			FishStep("2_RELEASE_btn");
 		}
 		Assert.Equal(targets, Me.Tournament[101]);
 		Assert.Contains("Popup_TournementRanking_Panel/labRecord: " + targets, Run("press RF2UI_Control.OnClickBTN 164_Ranking_btn", "wait 1", "screen"));

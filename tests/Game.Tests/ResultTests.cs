@@ -55,13 +55,7 @@ public class ResultTests : FishingTest
 		LogInAsAngler();
 		HookAFish();
 		for (int i = 0; i < 80 && (State() != eState.state_Result || FishManager.Instance().fishId < 900); i++)	// fish on, releasing, till an item bites
-		{
-			eState s = State();
-			if (s == eState.state_Battle) Run("hold 2 1100 200", "wait 0.5");
-			else if (s == eState.state_Result) Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
-			else if (s == eState.state_Idle) Run("swipe 640 100 640 600", "wait 6");
-			else Run("wait 1");
-		}
+			FishStep("2_RELEASE_btn");
 		Assert.Contains("2_CatchItem_Mark/3_CatchItem_Label: " + GameData.Instance().fishData.Fishname, Screen());
 	}
 
