@@ -1,6 +1,7 @@
 // The server stand-in: the events (3015-3022 gold bars, board game, roulette; 3026-3028 gold fish;
 // 3029-3031 bingo).
 // Every event runs for the current week (or to State.EventEnd); catches bring its gold bars, dice, spins and gold fish.
+// Each event's rewards go to the inbox as mail of its own type (55 gold bars, 56 board game, 57 roulette, 58 bingo, 65 gold fish).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +22,11 @@ namespace GameServer
 
 		static readonly (int need, int id, int count)[] ECoinRewards = { (10, 900, 500), (30, 901, 5), (60, 1002, 10), (100, 901, 20) };
 		static readonly (int need, int id, int count, int id2, int count2)[] GoldRewards = { (1, 900, 1000, 0, 0), (3, 901, 5, 0, 0), (5, 1002, 10, 901, 5) };
-		static readonly int[] RoulettePoints = { 1, 2, 3, 5, 1, 2, 3, 10 };
+		static readonly int[] RoulettePoints = { 1, 2, 3, 5, 1, 2, 3, 10, 1, 5 };	// the wheel's ten slots
+
+		/// <summary>The last claimed tier's amount (0 before the first), which the client reads as the claimed reward.</summary>
+		static int ECoinGot(Account a) => a.Count(ECoinStep) == 0 ? 0 : ECoinRewards[a.Count(ECoinStep) - 1].need;
+		static int GoldGot(Account a) => a.Count(GoldStep) == 0 ? 0 : GoldRewards[a.Count(GoldStep) - 1].need;
 
 		/// <summary>A catch during the week's events.</summary>
 		void EventCatch(Account a, int fish)
@@ -37,13 +42,13 @@ namespace GameServer
 		[P(3015)]
 		object GoldBarEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
-			startTime = EventStart, endTime = EventEnd, eventRatio = 1, myECoin = r.A.Count(ECoin), getEventCoinReward = r.A.Count(ECoinStep),
+			startTime = EventStart, endTime = EventEnd, eventRatio = 1, myECoin = r.A.Count(ECoin), getEventCoinReward = ECoinGot(r.A),
 			event_header_img = "", event_body_img = "", event_type = 1,
 			event_reward_list = ECoinRewards.Select(x => new { eventCoin = x.need, rewardID = x.id, rewardCount = x.count })
 		});
 
 		[P(3016)]
-		object GoldBarSync(Req r) => Ok(new { myECoin = r.A.Count(ECoin), getEventCoinReward = r.A.Count(ECoinStep) });
+		object GoldBarSync(Req r) => Ok(new { myECoin = r.A.Count(ECoin), getEventCoinReward = ECoinGot(r.A) });
 
 		/// <summary>The next gold bar reward (ret 3: nothing to receive yet).</summary>
 		[P(3017)]
@@ -52,9 +57,9 @@ namespace GameServer
 			int k = r.A.Count(ECoinStep);
 			if (k >= ECoinRewards.Length || r.A.Count(ECoin) < ECoinRewards[k].need) return 3;
 			var x = ECoinRewards[k];
-			Grant(r.A, x.id, x.count);
+			SendMail(r.A, 55, x.id, x.count);
 			r.A.Add(ECoinStep, 1);
-			return Ok(new { myECoin = r.A.Count(ECoin), getEventCoinReward = r.A.Count(ECoinStep), rewardID = x.id, rewardCount = x.count });
+			return Ok(new { myECoin = r.A.Count(ECoin), getEventCoinReward = ECoinGot(r.A), rewardID = x.id, rewardCount = x.count });
 		}
 
 		// ---- Board game: dice move a piece round a board ----
@@ -68,7 +73,8 @@ namespace GameServer
 			finish_reward_list = Enumerable.Range(1, 5).Select(f => new { finishCount = f, rewardID = 1002, rewardCount = 5 * f })
 		});
 
-		/// <summary>Rolls a die: the piece moves and the square's reward is given (ret 3: no dice).</summary>
+		/// <summary>Rolls a die: the piece moves and the square's reward is mailed; a roll past the finish stops on square 0,
+		/// as the client's board does, and mails the lap's reward (ret 3: no dice).</summary>
 		[P(3019)]
 		object RollDice(Req r)
 		{
@@ -78,12 +84,12 @@ namespace GameServer
 			int roll = rnd.Next(1, 7), step = a.Count(Step) + roll;
 			if (step >= BoardSize)
 			{
-				step -= BoardSize;
+				step = 0;
 				a.Add(Finish, 1);
-				Grant(a, 1002, 5 * Math.Min(5, a.Count(Finish)));
+				SendMail(a, 56, 1002, 5 * Math.Min(5, a.Count(Finish)));
 			}
 			a.Counters[Step] = step;
-			if (step > 0) Grant(a, step % 5 == 0 ? 901 : 900, step % 5 == 0 ? 2 : 100);
+			if (step > 0) SendMail(a, 56, step % 5 == 0 ? 901 : 900, step % 5 == 0 ? 2 : 100);
 			return Ok(new { step = roll, myStep = step, myFinish = a.Count(Finish), myDiceCount = a.Count(Dice) });
 		}
 
@@ -108,7 +114,7 @@ namespace GameServer
 			return Ok(new { point = slot + 1 });
 		}
 
-		/// <summary>Takes the spin's reward (the slot the last spin gave).</summary>
+		/// <summary>Takes the spin's reward (the slot the last spin gave) and, at every 10 tries to 50, the finish reward: both mailed.</summary>
 		[P(3022)]
 		object RouletteResult(Req r)
 		{
@@ -118,7 +124,8 @@ namespace GameServer
 			a.Counters.Remove(Daily(SpinFinish + 1));
 			a.Add(Spin, -1);
 			a.Add(SpinFinish, 1);
-			Grant(a, 1002, RoulettePoints[slot]);
+			SendMail(a, 57, 1002, RoulettePoints[slot]);
+			if (a.Count(SpinFinish) % 10 == 0 && a.Count(SpinFinish) <= 50) SendMail(a, 57, 901, 5);
 			return Ok(new { point = RoulettePoints[slot], myFinish = a.Count(SpinFinish), myCount = a.Count(Spin) });
 		}
 
@@ -128,12 +135,12 @@ namespace GameServer
 		object GoldFishEvent(Req r) => !EventTime ? 2 : Ok(new
 		{
 			startTime = EventStart, endTime = EventEnd, F801 = St.F801, F802 = St.F802, myGoldFish = r.A.Count(Gold),
-			getEventReward = r.A.Count(GoldStep), event_body_img = "",
+			getEventReward = GoldGot(r.A), event_body_img = "",
 			event_reward_list = GoldRewards.Select(x => new { goldFish = x.need, rewardID = x.id, rewardCount = x.count, rewardID2 = x.id2, rewardCount2 = x.count2 })
 		});
 
 		[P(3027)]
-		object GoldFishSync(Req r) => Ok(new { myGoldFish = r.A.Count(Gold), getEventReward = r.A.Count(GoldStep) });
+		object GoldFishSync(Req r) => Ok(new { myGoldFish = r.A.Count(Gold), getEventReward = GoldGot(r.A) });
 
 		/// <summary>The next gold fish reward (ret 3: nothing to receive yet).</summary>
 		[P(3028)]
@@ -142,10 +149,10 @@ namespace GameServer
 			int k = r.A.Count(GoldStep);
 			if (k >= GoldRewards.Length || r.A.Count(Gold) < GoldRewards[k].need) return 3;
 			var x = GoldRewards[k];
-			Grant(r.A, x.id, x.count);
-			if (x.id2 != 0) Grant(r.A, x.id2, x.count2);
+			SendMail(r.A, 65, x.id, x.count);
+			if (x.id2 != 0) SendMail(r.A, 65, x.id2, x.count2);
 			r.A.Add(GoldStep, 1);
-			return Ok(new { myGoldFish = r.A.Count(Gold), getEventReward = r.A.Count(GoldStep), rewardID = x.id, rewardCount = x.count, rewardID2 = x.id2, rewardCount2 = x.count2 });
+			return Ok(new { myGoldFish = r.A.Count(Gold), getEventReward = GoldGot(r.A), rewardID = x.id, rewardCount = x.count, rewardID2 = x.id2, rewardCount2 = x.count2 });
 		}
 
 		// ---- Bingo: tickets from catches are handed in on two 5x5 boards; the last row and column are lines ----
@@ -186,7 +193,7 @@ namespace GameServer
 			if (type == 1 ? a.Count(Ticket + ticket) < need : cells.Any(c => a.Count(BingoDone + first + c) == 0)) return 0;
 			if (type == 1) a.Add(Ticket + ticket, -need);
 			a.Counters[BingoDone + q] = 1;
-			SendMail(a, 1, type == 2 ? 901 : 900, type == 2 ? 5 : 100);
+			SendMail(a, 58, type == 2 ? 901 : 900, type == 2 ? 5 : 100);
 			return new { ret = Enumerable.Range(1, 50).All(x => a.Count(BingoDone + x) > 0) ? 3 : 1, data = new { questNumber = q, myTicket = Tickets(r.A) } };
 		}
 

@@ -176,7 +176,7 @@ namespace GameServer
 		});
 
 		/// <summary>Takes a mail's reward (index = the mail): balances, gear or items (getID, getIndex,
-		/// getCount), or a gacha draw for the draw mails 1000-1002. ret 2: no such mail.</summary>
+		/// getCount), or as many gacha draws as the draw mails 1000-1002 hold. ret 2: no such mail.</summary>
 		[P(4013)]
 		object TakeMail(Req r)
 		{
@@ -185,7 +185,7 @@ namespace GameServer
 			if (m == null) return 2;
 			a.Mails.Remove(m);
 			if (m.RewardId >= 1000 && m.RewardId <= 1002)
-				return Ok(new { SC = a.Coins, bucks = a.Bucks, token = a.Token, gotcha = GachaData(a, new List<object> { Draw(a, m.RewardId != 1000) }) });
+				return Ok(new { SC = a.Coins, bucks = a.Bucks, token = a.Token, gotcha = GachaData(a, Enumerable.Range(0, m.Amount).Select(_ => Draw(a, m.RewardId != 1000)).ToList()) });
 			var g = Grant(a, m.RewardId, m.Amount);
 			int getId = g?.Id ?? (m.RewardId >= 400 && m.RewardId < 900 ? m.RewardId : 0);
 			return Ok(new { SC = a.Coins, bucks = a.Bucks, energy = a.Energy, energyTime = a.EnergyTime, token = a.Token, fPoint = a.FPoint, getID = getId, getIndex = g?.Index ?? 0, getCount = getId == 0 ? 0 : m.Amount });

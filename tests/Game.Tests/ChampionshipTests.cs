@@ -89,17 +89,18 @@ public class ChampionshipTests : FishingTest
 	}
 
 	[Fact]
-	public void TheRouletteSpinsStopsOnASlotAndPaysItsTokens()
+	public void TheRouletteSpinsStopsOnASlotAndMailsItsDrawsAndTheTenthTrysReward()
 	{
 		LogInAsNewGuest();
 		Me.Counters[307] = 1;	// one spin
+		Me.Counters[309] = 9;	// nine tries
 		RouletteEevnetPopup wheel = EventManager.instance().RoulettePopup;
 		Run("press RF2UI_Control.OnClickBTN 164_RouletteEvent_btn", "press RouletteEevnetPopup.OnClickStart", "wait 3");
 		Assert.True(wheel.goBtnStop.activeSelf);	// full speed: the stop button
 		Run("press RouletteEevnetPopup.OnClickStop", "wait 20");
 		int slot = (int)(((wheel.rouletteTrans.localEulerAngles.z + 360) % 360) / 36f) + 1;
 		Assert.InRange(slot, 1, 10);
-		Assert.True(Me.Token > 0);
+		Assert.Equal(new[] { (57, 1002), (57, 901) }, Me.Mails.Skip(1).Select(m => (m.Type, m.RewardId)));	// the slot's draws, 10 tries' bucks
 		Assert.Equal(0, Me.Count(307));
 		Assert.Contains("Popup_General_Panel/text_Label: " + RF2UI_Control.instance().m_UI_SystemFont.GetGoldBarEvent(7), Screen());
 		Assert.True(wheel.goBtnStart.activeSelf);

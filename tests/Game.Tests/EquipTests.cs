@@ -97,17 +97,17 @@ public class EquipTests : AppTest
 	}
 
 	[Fact]
-	public void ADrawMailOpensItsPrizeIntoTheInventoryThenTheInbox()
+	public void TheBoardGamesDrawMailOpensItsPrizesIntoTheInventoryThenTheInbox()
 	{
-		LogInWith(a => a.Mails.Add(new Mail { Index = Server.St.NextItem++, Type = 1, RewardId = 1001, Amount = 1, ExpTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 86400000L }));
-		Run("press FriendEvent.OnClick_BTN_Panel 197_inbox_btn", "wait 1");
+		LogInWith(a => { a.Counters[303] = 1; a.Counters[305] = 19; });	// a die on the board's last square: a lap's five draws
+		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn", "press MarbleEventPopup.OnClickRoll", "wait 5", "press FriendEvent.OnClick_BTN_Panel 197_inbox_btn", "wait 1");
 		UnityEngine.Object.FindObjectsOfType<MailItem>().Last(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null).receiveButtonMsg.SendMessage("OnClick");
 		Run("wait 3");
 		Assert.Contains("result/getLabel: You got a ", Screen());
 		Assert.Single(Me.Mails);		// the day's bonus mail is left
-		Assert.Equal(3, Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count));	// a rod or a line (or a spare piece of one held)
+		Assert.Equal(7, Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count));	// five rods or lines (or spare pieces of those held)
+		for (int i = 0; i < 5; i++) Run("press GotchaResultUI.OnClick", "wait 2");
 		InventoryHoldsTheServersGear();
-		Run("press GotchaResultUI.OnClick", "wait 2");
 		Assert.Null(GotchaUI.Instance);
 		Assert.Contains("Inbox_Panel(Clone)", Screen());
 	}

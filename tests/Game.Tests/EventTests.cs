@@ -6,6 +6,7 @@ using Xunit;
 public class EventTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.Single();
+	(int, int, int) LastMail => (Me.Mails.Last().Type, Me.Mails.Last().RewardId, Me.Mails.Last().Amount);
 
 	static bool Shown(GameObject g) => g.activeSelf;
 
@@ -22,19 +23,20 @@ public class EventTests : AppTest
 		Me.Counters[331] = 1;	// a bingo ticket 1
 
 		Run("press RF2UI_Control.OnClickBTN 164_EventGoldFish_btn", "press GoldFishEventPopup.OnClickReceive", "wait 1");
-		Assert.Equal(4000, Me.Coins);
+		Assert.Equal((65, 900, 1000), LastMail);	// each event's reward is mailed with its own type
 		Assert.Equal(1, Me.Count(311));
 
 		Run("press RF2UI_Control.OnClickBTN 164_EventGoldBar_btn", "wait 1");
 		Assert.Equal("10", ev.GoldBarPopup.labCountValue.text);
 		Run("press GoldBarEventPopup.OnClickReceive", "wait 1");
-		Assert.Equal(4500, Me.Coins);
+		Assert.Equal((55, 900, 500), LastMail);
 		Assert.Equal(1, Me.Count(302));
 
 		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn", "press MarbleEventPopup.OnClickRoll", "wait 1");
 		Assert.Equal(1, Me.Count(303));
 		Assert.Contains(" X 1", ev.MarblePopup.labRoll.text);
 		Assert.InRange(Me.Count(305), 1, 6);
+		Assert.Equal(56, LastMail.Item1);
 
 		Run("press RF2UI_Control.OnClickBTN 164_RouletteEvent_btn");
 		Assert.Equal("1", ev.RoulettePopup.labRemainCountValue.text);
@@ -43,9 +45,39 @@ public class EventTests : AppTest
 
 		int mails = Me.Mails.Count;
 		Run("press RF2UI_Control.OnClickBTN 164_BingoEvent_btn", "press BingoEventPopup.OnClickBuy", "press BingoEventPopup.OnClickBuyPopp 2_positive_btn", "wait 1");
-		Assert.Equal(mails + 1, Me.Mails.Count);
+		Assert.Equal((mails + 1, 58), (Me.Mails.Count, LastMail.Item1));
+		Assert.Equal(3000, Me.Coins);
 		Assert.Equal(0, Me.Count(331));
 		Assert.True(ev.BingoPopup.bingoItems[0].m_bIsDone);
+	}
+
+	[Fact]
+	public void AnEventsRewardWaitsInTheInboxUnderItsEventAndIsTakenIntoTheTopBar()
+	{
+		LogInAsNewGuest();
+		Me.Counters[301] = 10;	// ten gold bars
+		Run("press RF2UI_Control.OnClickBTN 164_EventGoldBar_btn", "wait 1", "press GoldBarEventPopup.OnClickReceive", "wait 1", "press GoldBarEventPopup.OnClickClose",
+			"press RF2UI_Popup_Control.OnClickBTN 3_positive_btn_ok", "press FriendEvent.OnClick_BTN_Panel 197_inbox_btn", "wait 1");
+		MailItem mail = Object.FindObjectsOfType<MailItem>().Last(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null);
+		Assert.Equal("Gold bar event reward", mail.labTitle.text);
+		mail.receiveButtonMsg.SendMessage("OnClick");
+		Run("wait 1");
+		Assert.Equal(3500, Me.Coins);
+		Assert.Contains("PlayerInfo/lb_Coin: 3500", Screen());
+	}
+
+	[Fact]
+	public void AClaimedTierCountsAsClaimedForTheNextClaim()
+	{
+		LogInAsNewGuest();
+		EventManager ev = EventManager.instance();
+		Me.Counters[301] = 10;	// ten gold bars: the first tier
+		Me.Counters[310] = 3;	// three gold fish: the first two tiers
+		Run("press RF2UI_Control.OnClickBTN 164_EventGoldBar_btn", "wait 1", "press GoldBarEventPopup.OnClickReceive", "wait 1");
+		Assert.True(ev.GoldBarPopup.buttonMask.activeSelf);		// the next tier needs 30
+		Run("press RF2UI_Control.OnClickBTN 164_EventGoldFish_btn", "press GoldFishEventPopup.OnClickReceive", "wait 1", "press GoldFishEventPopup.OnClickReceive", "wait 1");
+		Assert.True(ev.GoldFishPopup.GetIcon[1].activeSelf && ev.GoldFishPopup.buttonMask.activeSelf);
+		Assert.Equal(2, Me.Count(311));
 	}
 
 	[Fact]
@@ -82,5 +114,18 @@ public class EventTests : AppTest
 		Vector2 square = board.vecPos[Me.Count(305)];
 		Assert.Equal(new Vector3(square.x, square.y, 0), board.goMyPosition.transform.localPosition);
 		Assert.True(board.goRollBtn.GetComponent<Collider>().enabled);
+	}
+
+	[Fact]
+	public void ARollPastTheFinishStopsOnTheStartSquareAndMailsTheLapsReward()
+	{
+		LogInAsNewGuest();
+		Me.Counters[303] = 1;	// a die
+		Me.Counters[305] = 19;	// on the last square
+		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn", "press MarbleEventPopup.OnClickRoll", "wait 5");
+		MarbleEventPopup board = EventManager.instance().MarblePopup;
+		Assert.Equal(0, Me.Count(305));
+		Assert.Equal(new Vector3(board.vecPos[0].x, board.vecPos[0].y, 0), board.goMyPosition.transform.localPosition);
+		Assert.Equal((56, 1002, 5), LastMail);		// the first lap's five draws
 	}
 }
