@@ -318,7 +318,7 @@ namespace GameServer
 			return Ok(new { myRank = ranks.IndexOf(r.A) + 1, myScore = r.A.Tournament.TryGetValue(101, out var s) ? s : 0f });
 		}
 
-		/// <summary>Enters the tournament of a map: succ 1 and the energy it took (getEnergy), or succ 2
+		/// <summary>Enters the tournament of a map for its energy: succ 1 with getEnergy 0 (the entry gives none), or succ 2
 		/// refused when short of energy.</summary>
 		[P(7101)]
 		object TournamentEnter(Req r)
@@ -327,7 +327,7 @@ namespace GameServer
 			if (!SpendEnergy(r.A, use)) return Ok(new { succ = 2, getEnergy = 0 });
 			int map = r.I("mapIndex");
 			if (!r.A.Tournament.ContainsKey(map)) r.A.Tournament[map] = 0;
-			return Ok(new { succ = 1, getEnergy = use, energy = r.A.Energy, energyTime = r.A.EnergyTime });
+			return Ok(new { succ = 1, getEnergy = 0, energy = r.A.Energy, energyTime = r.A.EnergyTime });
 		}
 
 		/// <summary>The ranking of a map's tournament: the target fish caught in it.</summary>

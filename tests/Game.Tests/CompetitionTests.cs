@@ -33,6 +33,15 @@ public class CompetitionTests : AppTest
 	}
 
 	[Fact]
+	public void TheContestEntryTakesItsEnergyAndShowsNoneWon()
+	{
+		LogInAsNewGuest();
+		Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5", "press QuestPopup.OnClickOK");
+		Assert.Equal(49, Server.St.Accounts.Single().Energy);
+		Assert.False(RF2UI_Control.instance().popup_control.Popup_Reward.gameObject.activeSelf);	// no energy to the inbox, so none shown as sent
+	}
+
+	[Fact]
 	public void AfterTheDaysContestTheContestButtonShowsItsResultRowAsTheBeginnersContest()
 	{
 		Server.St.TournamentEnd = 0;	// the day's contest is over
