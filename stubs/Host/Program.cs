@@ -116,7 +116,10 @@ namespace Host
 					case "touch": Touch(F(a[1]), F(a[2]), Enum.Parse<TouchPhase>(a[3], true)); break;
 					case "swipe": Swipe(a); break;
 					case "hold": Hold(a); break;
-					default: o.WriteLine("unknown command: " + w[0] + " (frames, wait, press, type, touch, swipe, hold, screen, quit)"); return true;
+					case "slide": Slide(a[1], F(a[2])); break;
+					case "drag": Drag(a[1], F(a[2]), a.Length > 3 ? F(a[3]) : 0f); break;
+					case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); break;
+					default: o.WriteLine("unknown command: " + w[0] + " (frames, wait, press, type, slide, drag, key, touch, swipe, hold, screen, quit)"); return true;
 				}
 			}
 			catch (TargetInvocationException e)
@@ -153,7 +156,9 @@ namespace Host
 		/// <summary>
 		/// `press Component.Method [button]`: calls the handler of the active component as the wired button would
 		/// (UIButtonMessage sends the button's GameObject; a toggle's handler reads UIToggle.current).
-		/// A bool, int or string handler takes the word after the method as its value.
+		/// A bool, int or string handler takes the word after the method as its value. A button that names an
+		/// object of the scene (a name or path, see Find) is that object, and the component is the one it or a
+		/// parent holds (a row's); a path whose last name is not there makes that button under the object before it.
 		/// </summary>
 		static void Press(string target, string button)
 		{
@@ -171,7 +176,13 @@ namespace Host
 			ParameterInfo[] ps = m.GetParameters();
 			Type pt = ps.Length == 1 ? ps[0].ParameterType : null;
 			object arg = null;
-			if (pt == typeof(GameObject)) arg = ButtonObject(c, button ?? name);
+			GameObject b = null;
+			if (pt == typeof(GameObject) || pt == null && button != null)
+			{
+				b = ButtonObject(c, button ?? name);
+				c = b.GetComponentInParent(type) ?? c;
+			}
+			if (pt == typeof(GameObject)) arg = b;
 			else if (pt == typeof(bool)) arg = bool.Parse(button ?? "true");
 			else if (pt == typeof(int)) arg = int.Parse(button ?? "0");
 			else if (pt == typeof(string)) arg = button;
@@ -179,7 +190,6 @@ namespace Host
 			else if (button != null)
 			{
 				// A toggle: the first press ticks it, later ones flip it.
-				GameObject b = ButtonObject(c, button);
 				UIToggle tg = b.GetComponent<UIToggle>();
 				if (tg == null) tg = b.AddComponent<UIToggle>();
 				else tg.value = !tg.value;
@@ -196,15 +206,42 @@ namespace Host
 			throw new ArgumentException("no component type " + name);
 		}
 
-		/// <summary>The button: an object of that name under the component's object, made there when the scene has none.</summary>
+		/// <summary>The button: an object of that name under the component's object, else the scene's object of that name or
+		/// path, else made under the component's object (or under the object the path names before its last name).</summary>
 		static GameObject ButtonObject(Component c, string name)
 		{
 			Transform t = FindDeep(c.transform, name);
 			if (t != null) return t.gameObject;
-			var go = new GameObject(name);
-			go.transform.SetParent(c.transform, false);
+			GameObject go = Find(name);
+			if (go != null) return go;
+			int slash = name.LastIndexOf('/');
+			if (slash > 0)
+			{
+				GameObject row = Find(name.Substring(0, slash));
+				if (row == null) throw new ArgumentException("no active object " + name.Substring(0, slash));
+				t = row.transform;
+			}
+			go = new GameObject(name.Substring(slash + 1));
+			go.transform.SetParent(t ?? c.transform, false);
 			go.AddComponent<BoxCollider>();	// an NGUI button takes its touches through its collider
 			return go;
+		}
+
+		/// <summary>The active object at that path of names (its first name anywhere, as `screen` shows them); a name with
+		/// #N is the Nth object of that name there (rows made from one prefab share their name).</summary>
+		static GameObject Find(string path)
+		{
+			List<Transform> found = null;
+			foreach (string part in path.Split('/'))
+			{
+				string[] p = part.Split('#');
+				var next = new List<Transform>();
+				if (found == null) { foreach (GameObject g in Object.FindObjectsOfType<GameObject>()) if (g.name == p[0]) next.Add(g.transform); }
+				else foreach (Transform t in found) foreach (Transform ch in t) if (ch.name == p[0] && ch.gameObject.activeInHierarchy) next.Add(ch);
+				int n = p.Length < 2 ? 0 : int.Parse(p[1]);
+				found = n == 0 ? next : next.Count >= n ? next.GetRange(n - 1, 1) : new List<Transform>();
+			}
+			return found.Count > 0 ? found[0].gameObject : null;
 		}
 
 		static Transform FindDeep(Transform t, string name)
@@ -226,6 +263,26 @@ namespace Host
 			UIInput input = go.GetComponent<UIInput>();
 			if (input == null) throw new ArgumentException(path + " has no UIInput");
 			input.value = text;
+		}
+
+		/// <summary>`slide path value`: the slider (or progress bar) there is dragged to that value (0 to 1); its onChange runs.</summary>
+		static void Slide(string path, float value)
+		{
+			GameObject go = Find(path);
+			UIProgressBar bar = go == null ? null : go.GetComponent<UIProgressBar>();
+			if (bar == null) throw new ArgumentException("no active slider " + path);
+			bar.value = value;
+		}
+
+		/// <summary>`drag path dx [dy]`: the scroll view there is pressed, moved by that much and let go (its drag-finished callback runs).</summary>
+		static void Drag(string path, float dx, float dy)
+		{
+			GameObject go = Find(path);
+			UIScrollView view = go == null ? null : go.GetComponent<UIScrollView>();
+			if (view == null) throw new ArgumentException("no active scroll view " + path);
+			view.Press(true);
+			view.MoveRelative(new Vector3(dx, dy, 0f));
+			view.Press(false);
 		}
 
 		static void Touch(float x, float y, TouchPhase phase)

@@ -48,6 +48,8 @@ namespace Host
 			ShopInven inven = Prefab<ShopInven>("AB_Prefab/UI/ShopInven_Panel");
 			Type[] tabs = { typeof(InvenRod), typeof(InvenLine), typeof(InvenLure), typeof(InvenReel) };
 			for (int i = 0; i < tabs.Length; i++) Arrays(inven.goDisplay[i].AddComponent(tabs[i]), tabs[i], inven.goDisplay[i].transform);
+			for (int i = 0; i < tabs.Length; i++)	// a drag of a tab's carousel picks the piece it leaves in the middle
+				inven.Panel_Scroll_View[i].gameObject.AddComponent<UIScrollView>().onDragFinished = () => ShopInven.Instance.ChangedScrollBarValue();
 			foreach (FieldInfo f in typeof(ShopInven).GetFields())	// the repair and upgrade effects tell the screen when they end
 				if (f.Name.StartsWith("VFX_"))
 				{

@@ -48,7 +48,10 @@ public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted }
 
+	public delegate void OnDragNotification();
+
 	public Movement movement = Movement.Horizontal;
+	public OnDragNotification onDragFinished;	// called when a drag of the view lets go
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
@@ -75,11 +78,20 @@ public class UIScrollView : MonoBehaviour
 
 	public void ResetPosition() { SetDragAmount(0f, 0f, false); }
 
-	// A press stops a spring that is moving the view.
+	// A press stops a spring that is moving the view; letting go ends the drag.
 	public void Press(bool pressed)
 	{
 		SpringPanel sp = GetComponent<SpringPanel>();
 		if (pressed && sp != null) sp.enabled = false;
+		if (!pressed && onDragFinished != null) onDragFinished();
+	}
+
+	// A drag: moves the view by that much, keeping the panel's clip over the same place.
+	public void MoveRelative(Vector3 relative)
+	{
+		transform.localPosition += relative;
+		UIPanel p = panel;
+		if (p != null) p.clipOffset = new Vector2(p.clipOffset.x - relative.x, p.clipOffset.y - relative.y);
 	}
 
 	// Scrolls so that 0 shows the content's left/top edge and 1 its right/bottom edge.

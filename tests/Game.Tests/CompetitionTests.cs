@@ -1,8 +1,9 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>J24-J27: the rival league, time attack and the tournament from the lobby, against the server stand-in.</summary>
-public class CompetitionTests : AppTest
+public class CompetitionTests : FishingTest
 {
 	[Fact]
 	public void TheRivalButtonShowsTheLeagueRankingWithMyRow()
@@ -30,6 +31,17 @@ public class CompetitionTests : AppTest
 		Assert.DoesNotContain("TimeAttackPopup(Clone)/rankingGrp/", Run("press SelectMapPanel.OnClickLobby 7_Btn_TimeAttack", "wait 1", "screen"));	// the ranking page waits for its button
 		Run("press TimeAttackPopup.OnClickButton 10_xBtn_popup", "frames 2");
 		Assert.False(TimeAttackPopup.Instance);
+	}
+
+	[Fact]
+	public void TheBackKeyClosesTheTournamentRanking()
+	{
+		LogInAsAngler();
+		GameObject ranking = RF2UI_Control.instance().popup_control.Popup_TournementRanking_Panel.Root;
+		Run("press RF2UI_Control.OnClickBTN 164_Ranking_btn", "wait 1");
+		Assert.True(ranking.activeSelf);
+		Run("key Escape");
+		Assert.False(ranking.activeSelf);
 	}
 
 	[Fact]

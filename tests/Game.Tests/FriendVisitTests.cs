@@ -103,6 +103,26 @@ public class FriendVisitTests : AppTest
 	}
 
 	[Fact]
+	public void AFriendBattleIsStartedFromTheChosenFriendsRow()
+	{
+		LogInWithFriend();	// the rows: mine, then Alice's
+		Run("press FriendID.OnClickBattle FishingFriendItem(Clone)#2/227_Battle_btn", "wait 1", "press RF2UI_Control.OnClickBTN 8_GoCoins_btn_rival", "wait 6");
+		Assert.Equal((true, alice.Index), (me.Battles.Single().Friend, me.Battles.Single().Other));	// a friend battle (7412), not the league's
+	}
+
+	[Fact]
+	public void AMailAndAFriendsGiftAreTakenFromTheirInboxRows()
+	{
+		LogInWithFriend();
+		Server.Handle("{\"comm\":3003,\"userIndex\":" + alice.Index + ",\"fuserIndex\":" + me.Index + "}");
+		long mail = me.Mails.Single(m => m.From == "").Index;	// the day's bonus
+		Run("press Friend_Panel.OnBtn 181_xBtn", "press FriendEvent.OnClick_BTN_Panel 197_inbox_btn", "press FriendEvent.OnClick_Inbox_Panel InBox_Mail_item" + mail + "/BTN_Receive_back_mail", "wait 1",
+			"press FriendEvent.OnClick_Inbox_Panel 185_0_Inbox_deActive", "press FriendEvent.OnClick_Inbox_Panel InBox_Receive_item0/BTN_Receive_back", "wait 1");
+		Assert.Empty(me.Mails);
+		Assert.Equal((3100, 10), (me.Coins, me.FPoint));
+	}
+
+	[Fact]
 	public void AFinishedTournamentsRowShowsMyRankAndItsPrizes()
 	{
 		Server.St.TournamentEnd = 0;	// today's tournament is over

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,5 +15,21 @@ public class InventoryTests : GameTest
 		inv.AddRodByID(rodId, 7, 1);
 		inv.EquipRodByID(rodId);
 		Assert.Equal(rodId, inv.GetEquipRodData().id);
+	}
+}
+
+/// <summary>The inventory from the start, against the server stand-in.</summary>
+public class InventoryScrollTests : AppTest
+{
+	[Fact]
+	public void AnotherRodPickedByDraggingTheCarouselIsEquipped()
+	{
+		LogInAsNewGuest();
+		GameServer.Account me = Server.St.Accounts[0];
+		me.Gear.Add(new GameServer.Gear { Index = Server.St.NextItem++, Kind = 0, Id = 101, Dur = 120 });
+		Host.Boot.Start(EngineHost.PersistentDataPath);
+		Run("wait 15", "press RF2UI_Control.OnClickBTN 160_Inven_btn", "wait 2", "drag Panel_Scroll_View0 -372", "press ShopInven.OnclickEquipRod", "wait 1");
+		Assert.Equal(me.Gear.Last().Index, me.Equip[0]);
+		Assert.Contains("goDisplay0/labRodName: Beginner Rod", Screen());
 	}
 }

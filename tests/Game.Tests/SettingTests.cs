@@ -29,10 +29,8 @@ public class SettingTests : AppTest
 	[Fact]
 	public void VolumesTogglesUnitsAndLanguageAreKeptForTheNextStart()
 	{
-		var p = OpenSettings().Popup_Setting_Phone_Panel;
-		p.SoundControl[0].value = 0.3f;		// the sliders dragged
-		p.SoundControl[1].value = 0.5f;
-		Run("press Setting_Phone_Panel.SettingOnValueChange_Vibration vibrationToggle", "press Setting_Phone_Panel.SettingOnValueChange_Notification notiToggle",
+		OpenSettings();
+		Run("slide SoundControl0 0.3", "slide SoundControl1 0.5", "press Setting_Phone_Panel.SettingOnValueChange_Vibration vibrationToggle", "press Setting_Phone_Panel.SettingOnValueChange_Notification notiToggle",
 			"press Setting_Phone_Panel.SettingOnValueChange_MessageOnOff msgToggle", "press Setting_Phone_Panel.OnClick_Setting 6_UnitBtn");
 		Assert.Equal(0, me.Message);
 		Object.FindObjectOfType<Setting_Phone_Panel>().UI_FontText[0].text = "Einstellungen";	// as another language's text
@@ -44,7 +42,7 @@ public class SettingTests : AppTest
 		Assert.Null(Object.FindObjectOfType<Setting_Phone_Panel>());
 		Restart();
 		var panel = OpenSettings(false);
-		p = panel.Popup_Setting_Phone_Panel;
+		var p = panel.Popup_Setting_Phone_Panel;
 		Assert.Equal(new[] { 0.3f, 0.5f }, new[] { p.SoundControl[0].value, p.SoundControl[1].value });
 		Assert.False(p.vibrationToggle.value || p.notiToggle.value || p.msgToggle.value);
 		Assert.Equal("ft", panel.labUnitDistance.text);
