@@ -1,8 +1,9 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>J24-J27: the rival league, time attack and the tournament from the lobby, against the server stand-in.</summary>
-public class CompetitionTests : AppTest
+public class CompetitionTests : FishingTest
 {
 	[Fact]
 	public void TheRivalButtonShowsTheLeagueRankingWithMyRow()
@@ -39,6 +40,17 @@ public class CompetitionTests : AppTest
 		Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5", "press QuestPopup.OnClickOK");
 		Assert.Equal(49, Server.St.Accounts.Single().Energy);
 		Assert.False(RF2UI_Control.instance().popup_control.Popup_Reward.gameObject.activeSelf);	// no energy to the inbox, so none shown as sent
+	}
+
+	[Fact]
+	public void TheBackKeyClosesTheTournamentRanking()
+	{
+		LogInAsAngler();
+		GameObject ranking = RF2UI_Control.instance().popup_control.Popup_TournementRanking_Panel.Root;
+		Run("press RF2UI_Control.OnClickBTN 164_Ranking_btn", "wait 1");
+		Assert.True(ranking.activeSelf);
+		Run("key Escape");
+		Assert.False(ranking.activeSelf);
 	}
 
 	[Fact]
