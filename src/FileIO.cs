@@ -19,11 +19,13 @@ public class FileIO
 
 	/// <summary>
 	/// A language-dependent table: the path ends with '/' and the file is named after the current
-	/// app language, e.g. "Data/Popup/" reads Data/Popup/EN.
+	/// app language, e.g. "Data/Popup/" reads Data/Popup/EN. A language whose file is absent reads
+	/// the English file.
 	/// </summary>
 	public Dictionary<string, object> loadJsonData(string path)
 	{
-		return loadJsonDataTxt(path + GlobalData.langStrPath[GlobalData.AppLanguage]);
+		string lang = GlobalData.langStrPath[GlobalData.AppLanguage];
+		return loadJsonDataTxt(path + (Resources.Load<TextAsset>(path + lang) != null ? lang : "EN"));
 	}
 
 	public Dictionary<string, object> loadJsonDataTxt(string path)

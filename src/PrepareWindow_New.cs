@@ -107,13 +107,17 @@ public class PrepareWindow_New : MonoBehaviour
         m_bTimerOn = false;
         goMaskEnterBtn.SetActive(false);
         labRemainFriendBattle.gameObject.SetActive(false);
-        // Rival path returns early, so slots, energy cost and tips are not refreshed for it.
+        // Rival path returns early, so energy cost and tips are not refreshed for it.
         if (RF2UI_Control.instance().rival_Manager.IsRivalBattle)
         {
             // Saves the current use flags so they can be restored when a normal match is prepared.
             player.SaveUseItem();//유저가 기존에 아이템 사용중 플래그가 있었다면, 임시 저장
             m_bIsFriendBattle = RF2UI_Control.instance().rival_Manager.IsFriendBattle;
             ShowRivalBattle();
+            for (int i = 0; i < ItemSlot.Length; i++)
+            {
+                ItemSlot[i].SetItem(i);
+            }
             return;
         }
         // Runs on every normal open, including when no rival battle came before it.

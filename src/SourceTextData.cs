@@ -21,13 +21,15 @@ public class SourceTextData : MonoBehaviour
 
     /// <summary>
     /// Reloads every text for the current AppLanguage. It must run before any getter, since root
-    /// and the lists stay null until then. A missing file or a missing MapName, TimeFormat,
-    /// RankName or EquipTxt array throws here.
+    /// and the lists stay null until then. A language whose file is absent reads the English
+    /// file; a missing MapName, TimeFormat, RankName or EquipTxt array throws here.
     /// </summary>
     public void changeSourceTextData()
     {
         //휴대폰 언어설정에 맞게 메모리에 들고있음.
         TextAsset nameData = Resources.Load("Data/SourceText/" + GlobalData.langStrPath[GlobalData.AppLanguage]) as TextAsset;
+        if (nameData == null)
+            nameData = Resources.Load("Data/SourceText/EN") as TextAsset;
         //이걸 Dictionary 형태로 파싱
         root = JsonReader.Deserialize(nameData.ToString()) as Dictionary<string, object>;        
 
@@ -214,6 +216,9 @@ public class SourceTextData : MonoBehaviour
 
     public string GetAlarmMsg()
     {
+        // A server reply at the start can set the energy alarm before Start has loaded the texts.
+        if (root == null)
+            changeSourceTextData();
         return root["Alarm"].ToString();
     }
 

@@ -57,8 +57,8 @@ namespace Host
 	/// <summary>The start as the host does it; tests call it too.</summary>
 	public static class Boot
 	{
-		/// <summary>The scene that holds GameMain: the game starts there.</summary>
-		public const string FirstScene = "Title_New";
+		/// <summary>The build's first scene: the start-up clip, then LogoScene2 and Title_New (which holds GameMain).</summary>
+		public const string FirstScene = "Splash";
 
 		/// <summary>Starts clean, sets the data folder (Resources/Data next to the program unless given) and the save folder, registers the scene table, loads the first scene and runs a frame.</summary>
 		public static void Start(string saveDir, string dataPath = null)

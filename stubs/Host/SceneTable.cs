@@ -358,7 +358,7 @@ namespace Host
 			return list;
 		}
 
-		// ---- Title_New: the first scene, GameMain and the UI root that stay for the whole run ----
+		// ---- Title_New: the scene after the logo, GameMain and the UI root that stay for the whole run ----
 		static void BuildMain()
 		{
 			// Loading this scene again starts the game over: the kept objects of the earlier start make way.
@@ -462,8 +462,10 @@ namespace Host
 				if (w.Length > 2) { rp.transform.Find(w[3]).SetParent(g.transform, false); typeof(RechargePurchase).GetField(w[2]).SetValue(rp, Add<UILabel>(w[2], g.transform)); }
 			}
 
-			// The friend request row and the inbox rows are prefabs, not scene objects.
-			((Friend_Panel)shared[typeof(Friend_Panel)]).addRequestPrefab = Resources.Load<GameObject>("AB_Prefab/prefabs/AddRequest_item");
+			// The friend request row and the inbox rows are prefabs, not scene objects; the request rows and the recommended players' slots are recommendations.
+			Friend_Panel fp = (Friend_Panel)shared[typeof(Friend_Panel)];
+			(fp.addRequestPrefab = Resources.Load<GameObject>("AB_Prefab/prefabs/AddRequest_item")).GetComponent<FriendID>().friendType = Friend_Type.RecommandFriend;
+			foreach (FriendID row in fp.recommandListItems) row.friendType = Friend_Type.RecommandFriend;
 			FriendEvent fe = (FriendEvent)shared[typeof(FriendEvent)];
 			fe.pref_InBox_Mail = Resources.Load<GameObject>("AB_Prefab/prefabs/InBox_Mail_item");
 			fe.pref_InBox_Receive = Resources.Load<GameObject>("AB_Prefab/prefabs/InBox_Receive_item");

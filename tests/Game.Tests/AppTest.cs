@@ -26,6 +26,7 @@ public abstract class AppTest : GameTest
 		}
 		server.St = new GameServer.State();
 		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 1");	// the start-up clip and the logo scene lead to the title
 	}
 
 	/// <summary>Runs typed commands as the start program reads them; returns what they printed.</summary>

@@ -38,6 +38,17 @@ public class PrepareTests : AppTest
 	}
 
 	[Fact]
+	public void EachSlotOfARivalBattlesPrepareWindowSwitchesItsOwnConsumable()
+	{
+		LogInAsNewGuest();
+		Server.St.Accounts.Add(new GameServer.Account { Index = Server.St.NextIndex++, NickName = "Rival2", RivalPoint = 10 });
+		Run("press SelectMapPanel.OnClickLobby 7_Btn_Rival", "wait 1", "press RivalRankItem.OnClickBattle 227_Battle_btn", "wait 1");
+		RF2UI_Control.instance().Prepare_grp.m_PrepareWindow.ItemSlot[1].OnClickItem();	// the coin buff (409)
+		Assert.True(Player.Instance().UsePeromon);
+		Assert.False(Player.Instance().UseReelItem);
+	}
+
+	[Fact]
 	public void BuyingInThePrepareWindowPaysBucksFillsTheSlotAndSwitchesTheConsumableOn()
 	{
 		LogInAsNewGuest();
@@ -48,7 +59,8 @@ public class PrepareTests : AppTest
 		PrepareWindow_New w = RF2UI_Control.instance().Prepare_grp.m_PrepareWindow;
 		Player p = Player.Instance();
 		w.ItemSlot[0].OnClickItem();
-		Assert.False(p.UseReelItem);	// the slot counts none: stays off
+		w.ItemSlot[0].OnClickItem();
+		Assert.False(p.UseReelItem);	// three held: the taps switch it on and off
 		Assert.Contains("m_PrepareWindow/labItemName: Auto Reel", Screen());
 
 		int had = Me.Item(408);

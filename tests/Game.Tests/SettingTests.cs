@@ -52,6 +52,16 @@ public class SettingTests : AppTest
 	}
 
 	[Fact]
+	public void ALanguageWithoutItsFilesIsChosenAndShowsTheEnglishTexts()
+	{
+		OpenSettings();
+		string screen = Run("press Setting_Phone_Panel.OnClick_Setting 6_LanguageBtn", "press Setting_Phone_Panel.OnClick_Setting 3_LangBtn_Ja", "screen");
+		Assert.Contains("Setting_Phone_Panel(Clone)/labLanguageName: Japanese", screen);
+		Assert.Contains("Setting_Phone_Panel(Clone)/UI_FontText0: Settings", screen);
+		Assert.Equal(4, EncryptedPlayerPrefs.GetInt("APPLanguage", -1));
+	}
+
+	[Fact]
 	public void ProfileOpensAndACouponIsRefusedWithItsPopup()
 	{
 		OpenSettings();

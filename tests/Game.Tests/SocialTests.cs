@@ -91,7 +91,11 @@ public class SocialTests : AppTest
 		Assert.DoesNotContain("recommandListItems1/nickName", screen);
 		Press(Row("Carol"), "SendAddRequestBtn");
 		Assert.Equal(new[] { me.Index }, carol.Requests);
-		Press(Object.FindObjectsOfType<FriendID>().Single(f => f.name == "AddRequest_item(Clone)"), "RejectAddRequest");
+		Assert.True(Row("Carol").addRequestWait.activeSelf && !Row("Carol").addRequest.activeSelf);	// the row waits for Carol's answer
+		FriendID request = Object.FindObjectsOfType<FriendID>().Single(f => f.name == "AddRequest_item(Clone)");
+		Press(request, "SendPresentBtn");	// a request's row sends no gift
+		Assert.Empty(dave.Mails);
+		Press(request, "RejectAddRequest");
 		Assert.Empty(me.Requests);
 		Assert.DoesNotContain(dave.Index, me.Friends);
 		Run("press Friend_Panel.OnBtn 185_2_FishingFriend_deActive");

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class StartTests : AppTest
@@ -16,10 +18,26 @@ public class StartTests : AppTest
 	}
 
 	[Fact]
-	public void TheStartUpClipPlaysThenTheLogoSceneLeadsToTheTitle()
+	public void TheStartPlaysTheStartUpClipThenTheLogoSceneLeadsToTheTitle()
 	{
-		UnityEngine.SceneManagement.SceneManager.LoadScene("Splash");
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Assert.Contains("scene: Splash", Screen());
 		Run("wait 5");
 		Assert.Contains("scene: Title_New", Screen());
+	}
+
+	[Fact]
+	public void ALaterStartShortOfEnergySetsTheEnergyAlarmAndTakesTheServerClock()
+	{
+		LogInAsNewGuest();
+		Server.St.Accounts[0].Energy = 45;
+		GotchaUI.TimeGap = 3600000;	// the phone's clock an hour off the server's
+		TextWriter stderr = Console.Error, log = new StringWriter();
+		Console.SetError(log);
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+		Console.SetError(stderr);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.InRange(GotchaUI.TimeGap, -60000, 60000);
 	}
 }
