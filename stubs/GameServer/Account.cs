@@ -71,7 +71,7 @@ namespace GameServer
 	{
 		public int Index, SocialType;
 		public string Key = "", NickName = "", ProfileURL = "", Country = "US";
-		public bool TempNick = true;
+		public bool TempNick = true;	// the nickname may still be changed, once (nickChangeAble)
 		public int Level = 1, Exp, TotalExp, Coins, Bucks, Token, FPoint, Energy, Gauge, ChargeCount;
 		public long EnergyTime;
 		public int Message = 1, ProfileShow;

@@ -43,26 +43,28 @@ namespace GameServer
 			list = St.Accounts.Where(u => u != r.A && u.Aqua.Count > 0).OrderByDescending(u => r.A.Friends.Contains(u.Index)).Take(20).Select(u => UserRow(u, 0, u.Aqua.Count))
 		});
 
-		/// <summary>Puts a caught fish in the first free slot: it grows in 2 hours, or in 30 minutes for
-		/// 5 energy (grow type 1), and is then worth two or three times its price.</summary>
+		/// <summary>Puts a caught fish in the first free slot, as FishTankToAquaPanel shows it: it grows in a minute
+		/// per exp (a rare one in 4 hours), or in a third of that for 5 energy (grow type 1; a rare one in 90 minutes),
+		/// and is then worth 1.5 or 2 times its price. The tutorial's grow type 2 is an energy grow that takes no energy.</summary>
 		[P(9002)]
 		object ToAquarium(Req r)
 		{
 			var a = r.A;
 			int pos = Enumerable.Range(1, a.AquaLimit).FirstOrDefault(p => a.Aqua.All(s => s.Position != p));
 			if (pos == 0) return 3;
-			int type = r.I("f_grow_type");
-			if (type != 0 && !SpendEnergy(a, GrowEnergy)) return 2;
+			int type = r.I("f_grow_type"), id = r.I("f_id"), exp = r.I("f_base_exp");
+			if (type == 1 && !SpendEnergy(a, GrowEnergy)) return 2;
 			int price = Math.Max(1, r.I("f_base_price"));
+			bool rare = id >= 500 && id < 800;
 			var slot = new AquaSlot
 			{
-				Position = pos, FishId = r.I("f_id"), Grade = r.I("f_grade"), We = r.S("f_base_we"), GrowType = type, BasePrice = price,
-				GrowPrice = price * (type == 0 ? 2 : 3), Start = Now, End = Now + (type == 0 ? 2 * 3600 : 1800) * 1000L
+				Position = pos, FishId = id, Grade = r.I("f_grade"), We = r.S("f_base_we"), GrowType = type, BasePrice = price,
+				GrowPrice = (int)Math.Round(price * (type == 0 ? 1.5f : 2f)), Start = Now,
+				End = Now + (type == 0 ? (rare ? 4 * 3600 : exp * 60) : (rare ? 90 * 60 : exp * 20)) * 1000L
 			};
 			a.Aqua.Add(slot);
 			var f = a.Tank.LastOrDefault(x => x.Id == slot.FishId);
 			if (f != null) a.Tank.Remove(f);
-			AddExp(a, r.I("f_base_exp"));
 			return Ok(new { energy = a.Energy, aqua_list = new[] { SlotRow(slot) } });
 		}
 

@@ -61,6 +61,7 @@ namespace GameServer
 		{
 			from.GiftSent[to.Index] = Today;
 			from.Add(Daily(71), 1);
+			from.Add(Daily(20 + 6), 1);	// the daily mission 20006 (a gift sent), which no client line counts
 			from.FPoint += GiftPoint;
 			to.Mails.Add(new Mail { Index = St.NextItem++, Type = GiftType, RewardId = 4, Amount = GiftPoint, ExpTime = Now + 7L * 24 * 3600 * 1000, From = from.Index.ToString() });
 		}

@@ -48,8 +48,7 @@ namespace GameServer
 			bool named = nick != "" && nick != "0";
 			var a = St.Accounts.FirstOrDefault(o => o.Key == key);
 			if (named && NickTaken(nick, a)) return 2;
-			if (a == null) a = NewAccount(key, r.I("socialType"));
-			if (named && (a.TempNick || a.NickName == nick)) { a.NickName = nick; a.TempNick = false; }
+			if (a == null) { a = NewAccount(key, r.I("socialType")); if (named) a.NickName = nick; }	// the nickname chosen; one change (2002) is left
 			string url = r.S("profileURL");
 			if (url != "" && url != "0") a.ProfileURL = url;
 			if (r.S("coCode") != "") a.Country = r.S("coCode");
@@ -84,12 +83,12 @@ namespace GameServer
 		[P(2001, NoAccount = true)]
 		object WordList(Req r) => Ok(new { version = 1, WordList = BadWords.Select(w => new { word = w }) });
 
-		/// <summary>Nickname change: ret 2 when another account has it.</summary>
+		/// <summary>Nickname change, once (refused after it): ret 2 when another account has it.</summary>
 		[P(2002)]
 		object ChangeNick(Req r)
 		{
 			string nick = r.S("nickName");
-			if (nick == "" || BadWords.Contains(nick.ToLower())) return 0;
+			if (!r.A.TempNick || nick == "" || BadWords.Contains(nick.ToLower())) return 0;
 			if (NickTaken(nick, r.A)) return 2;
 			r.A.NickName = nick;
 			r.A.TempNick = false;

@@ -12,7 +12,8 @@ namespace GameServer
 		static readonly int[] MapOpenQuest = { 0, 1009, 1026, 1052, 1074, 1106, 1136, 1153, 1181, 1197, 1232, 1246, 1259, 1272, 1284, 1304 };
 
 		/// <summary>Main quest id (1001...): every third one asks for N fish, grade 2 or better, or a
-		/// rare one, of a fish of the newest open map; the reward is coins, or bucks every third.</summary>
+		/// rare one, of a fish of the newest open map; the reward is coins, or bucks every third. stat is the
+		/// percent chance that a bite is the quest's fish (for a rare fish: that a rare fish bites; cSystemLure).</summary>
 		object MainQuest(Account a, int id)
 		{
 			int k = id - 1001, type = k % 3;
@@ -24,7 +25,7 @@ namespace GameServer
 			{
 				questID = id, rewardID = type == 2 ? 1 : 0, rewardCount = type == 2 ? 5 : 200 * (k / 3 + 1), goalCount = goal,
 				questCount = a.QuestCount.TryGetValue(id, out var c) ? c : 0, endCount = a.QuestDone.Contains(id) ? 1 : 0,
-				qType = type, mapNum = map, f_id = fish.Count == 0 ? 0 : fish[k % fish.Count], f_grade = type == 1 ? 2 : 0, stat = 0f
+				qType = type, mapNum = map, f_id = fish.Count == 0 ? 0 : fish[k % fish.Count], f_grade = type == 1 ? 2 : 0, stat = 50f
 			};
 		}
 
@@ -75,7 +76,7 @@ namespace GameServer
 
 		/// <summary>The day's missions 20000-20007 (reward type and amount, the goal), as the data file
 		/// Data/DailyQuest/Data holds them.</summary>
-		static readonly (int type, int amount, int goal)[] DailyMissions = { (0, 100, 1), (0, 200, 3), (0, 500, 10), (0, 500, 10), (1, 2, 3), (0, 300, 3), (1, 1, 1), (1, 5, 7) };
+		static readonly (int type, int amount, int goal)[] DailyMissions = { (0, 100, 1), (0, 200, 3), (0, 500, 3), (0, 500, 3), (1, 2, 3), (0, 300, 3), (1, 1, 1), (1, 5, 7) };
 		(int type, int amount, int goal) DailyMission(int slot) => DailyMissions[slot];
 
 		/// <summary>The day's mission progress (1-7) and the all-missions reward.</summary>

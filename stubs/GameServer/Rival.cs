@@ -30,15 +30,14 @@ namespace GameServer
 
 		// ---- Rival battles (7405-7409) and friend battles (7412, 7413, 7402, 7414) ----
 
-		/// <summary>A battle against a player (bUserIndex; another one when none is given): energy is spent
-		/// and the fish to catch come back with the opponent's last run. ret 2 no opponent, 4 short of energy.</summary>
+		/// <summary>A battle against a player (bUserIndex): energy is spent and the fish to catch come back
+		/// with the opponent's last run. ret 2 no opponent (none given, unknown or the player), 4 short of energy.</summary>
 		[P(7405, 7412)]
 		object BattleStart(Req r)
 		{
 			var a = r.A;
 			var b = Other(r.I("bUserIndex"));
-			if (b == null || b == a) b = St.Accounts.Where(o => o != a).OrderBy(_ => rnd.Next()).FirstOrDefault();
-			if (b == null) return 2;
+			if (b == null || b == a) return 2;
 			if (!SpendEnergy(a, BattleEnergy)) return 4;
 			var ch = r.Comm == 7412 ? Challenge(b, a) : null;
 			var battle = new Battle { Index = St.NextItem++, Other = b.Index, Friend = r.Comm == 7412, Answers = ch?.Index ?? 0 };
@@ -264,7 +263,7 @@ namespace GameServer
 			return Ok(new { myLv = a.Level, uExp = a.Exp, nExp = a.NextExp, tExp = a.TotalExp, myEnergy = a.Energy, myEnergyTime = a.EnergyTime, plusRP = n, myRP = a.RivalPoint });
 		}
 
-		/// <summary>The time attack ranking of the week (type 1: last week's, none kept).</summary>
+		/// <summary>The time attack ranking of the week (type 1: last week's, none kept); myRound -1: no record.</summary>
 		[P(9013)]
 		object TimeAttackRanking(Req r)
 		{
@@ -273,7 +272,7 @@ namespace GameServer
 			bool last = r.I("type") == 1;
 			return Ok(new
 			{
-				myRank = last ? 0 : ranks.IndexOf(a) + 1, myRound = a.TaRound, myTime = a.TaTime, startTime = WeekStart, endTime = WeekEnd,
+				myRank = last ? 0 : ranks.IndexOf(a) + 1, myRound = last || a.TaRound == 0 ? -1 : a.TaRound, myTime = a.TaTime, startTime = WeekStart, endTime = WeekEnd,
 				challengeCount = a.Count(Daily(80)), maxChallenge = TaMax, resetBucks = TaReset, useEnergy = BattleEnergy,
 				rank_list = last ? new object[0] : ranks.Take(50).Select((u, i) => (object)new
 				{

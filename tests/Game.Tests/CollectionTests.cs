@@ -132,7 +132,7 @@ public class CollectionTests : AppTest
 		LogInAsNewGuest();
 		Run("press RF2UI_Control.OnClickBTN 164_Mission_btn");
 		string screen = Screen();
-		Assert.Contains("missionItem1/Label_Mission: Catch 3 fish", screen);
+		Assert.Contains("missionItem1/Label_Mission: Play 3 time attacks", screen);
 		Assert.Contains("missionItem1/label_progress_value: (0/3)", screen);
 		Assert.Contains("missionItem7/Label_Mission: Finish the other daily missions", screen);
 	}

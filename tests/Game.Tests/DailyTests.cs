@@ -117,8 +117,9 @@ public class DailyTests : FishingTest
 		Assert.Contains("questPopup/labTargetFishName: Sardine", screen);
 		Run("press QuestPopup.OnClickOK");
 		Assert.DoesNotContain("questPopup/", Screen());
-		Run("press RF2UI_Control.OnClickBTN 164_Mission_btn");
-		Assert.Contains("missionItem4/label_progress_value: (1/3)", Screen());
+		screen = Run("press RF2UI_Control.OnClickBTN 164_Mission_btn", "screen");
+		Assert.Contains("missionItem4/Label_Mission: Enter the tournament 3 times", screen);
+		Assert.Contains("missionItem4/label_progress_value: (1/3)", screen);
 	}
 
 	[Fact]
@@ -139,11 +140,19 @@ public class DailyTests : FishingTest
 	}
 
 	[Fact]
-	public void ADailyMissionsBucksRewardReachesTheTopBar()
+	public void AGiftSentCountsForItsDailyMissionWhoseBucksReachTheTopBar()
 	{
 		LogInAsNewGuest();
-		RF2UI_Control.instance().mDailyMissionEvent.CheckDailyMission(6);	// a gift sent to a friend: 1 buck
-		Run("frames 10", "press RF2UI_Control.OnClickBTN 164_Mission_btn", "press DailyMissionEvent.OnClickDailyMission 14_btn_complete_6");
+		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-Ann\",\"nickName\":\"Ann\"}");
+		GameServer.Account ann = Server.St.Accounts.Last();
+		Account.Friends.Add(ann.Index);
+		ann.Friends.Add(Account.Index);
+		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn", "wait 1");
+		Object.FindObjectsOfType<FriendID>().Last(f => f.nickName.text == "Ann").OnBtn(new GameObject("SendPresentBtn"));
+		Host.Boot.Start(EngineHost.PersistentDataPath);	// the server counted it; the game reads the missions (6012) at the login
+		Run("wait 10", "press RF2UI_Control.OnClickBTN 164_Mission_btn");
+		Assert.Contains("missionItem6/label_progress_value: (1/1)", Screen());
+		Run("press DailyMissionEvent.OnClickDailyMission 14_btn_complete_6");	// 1 buck
 		Assert.Equal(31, Account.Bucks);
 		Run("press RF2UI_Popup_Control.OnClickReward_030 620_positive_btn", "wait 2");
 		Assert.Contains("PlayerInfo/lb_Bucks: 31", Screen());

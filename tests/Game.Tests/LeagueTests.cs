@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J24: the rival league's season close with its reward and result, the token bonus and the league record on the lobby.</summary>
+/// <summary>J24: the rival league's season close with its reward and result, the token bonus and the league record on the lobby; the time attack's own record.</summary>
 public class LeagueTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();
@@ -55,5 +55,15 @@ public class LeagueTests : AppTest
 		Run("press RivalPopup.OnClickButton 2_ok_btn");
 		Assert.False(RivalPopup.Instance.goRivalDesc.activeSelf);
 		Assert.Contains("RivalPopup(Clone)/currentRankGrp/labMyScore: 0 P", Screen());
+	}
+
+	[Fact]
+	public void ANewPlayersTimeAttackShowsNoRecordNotARank()
+	{
+		LogInAsNewGuest();
+		Run("press SelectMapPanel.OnClickLobby 7_Btn_TimeAttack", "wait 1");
+		TimeAttackPopup popup = UnityEngine.Object.FindObjectOfType<TimeAttackPopup>();
+		Assert.True(popup.goEmptyRanking.activeSelf);
+		Assert.False(popup.goExistRanking.activeSelf);
 	}
 }

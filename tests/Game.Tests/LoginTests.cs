@@ -38,4 +38,16 @@ public class LoginTests : AppTest
 		Assert.Contains("PlayerInfo/lb_UserNickName: Angler7", screen);
 		Assert.Equal("Angler7", Server.St.Accounts.Single().NickName);
 	}
+
+	[Fact]
+	public void ANewAccountMayChangeItsNicknameOnce()
+	{
+		LogInAsNewGuest();
+		Run("press PlayerInfoUI.OnClickButton 167_info_btn");
+		var panel = UnityEngine.Object.FindObjectOfType<PlyaerInfo_Panel2>();
+		Assert.True(panel.goChangeNickBtn.activeSelf);
+		Run("press PlyaerInfo_Panel2.OnBtn NickChangetBtn", "type nickInput Robert", "press PlyaerInfo_Panel2.OnBtn NickRegistBtn");
+		Run("type nickInput Bobby", "press PlyaerInfo_Panel2.OnBtn NickRegistBtn");	// a second change is refused
+		Assert.Equal("Robert", Server.St.Accounts.Single().NickName);
+	}
 }

@@ -1,7 +1,7 @@
 using Xunit;
 
-/// <summary>The quests (J18): the star mission gauge over the finished main quests and its reward.</summary>
-public class QuestTests : AppTest
+/// <summary>The quests (J18): the star mission gauge over the finished main quests and its reward, a quest's fish.</summary>
+public class QuestTests : FishingTest
 {
 	[Fact]
 	public void FiveFinishedQuestsFillTheStarGaugeAndItsRewardPaysTokensOnce()
@@ -17,5 +17,23 @@ public class QuestTests : AppTest
 		Assert.Equal(10, (int)Player.Instance().GotchaPoint);
 		Assert.Contains("mainQuest_Mamanger/labStarCount: 5 / 10", Screen());
 		Assert.False(RF2UI_Control.instance().mainQuest_Mamanger.goDoneBtn.activeSelf);
+	}
+
+	[Fact]
+	public void AStagesQuestFishBitesAtItsQuestsChance()
+	{
+		LogInAsAngler(3);
+		// Quest 4 asks for the first map's rare fish (501): it bites at the quest's chance (stat), not the map's 5 %.
+		RF2UI_Control.instance().popup_control.stageInfoPopup.ShowQuest(3, false);
+		Run("press StageInfoPopup.OnClickBTN 15_Enter_btn", "wait 5");
+		bool bit = false;
+		for (int i = 0; i < 4 && !bit; i++)
+		{
+			Run("swipe 640 100 640 600");
+			for (int k = 0; k < 100 && State() != eState.state_Battle; k++) Run("wait 0.5");
+			bit = FishManager.Instance().fishId == 501;
+			for (int k = 0; k < 100 && State() != eState.state_Idle; k++) Run("wait 1");
+		}
+		Assert.True(bit);
 	}
 }

@@ -74,16 +74,24 @@ public class ResultTests : FishingTest
 	}
 
 	[Fact]
-	public void TheCatchGoesToTheAquariumToGrowForEnergy()
+	public void TheCatchGoesToTheAquariumToGrowForEnergyAsThePanelShows()
 	{
 		LogInAsAngler();
 		CatchAFish();
-		Run("press RF2UI_Control.OnClickBTN_BattleResult 3_Aqua_btn", "press FishTankToAquaPanel.OnClickBtn 20_EnergyGrowBtn", "wait 3");
 		var a = Server.St.Accounts[0];
+		int exp = a.TotalExp;
+		Run("press RF2UI_Control.OnClickBTN_BattleResult 3_Aqua_btn");
+		FishTankToAquaPanel panel = RF2UI_Control.instance().goGoToAqua.GetComponent<FishTankToAquaPanel>();
+		string time = panel.labEnergy_GrowTime_Value.text, price = panel.labEnergy_MaxPrcie_Value.text;
+		Run("press FishTankToAquaPanel.OnClickBtn 20_EnergyGrowBtn", "wait 3");
 		GameServer.AquaSlot slot = Assert.Single(a.Aqua);
 		Assert.Equal(FishManager.Instance().fishId, slot.FishId);
 		Assert.Equal(1, slot.GrowType);
 		Assert.Equal(a.Energy, (int)Player.Instance().Energy);
 		Assert.Equal(eState.state_Idle, State());
+		long s = (slot.End - slot.Start) / 1000;
+		Assert.Equal(time, string.Format("{0:D2}m {1:D2}s", s / 60, s % 60));
+		Assert.Equal(price, slot.GrowPrice.ToString());
+		Assert.Equal(exp, a.TotalExp);	// the catch's exp was paid once
 	}
 }

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J25-J27: rival battles, the time attack run and the tournament entry, from the lobby against the server stand-in.</summary>
+/// <summary>J25-J27: rival and friend battles, the time attack run and the tournament entry, from the lobby against the server stand-in.</summary>
 public class RivalBattleTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();
@@ -90,5 +90,21 @@ public class RivalBattleTests : AppTest
 		Assert.True(Me.Tournament.ContainsKey(101));
 		Assert.Equal(49, Me.Energy);
 		Assert.True(RF2UI_Control.instance().m_bIsTournament);
+	}
+
+	[Fact]
+	public void AFriendBattleWithAFriendWhoLeftTheGameFindsNoOpponent()
+	{
+		LogInAsNewGuest();
+		foreach (string nick in new[] { "Ann", "Cy" }) Server.Handle("{\"comm\":4020,\"facebookid\":\"id-" + nick + "\",\"nickName\":\"" + nick + "\"}");
+		GameServer.Account ann = Server.St.Accounts[1];
+		Me.Friends.Add(ann.Index);
+		ann.Friends.Add(Me.Index);
+		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn", "wait 1");
+		Server.Handle("{\"comm\":2095,\"userIndex\":" + ann.Index + "}");	// Ann leaves the game, her row still shown
+		UnityEngine.Object.FindObjectsOfType<FriendID>().Last(f => f.nickName.text == "Ann").OnClickBattle(new UnityEngine.GameObject("227_Battle_btn"));
+		Run("wait 1", "press RF2UI_Control.OnClickBTN 8_GoCoins_btn_rival", "wait 6");
+		Assert.Contains("Popup_General_Panel/text_Label: This rival cannot be challenged now.", Screen());
+		Assert.Empty(Me.Battles);
 	}
 }
