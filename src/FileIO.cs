@@ -24,13 +24,17 @@ public class FileIO
 	/// </summary>
 	public Dictionary<string, object> loadJsonData(string path)
 	{
-		string lang = GlobalData.langStrPath[GlobalData.AppLanguage];
-		return loadJsonDataTxt(path + (Resources.Load<TextAsset>(path + lang) != null ? lang : "EN"));
+		TextAsset text = Resources.Load<TextAsset>(path + GlobalData.langStrPath[GlobalData.AppLanguage]);
+		return Parse(text != null ? text : Resources.Load<TextAsset>(path + "EN"));
 	}
 
 	public Dictionary<string, object> loadJsonDataTxt(string path)
 	{
-		TextAsset text = Resources.Load<TextAsset>(path);
+		return Parse(Resources.Load<TextAsset>(path));
+	}
+
+	static Dictionary<string, object> Parse(TextAsset text)
+	{
 		using (JsonDocument doc = JsonDocument.Parse(text.text))
 		{
 			return ToObject(doc.RootElement) as Dictionary<string, object>;
