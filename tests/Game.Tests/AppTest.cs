@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -38,6 +40,19 @@ public abstract class AppTest : GameTest
 	}
 
 	protected string Screen() { return Run("screen"); }
+
+	/// <summary>Another player, signed in with another id on another device.</summary>
+	protected static GameServer.Account OtherPlayer(string nick)
+	{
+		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-" + nick + "\",\"nickName\":\"" + nick + "\"}");
+		return Server.St.Accounts.Last();
+	}
+
+	/// <summary>The open inbox's mail rows.</summary>
+	protected static IEnumerable<MailItem> InboxMails()
+	{
+		return UnityEngine.Object.FindObjectsOfType<MailItem>().Where(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null);
+	}
 
 	/// <summary>A first start: the terms, the guest login and the nickname, to the lobby.</summary>
 	protected string LogInAsNewGuest(string nick = "Angler1")

@@ -10,18 +10,11 @@ public class ChampionshipTests : FishingTest
 	GameServer.Account Me => Server.St.Accounts.First();
 	const long Week = 7L * 24 * 3600 * 1000;
 
-	/// <summary>Another player with an account on the server.</summary>
-	GameServer.Account Other(string nick)
-	{
-		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-" + nick + "\",\"nickName\":\"" + nick + "\"}");
-		return Server.St.Accounts.Last();
-	}
-
 	[Fact]
 	public void TheChampionshipShowsTheWeekTheHallOfFameAndLastWeekAndItsChampionsOnTheLoadingTips()
 	{
 		LogInAsNewGuest();
-		GameServer.Account ann = Other("Ann");
+		GameServer.Account ann = OtherPlayer("Ann");
 		ann.Caught[101] = 5;
 		ann.TotalExp = 300;
 		Me.Caught[101] = 3;
@@ -61,7 +54,7 @@ public class ChampionshipTests : FishingTest
 		LogInAsNewGuest();
 		Run("press RF2UI_Control.OnClickBTN 164_Ranking_btn", "wait 1");
 		Assert.Contains("Popup_TournementRanking_Panel/labEmptyRanking: No ranking yet.", Screen());
-		Other("Ann").Tournament[101] = 12.5f;
+		OtherPlayer("Ann").Tournament[101] = 12.5f;
 		Me.Tournament[101] = 3;
 		string screen = Run("press RF2UI_Control.OnClickBTN 164_Ranking_btn", "wait 1", "screen");
 		Assert.Contains("Popup_TournementRanking_Panel/labRanking: " + RF2UI_Control.instance().m_UI_SystemFont.GetRival(2).Replace("@", "2"), screen);
@@ -110,7 +103,7 @@ public class ChampionshipTests : FishingTest
 	public void AFriendBattleFromAFriendRowEndsOnTheBoardWhichClosesToTheLobby()
 	{
 		LogInAsNewGuest();
-		GameServer.Account ann = Other("Ann");
+		GameServer.Account ann = OtherPlayer("Ann");
 		Me.Friends.Add(ann.Index);
 		ann.Friends.Add(Me.Index);
 		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn", "wait 1");
@@ -134,7 +127,7 @@ public class ChampionshipTests : FishingTest
 	public void AFinishedRivalBattleIsViewedAgainFromItsRankingRowAndTheBoardWaitsForItsEffect()
 	{
 		LogInAsNewGuest();
-		GameServer.Account ann = Other("Ann");
+		GameServer.Account ann = OtherPlayer("Ann");
 		Battle(ann, Me, 0);	// Ann attacked me and caught nothing
 		Battle(Me, ann, 2);	// I answered with two fish: a win
 		Run("press SelectMapPanel.OnClickLobby 7_Btn_Rival", "wait 1");

@@ -143,8 +143,7 @@ public class DailyTests : FishingTest
 	public void AGiftSentCountsForItsDailyMissionWhoseBucksReachTheTopBar()
 	{
 		LogInAsNewGuest();
-		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-Ann\",\"nickName\":\"Ann\"}");
-		GameServer.Account ann = Server.St.Accounts.Last();
+		GameServer.Account ann = OtherPlayer("Ann");
 		Account.Friends.Add(ann.Index);
 		ann.Friends.Add(Account.Index);
 		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn", "wait 1");

@@ -101,7 +101,7 @@ public class EquipTests : AppTest
 	{
 		LogInWith(a => { a.Counters[303] = 1; a.Counters[305] = 19; });	// a die on the board's last square: a lap's five draws
 		Run("press RF2UI_Control.OnClickBTN 164_MarbleEvent_btn", "press MarbleEventPopup.OnClickRoll", "wait 5", "press FriendEvent.OnClick_BTN_Panel 197_inbox_btn", "wait 1");
-		UnityEngine.Object.FindObjectsOfType<MailItem>().Last(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null).receiveButtonMsg.SendMessage("OnClick");
+		InboxMails().Last().receiveButtonMsg.SendMessage("OnClick");
 		Run("wait 3");
 		Assert.Contains("result/getLabel: You got a ", Screen());
 		Assert.Single(Me.Mails);		// the day's bonus mail is left

@@ -58,7 +58,7 @@ public class EventTests : AppTest
 		Me.Counters[301] = 10;	// ten gold bars
 		Run("press RF2UI_Control.OnClickBTN 164_EventGoldBar_btn", "wait 1", "press GoldBarEventPopup.OnClickReceive", "wait 1", "press GoldBarEventPopup.OnClickClose",
 			"press RF2UI_Popup_Control.OnClickBTN 3_positive_btn_ok", "press FriendEvent.OnClick_BTN_Panel 197_inbox_btn", "wait 1");
-		MailItem mail = Object.FindObjectsOfType<MailItem>().Last(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null);
+		MailItem mail = InboxMails().Last();
 		Assert.Equal("Gold bar event reward", mail.labTitle.text);
 		mail.receiveButtonMsg.SendMessage("OnClick");
 		Run("wait 1");

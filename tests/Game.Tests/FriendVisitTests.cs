@@ -12,8 +12,7 @@ public class FriendVisitTests : AppTest
 	{
 		LogInAsNewGuest("Bob");
 		me = Server.St.Accounts.Single(a => a.NickName == "Bob");
-		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-Alice\",\"nickName\":\"Alice\"}");
-		alice = Server.St.Accounts.Last();
+		alice = OtherPlayer("Alice");
 		Server.Handle("{\"comm\":3008,\"userIndex\":" + alice.Index + ",\"fuserIndex\":" + me.Index + "}");
 		Server.Handle("{\"comm\":3009,\"userIndex\":" + me.Index + ",\"fuserIndex\":" + alice.Index + ",\"type\":1}");
 		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn");

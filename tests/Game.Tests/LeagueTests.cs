@@ -10,8 +10,7 @@ public class LeagueTests : AppTest
 	public void ANewWeekClosesTheSeasonPaysItsRewardAndShowsItsResultOnce()
 	{
 		LogInAsNewGuest();
-		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-Ann\",\"nickName\":\"Ann\"}");
-		Server.St.Accounts.Last().RivalPoint = 30;
+		OtherPlayer("Ann").RivalPoint = 30;
 		Me.RivalPoint = 20;
 		Me.RivalWin = 2;
 		for (int q = 1001; q <= 1020; q++) Me.QuestDone.Add(q);	// the league opens at quest 20

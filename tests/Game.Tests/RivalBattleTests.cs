@@ -96,8 +96,8 @@ public class RivalBattleTests : AppTest
 	public void AFriendBattleWithAFriendWhoLeftTheGameFindsNoOpponent()
 	{
 		LogInAsNewGuest();
-		foreach (string nick in new[] { "Ann", "Cy" }) Server.Handle("{\"comm\":4020,\"facebookid\":\"id-" + nick + "\",\"nickName\":\"" + nick + "\"}");
-		GameServer.Account ann = Server.St.Accounts[1];
+		GameServer.Account ann = OtherPlayer("Ann");
+		OtherPlayer("Cy");
 		Me.Friends.Add(ann.Index);
 		ann.Friends.Add(Me.Index);
 		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn", "wait 1");

@@ -14,13 +14,6 @@ public class SocialTests : AppTest
 		me = Server.St.Accounts.Single(a => a.NickName == "Bob");
 	}
 
-	/// <summary>Another player, signed in with another id on another device.</summary>
-	GameServer.Account Player(string nick)
-	{
-		Server.Handle("{\"comm\":4020,\"facebookid\":\"id-" + nick + "\",\"nickName\":\"" + nick + "\"}");
-		return Server.St.Accounts.Last();
-	}
-
 	/// <summary>What another player does: a request of that protocol from their account.</summary>
 	void As(GameServer.Account a, int comm, int fuserIndex, int type = 0)
 	{
@@ -44,7 +37,7 @@ public class SocialTests : AppTest
 	public void AnAcceptedRequestListsTheFriendAndAGiftReachesThem()
 	{
 		LogIn();
-		var alice = Player("Alice");
+		var alice = OtherPlayer("Alice");
 		As(alice, 3008, me.Index);
 		Assert.Contains("mFriend_Panel/friendCount0: 0 / 50", Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn", "screen"));
 		Assert.Contains("addRequestGrid/AddRequest_item(Clone)/nickName: Alice", Run("press Friend_Panel.OnBtn 185_3_AddFriend_deActive", "screen"));
@@ -62,8 +55,8 @@ public class SocialTests : AppTest
 	public void AFriendGetsOneGiftADayAndSendAllGivesOnlyTheOthers()
 	{
 		LogIn();
-		var alice = Player("Alice");
-		var carol = Player("Carol");
+		var alice = OtherPlayer("Alice");
+		var carol = OtherPlayer("Carol");
 		foreach (var f in new[] { alice, carol }) { As(f, 3008, me.Index); As(me, 3009, f.Index, 1); }
 		Run("press FriendEvent.OnClick_BTN_Panel 197_friend_btn");
 		Press(Row("Alice"), "SendPresentBtn");
@@ -79,9 +72,9 @@ public class SocialTests : AppTest
 	public void SearchRequestRejectAndDelete()
 	{
 		LogIn();
-		var alice = Player("Alice");
-		var carol = Player("Carol");
-		var dave = Player("Dave");
+		var alice = OtherPlayer("Alice");
+		var carol = OtherPlayer("Carol");
+		var dave = OtherPlayer("Dave");
 		As(dave, 3008, me.Index);
 		As(alice, 3008, me.Index);
 		As(me, 3009, alice.Index, 1);
@@ -109,10 +102,10 @@ public class SocialTests : AppTest
 	public void TheInboxPaysAMailAndTheGiftsFromFriends()
 	{
 		LogIn();
-		var alice = Player("Alice");
+		var alice = OtherPlayer("Alice");
 		As(alice, 3003, me.Index);
 		Run("press FriendEvent.OnClick_BTN_Panel 197_inbox_btn");
-		var mail = Object.FindObjectsOfType<MailItem>().Single(m => m.name.StartsWith("InBox_Mail_item") && m.transform.parent != null);
+		var mail = InboxMails().Single();
 		Assert.Equal("Daily bonus", mail.labTitle.text);
 		mail.receiveButtonMsg.SendMessage("OnClick");
 		Run("wait 1");
@@ -156,7 +149,7 @@ public class SocialTests : AppTest
 	[Fact]
 	public void ANicknameIsRefusedWhenEmptyTooLongOddBadOrTaken()
 	{
-		Player("Alice");
+		OtherPlayer("Alice");
 		OpenNickWindow();
 		SourceTextData text = RF2UI_Control.instance().m_SourceTextData;
 		Assert.Equal(text.GetGotchaTime("InputNick"), NickError(""));
