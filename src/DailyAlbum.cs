@@ -445,8 +445,7 @@ public class DailyAlbum : MonoBehaviour
     public void checkResetTime()
     {
         long checktime = dailyAlbumQuest.resetTime;
-        System.TimeSpan t = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
-        long epoch = (long)t.TotalMilliseconds;
+        long epoch = GotchaUI.UtcNowMilliseconds;	// the server's clock, as resetTime is
         long leftM = checktime - epoch;
         if (leftM <= 0)  // 리타임이 됨...
         {  

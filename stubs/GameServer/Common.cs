@@ -9,7 +9,17 @@ namespace GameServer
 	{
 		public const int MaxEnergy = 50;
 		public const long EnergyStep = 5 * 60 * 1000;		// one point every 5 minutes
-		static readonly Random rnd = new Random();
+		static Random rnd = new Random();
+
+		/// <summary>A run repeatable draw by draw: the random generator restarts from the seed (tests do;
+		/// in play it stays unseeded).</summary>
+		public static void Reseed(int seed) { rnd = new Random(seed); }
+
+		/// <summary>The server's clock: the real one, or one that starts at the UTC moment the setting
+		/// GAME_SERVER_CLOCK names (e.g. 2026-12-14T23:59:00Z) and runs on from there.</summary>
+		static readonly TimeSpan clockShift = DateTime.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_CLOCK"), null,
+			System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out var t) ? t - DateTime.UtcNow : TimeSpan.Zero;
+		public static DateTime UtcNow => DateTime.UtcNow + clockShift;
 
 		/// <summary>A new account: the data files' first rod, line and lure equipped, with coins,
 		/// bucks and full energy.</summary>
@@ -104,8 +114,8 @@ namespace GameServer
 			return true;
 		}
 
-		static int Today => int.Parse(DateTime.UtcNow.ToString("yyyyMMdd"));
-		static long NextDay => new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeMilliseconds();
+		static int Today => int.Parse(UtcNow.ToString("yyyyMMdd"));
+		static long NextDay => new DateTimeOffset(UtcNow.Date.AddDays(1)).ToUnixTimeMilliseconds();
 
 		void SendMail(Account to, int type, int rewardId, int amount, string from = "")
 		{

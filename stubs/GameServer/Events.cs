@@ -13,7 +13,7 @@ namespace GameServer
 		const int ECoin = 301, ECoinStep = 302, Dice = 303, DayDice = 304, Step = 305, Finish = 306, Spin = 307, DaySpin = 308, SpinFinish = 309, Gold = 310, GoldStep = 311;
 		const int MaxDayDice = 10, BoardSize = 20;
 
-		static long WeekStart => new DateTimeOffset(DateTime.UtcNow.Date.AddDays(-(((int)DateTime.UtcNow.DayOfWeek + 6) % 7))).ToUnixTimeMilliseconds();
+		static long WeekStart => new DateTimeOffset(UtcNow.Date.AddDays(-(((int)UtcNow.DayOfWeek + 6) % 7))).ToUnixTimeMilliseconds();
 		static long WeekEnd => WeekStart + 7L * 24 * 3600 * 1000;
 		/// <summary>The events' times: the current week unless the state sets an end (State.EventEnd); outside them a check answers 2 (over).</summary>
 		long EventEnd => St.EventEnd != 0 ? St.EventEnd : WeekEnd;

@@ -302,13 +302,13 @@ namespace GameServer
 			var ranks = St.Accounts.Where(o => o.Tournament.ContainsKey(101)).OrderByDescending(o => o.Tournament[101]).ToList();
 			return new
 			{
-				tKind = 0, tIndex = day, tMap = 101, tFish = TournamentFish, tType = 1, tDay = (int)DateTime.UtcNow.DayOfWeek, tStTime = St.TournamentStart, tEndTime = St.TournamentEnd,
+				tKind = 0, tIndex = day, tMap = 101, tFish = TournamentFish, tType = 1, tDay = (int)UtcNow.DayOfWeek, tStTime = St.TournamentStart, tEndTime = St.TournamentEnd,
 				tIsOpen = !result, myRanking = ranks.IndexOf(a) + 1, myScore = a.Tournament.TryGetValue(101, out var s) ? s : 0f, tIsResult = result
 			};
 		}
 
 		[P(7100)]
-		object TournamentList(Req r) => Ok(new { myTournament = Today, list = new[] { TournamentRow(r.A, Today, DateTime.Now.Hour * 100 + DateTime.Now.Minute >= St.TournamentEnd) } });
+		object TournamentList(Req r) => Ok(new { myTournament = Today, list = new[] { TournamentRow(r.A, Today, UtcNow.ToLocalTime().Hour * 100 + UtcNow.ToLocalTime().Minute >= St.TournamentEnd) } });
 
 		[P(7105)]
 		object TournamentRecord(Req r)
@@ -391,7 +391,7 @@ namespace GameServer
 
 		/// <summary>The top ten of the week, shown in the lobby and the loading tips.</summary>
 		[P(7303, NoAccount = true)]
-		object ChampTop(Req r) => Ok(new { list = Rank(ChampScore).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = DateTime.UtcNow.ToString("yyyy-MM-dd") });
+		object ChampTop(Req r) => Ok(new { list = Rank(ChampScore).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = UtcNow.ToString("yyyy-MM-dd") });
 
 		/// <summary>Another player's equipped gear.</summary>
 		[P(7304)]

@@ -51,7 +51,7 @@ namespace GameServer
 			.SelectMany(m => m.GetCustomAttribute<P>().Numbers.Select(n => (n, m)))
 			.ToDictionary(x => x.n, x => x.m);
 
-		public static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		public static long Now => new DateTimeOffset(UtcNow).ToUnixTimeMilliseconds();
 		public static IEnumerable<int> Protocols => handlers.Keys.OrderBy(n => n);
 
 		/// <summary>Loads the state file (if any) and the data folder, then listens on 127.0.0.1:port.</summary>

@@ -114,7 +114,8 @@ public class DailyTests : FishingTest
 		Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5");
 		string screen = Screen();
 		Assert.Contains("questPopup/labTournamentTitle: Normal tournament", screen);
-		Assert.Contains("questPopup/labTargetFishName: Sardine", screen);
+		string target = GlobalData.Instance().GetFishLoadPathFromID(RF2UI_Control.instance().mTournamentDataMgr.CurrentTournament.tFish).Fishname;
+		Assert.Contains("questPopup/labTargetFishName: " + target, screen);	// the day's fish the server served
 		Run("press QuestPopup.OnClickOK");
 		Assert.DoesNotContain("questPopup/", Screen());
 		screen = Run("press RF2UI_Control.OnClickBTN 164_Mission_btn", "screen");

@@ -38,6 +38,6 @@ public class StartTests : AppTest
 		Run("wait 10");
 		Console.SetError(stderr);
 		Assert.DoesNotContain("Exception", log.ToString());
-		Assert.InRange(GotchaUI.TimeGap, -60000, 60000);
+		Assert.InRange(GotchaUI.UtcNowMilliseconds - GameServer.Server.Now, -60000, 60000);
 	}
 }
