@@ -314,6 +314,7 @@ public class RF2Facebook_Json : MonoBehaviour
 		{
 		case 2002: return new Json_2002();
 		case 2004: return new Json_2004();
+		case 3000: return new Json_3000 { userid = GlobalData.Instance().FACEBOOKID, friendID = MonoSingleton<KakaoManager>.Instance.SendInviteUUID, today = nowDateToInt() };
 		case 3001: return new Json_3001 { friendsID = MonoSingleton<KakaoManager>.Instance.KakaoFriendID_str };
 		case 3003: return new Json_3003();
 		case 3004: return new Json_3004 { userid = GlobalData.Instance().UserIndexID };

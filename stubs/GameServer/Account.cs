@@ -94,6 +94,7 @@ namespace GameServer
 		public Dictionary<int, int> GiftSent = new Dictionary<int, int>();	// friend -> day sent
 		public List<Mail> Mails = new List<Mail>();
 		public int AttendDay, AttendCount, InviteCount;
+		public Dictionary<string, long> Invited = new Dictionary<string, long>();	// platform friend invited -> UTC ms the invite may be sent again
 		public List<AquaSlot> Aqua = new List<AquaSlot>();
 		public int AquaLimit = 4;
 		public int RivalPoint, RivalWin, RivalLose, RivalDraw, RivalRound;

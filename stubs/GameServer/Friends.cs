@@ -23,11 +23,12 @@ namespace GameServer
 
 		object FriendList(Account me, IEnumerable<Account> users) => new { ret = 1, GetData = users.Where(u => u != null).Select(u => FriendRow(me, u)) };
 
-		/// <summary>An invitation sent through the platform: 5 energy for it.</summary>
+		/// <summary>An invitation sent through the platform to a friend (friendID): 5 energy for it; the friend is listed invited for 31 days.</summary>
 		[P(3000)]
 		object Invite(Req r)
 		{
 			r.A.InviteCount++;
+			r.A.Invited[r.S("friendID")] = Now + 31L * 24 * 3600 * 1000;
 			r.A.Add(Daily(70), 1);
 			AddEnergy(r.A, 5);
 			return Ok(new { inviteCount = r.A.InviteCount, todayInviteCount = r.A.Count(Daily(70)), energy = r.A.Energy });
@@ -76,9 +77,9 @@ namespace GameServer
 			return Ok(new { fPoint = r.A.FPoint, sendCount = 0, fPointNow = r.A.FPoint - before, sendCountNow = r.A.Count(Daily(71)) - sentBefore });
 		}
 
-		/// <summary>Friends invited through the platform (none are kept).</summary>
+		/// <summary>Friends invited through the platform, with the time each may be invited again.</summary>
 		[P(3004)]
-		object InvitedList(Req r) => Ok(new { friend_list = new object[0] });
+		object InvitedList(Req r) => Ok(new { friend_list = r.A.Invited.Select(f => new { friendID = f.Key, delTime = f.Value }) });
 
 		/// <summary>The friendship gifts received (getCount: taken today, of 50).</summary>
 		[P(3005)]

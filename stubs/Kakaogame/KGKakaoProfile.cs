@@ -1,4 +1,4 @@
-// Stand-in for the Kakao Game SDK's Kakao profile and KakaoTalk message calls (no KakaoTalk here: no friends, no messages).
+// Stand-in for the Kakao Game SDK's Kakao profile and KakaoTalk message calls (no KakaoTalk here: the invitable friends come from a setting, a message goes nowhere).
 using System;
 using System.Collections.Generic;
 
@@ -18,10 +18,13 @@ namespace Kakaogame.SDK.Kakao
 		public bool isAllowedMessage;
 		public KGKakaoTalkOS kakaoTalkOS;
 
-		/// <summary>There are no KakaoTalk friends to invite: the list is empty. It answers on the next frame, as the SDK answers after its request.</summary>
+		/// <summary>The KakaoTalk friends without the game that GAME_INVITABLE_FRIENDS names (nicknames, comma-separated; each is its friend's id). It answers on the next frame, as the SDK answers after its request.</summary>
 		public static void LoadRecommendedInvitableFriendProfiles(int offset, int limit, Action<KGResult, int, List<KGKakaoProfile>> callback)
 		{
-			new UnityEngine.GameObject("KGAnswer").AddComponent<KGAnswer>().Do = () => callback(KGResult.Ok(), 0, new List<KGKakaoProfile>());
+			var friends = new List<KGKakaoProfile>();
+			foreach (string name in (Environment.GetEnvironmentVariable("GAME_INVITABLE_FRIENDS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+				friends.Add(new KGKakaoProfile { idpCode = KGIdpCodeString.Kakao, nickname = name, thumbnailImageUrl = "", idpUserId = name, uuid = name, isAllowedMessage = true, kakaoTalkOS = KGKakaoTalkOS.Android });
+			new UnityEngine.GameObject("KGAnswer").AddComponent<KGAnswer>().Do = () => callback(KGResult.Ok(), friends.Count, friends);
 		}
 	}
 
@@ -34,10 +37,18 @@ namespace Kakaogame.SDK.Kakao
 
 	public static class KGKakaoTalkMessage
 	{
-		/// <summary>No message can be sent: the local player has no KakaoTalk.</summary>
+		/// <summary>The message is sent: the signed-in player has one invite fewer left today (30 a day; none left, the day's use is exceeded).</summary>
 		public static void SendNewInviteMessage(KGKakaoProfile profile, string templateId, Dictionary<string, object> templateArgs, Action<KGResult> callback)
 		{
-			callback(new KGResult(KGResultCode.NotKakaoTalkUser, "KakaoTalk is not available"));
+			var me = (KGKakaoProfile)KGLocalPlayer.currentPlayer.idpProfile;
+			if (me.remainingInviteCount == 0)
+			{
+				callback(new KGResult(KGResultCode.ExceedDailyUsage));
+				return;
+			}
+			me.remainingInviteCount--;
+			KGLocalPlayer.invitesToday++;
+			callback(KGResult.Ok());
 		}
 	}
 }

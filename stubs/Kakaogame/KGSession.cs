@@ -66,14 +66,15 @@ namespace Kakaogame.SDK
 		}
 	}
 
-	/// <summary>The signed-in player: null until a login, null again after a logout.</summary>
+	/// <summary>The signed-in player: null until a login, null again after a logout. The device keeps the last sign-in, the logouts and the day's invites (PlayerPrefs), as the SDK keeps its session.</summary>
 	public class KGLocalPlayer : KGPlayer
 	{
 		public static KGLocalPlayer currentPlayer;
-		internal static int logouts;
+		internal static int logouts { get { return UnityEngine.PlayerPrefs.GetInt("KGLogouts"); } set { UnityEngine.PlayerPrefs.SetInt("KGLogouts", value); } }
+		internal static int invitesToday { get { return UnityEngine.PlayerPrefs.GetInt("KGInvites" + DateTime.Today.ToString("yyyyMMdd")); } set { UnityEngine.PlayerPrefs.SetInt("KGInvites" + DateTime.Today.ToString("yyyyMMdd"), value); } }
 
-		/// <summary>The player id and nickname come from GAME_PLAYER_ID and GAME_PLAYER_NAME; a guest after a logout is a new player with its own id.</summary>
-		internal static void SignIn(bool kakao)
+		/// <summary>The player id and nickname come from GAME_PLAYER_ID and GAME_PLAYER_NAME; a guest after a logout is a new player with its own id; playerId keeps a player's own id (a resumed or linked one).</summary>
+		internal static void SignIn(bool kakao, string playerId = null)
 		{
 			string id = Environment.GetEnvironmentVariable("GAME_PLAYER_ID");
 			string name = Environment.GetEnvironmentVariable("GAME_PLAYER_NAME");
@@ -81,16 +82,22 @@ namespace Kakaogame.SDK
 			if (string.IsNullOrEmpty(name)) name = "Player";
 			if (!kakao && logouts > 0) id += "-guest" + logouts;
 			KGIdpProfile profile = kakao
-				? new KGKakaoProfile { idpCode = KGIdpCodeString.Kakao, nickname = name, thumbnailImageUrl = "", idpUserId = id, uuid = id, isAppRegistered = true }
+				? new KGKakaoProfile { idpCode = KGIdpCodeString.Kakao, nickname = name, thumbnailImageUrl = "", idpUserId = id, uuid = id, isAppRegistered = true, remainingInviteCount = 30 - invitesToday }
 				: new KGIdpProfile { idpCode = KGIdpCodeString.Guest };
-			currentPlayer = new KGLocalPlayer { playerId = id, idpProfile = profile };
+			currentPlayer = new KGLocalPlayer { playerId = playerId ?? id, idpProfile = profile };
+			UnityEngine.PlayerPrefs.SetString("KGPlayer", (kakao ? "kakao:" : "guest:") + currentPlayer.playerId);
 		}
 	}
 
 	public static class KGSession
 	{
-		/// <summary>Authorized only when a login of this run is still signed in.</summary>
-		public static void Start(Action<KGResult, bool> callback) { callback(KGResult.Ok(), KGLocalPlayer.currentPlayer != null); }
+		/// <summary>Authorized while a login is still signed in: a later start resumes the player last signed in on the device.</summary>
+		public static void Start(Action<KGResult, bool> callback)
+		{
+			string saved = UnityEngine.PlayerPrefs.GetString("KGPlayer");
+			if (KGLocalPlayer.currentPlayer == null && saved != "") KGLocalPlayer.SignIn(saved.StartsWith("kakao:"), saved.Substring(6));
+			callback(KGResult.Ok(), KGLocalPlayer.currentPlayer != null);
+		}
 		public static void Pause(Action<KGResult> callback) { callback(KGResult.Ok()); }
 		public static void Resume(Action<KGResult> callback) { callback(KGResult.Ok()); }
 	}
@@ -108,6 +115,7 @@ namespace Kakaogame.SDK
 		{
 			KGLocalPlayer.currentPlayer = null;
 			KGLocalPlayer.logouts++;
+			UnityEngine.PlayerPrefs.DeleteKey("KGPlayer");
 			callback(KGResult.Ok());
 		}
 
@@ -119,9 +127,7 @@ namespace Kakaogame.SDK
 				callback(new KGResult(401, "not signed in"));
 				return;
 			}
-			string id = KGLocalPlayer.currentPlayer.playerId;
-			KGLocalPlayer.SignIn(true);
-			KGLocalPlayer.currentPlayer.playerId = id;
+			KGLocalPlayer.SignIn(true, KGLocalPlayer.currentPlayer.playerId);
 			callback(KGResult.Ok());
 		}
 	}

@@ -40,6 +40,16 @@ public class LoginTests : AppTest
 	}
 
 	[Fact]
+	public void ALaterStartResumesTheKakaoTalkPlayerSignedInOnTheDevice()
+	{
+		Run("wait 10", "press TermPolicy.OnTogglePolicy Policy", "press TermPolicy.OnToggleTerm Term", "press FaceBookID_Login_NGUI.OnClickBtn_Login Kakao_Btn", "wait 10",
+			"type nickInput Kay", "press FaceBookID_Login_NGUI.OnClickBtn_Login NickRegistBtn", "wait 5");
+		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+		Run("wait 10");
+		Assert.Contains("PlayerInfo/lb_UserNickName: Kay", Screen());
+	}
+
+	[Fact]
 	public void ANewAccountMayChangeItsNicknameOnce()
 	{
 		LogInAsNewGuest();
