@@ -949,8 +949,9 @@ public class ShopInven : MonoBehaviour
 
     private int getSellPrice(int type, int basePrice, int upgradeLv)
     {
-        int sellRate = 0;
-        int calcPrice = 0;
+        // What the server pays: half the coin price times (level + 1); for lures, per 50.
+        int sellRate = 50;
+        int calcPrice = basePrice * sellRate / 100 * (upgradeLv + 1);
 
         return calcPrice;
     }

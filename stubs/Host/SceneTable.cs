@@ -48,8 +48,13 @@ namespace Host
 			ShopInven inven = Prefab<ShopInven>("AB_Prefab/UI/ShopInven_Panel");
 			Type[] tabs = { typeof(InvenRod), typeof(InvenLine), typeof(InvenLure), typeof(InvenReel) };
 			for (int i = 0; i < tabs.Length; i++) Arrays(inven.goDisplay[i].AddComponent(tabs[i]), tabs[i], inven.goDisplay[i].transform);
-			for (int i = 0; i < tabs.Length; i++)	// a drag of a tab's carousel picks the piece it leaves in the middle
+			for (int i = 0; i < tabs.Length; i++)	// a drag of a tab's carousel, or its spring once settled, picks the piece left in the middle
+			{
 				inven.Panel_Scroll_View[i].gameObject.AddComponent<UIScrollView>().onDragFinished = () => ShopInven.Instance.ChangedScrollBarValue();
+				SpringPanel spring = inven.Panel_Scroll_View[i].gameObject.AddComponent<SpringPanel>();
+				spring.onFinished = () => ShopInven.Instance.ChangedScrollBarValue();
+				spring.enabled = false;
+			}
 			foreach (FieldInfo f in typeof(ShopInven).GetFields())	// the repair and upgrade effects tell the screen when they end
 				if (f.Name.StartsWith("VFX_"))
 				{
@@ -62,6 +67,7 @@ namespace Host
 			bonus.gameObject.SetActive(false);
 			ShopItemGears gear = Prefab<ShopItemGears>("AB_Prefab/prefabs/ShopItem/bShop_Item_gear_new");
 			gear.labSoldOutTxt.transform.SetParent(gear.goSoldOutBtn.transform, false);	// "Sold out" shows on the sold-out button only
+			gear.labBuyCount.transform.SetParent(gear.goBuyBtn.transform, false);	// and the next purchase's count on the buy button
 			Prefab<PackageShopUI>("AB_Prefab/UI/PackageShop_Popup");	// the package shop and its rows
 			Prefab<PackageShopItem>("AB_Prefab/prefabs/ShopItem/PackageShop_Item");
 			// The gacha screen, with its prize reveal (which has parts of its own).
@@ -99,6 +105,7 @@ namespace Host
 			ta.rewardInfoGrp.root = ta.rewardInfoGrp.root.transform.parent.gameObject;
 			ta.rankingGrp.root.SetActive(false);
 			ta.rewardInfoGrp.root.SetActive(false);
+			ta.labNoRanking.transform.SetParent(ta.goEmptyRanking.transform, false);	// "no record" shows while the player has none
 			ta.rankerInfo = new RankerInfo[3];	// the week's top three
 			for (int i = 0; i < 3; i++)
 			{
@@ -112,10 +119,11 @@ namespace Host
 			Prefab<TimeAttackRewardItem>("AB_Prefab/prefabs/TimeAttackRewardItem");
 			Prefab<TournamentResultItem>("AB_Prefab/prefabs/TournamentResultItem");
 			Prefab<ChanpionRankItem>("AB_Prefab/prefabs/ChampionShipItem");
-			// An aquarium slot: each state's labels sit in its group (with a fish, empty, not open).
+			// An aquarium slot: each state's labels sit in its group (with a fish, empty, not open); "finish now" and its price on its button.
 			AquariumItem slot = Prefab<AquariumItem>("AB_Prefab/prefabs/Aquarium_Item");
+			slot.infish_QuickDoneBtn.transform.SetParent(slot.goFront.transform, false);
 			foreach (FieldInfo f in typeof(AquariumItem).GetFields())
-				if (f.GetValue(slot) is UILabel l) l.transform.SetParent((f.Name.StartsWith("infish") ? slot.goFront : f.Name.StartsWith("empty") ? slot.goEmpty : slot.goNotOpen).transform, false);
+				if (f.GetValue(slot) is UILabel l) l.transform.SetParent((f.Name.StartsWith("infish_labQuickDone") ? slot.infish_QuickDoneBtn : f.Name.StartsWith("infish") ? slot.goFront : f.Name.StartsWith("empty") ? slot.goEmpty : slot.goNotOpen).transform, false);
 			// The fish album: a row per fish from its template, the model two levels under FishPoint; the ranking popup is made when asked for.
 			FishAlbum_Panel album = Prefab<FishAlbum_Panel>("AB_Prefab/prefabs/13_FishAlbum_Panel");
 			album.mScrollView.TemplatePrefab = Prefab<AlbumItem>("AB_Prefab/prefabs/AlbumItem").gameObject;
@@ -397,7 +405,13 @@ namespace Host
 			ReelData silver = Add<ReelData>("Reel_1", ui.mReelData.transform);
 			silver.bucks = 20;
 			silver.powerPlus = 5;
-			Add<PlayerInfoUI>("PlayerInfo", ui.Root_grp[0].transform);
+			PlayerInfoUI info = Add<PlayerInfoUI>("PlayerInfo", ui.Root_grp[0].transform);
+			foreach (string lb in new[] { "lb_Coin", "lb_Bucks", "lb_Rings" })	// the amounts read 0 until the player's differ
+			{
+				UILabel l = Add<UILabel>(lb, info.transform);
+				l.text = "0";
+				typeof(PlayerInfoUI).GetField(lb).SetValue(info, l);
+			}
 			ui.MemberShipGrp = One(Add<MemberShipMgr>("MemberShipGrp", ui.Root_grp[0].transform));
 			MemberShipMgr ms = ui.MemberShipGrp;	// the join button's texts, and the remaining time shown to a member
 			ms.sprMembershipBtn = Obj("sprMembershipBtn", ms.transform);
@@ -423,6 +437,7 @@ namespace Host
 			((GetItemUI)shared[typeof(GetItemUI)]).result.gameObject.AddComponent<BoxCollider>();	// the got-item window takes taps (it starts closed)
 			// Screens that live in a group, which init() hides once everything has woken: prepare and the battle result.
 			shared[typeof(Ready_Prepare)].transform.SetParent(ui.Root_grp[8].transform, false);
+			ui.Prepare_grp.m_PrepareWindow.transform.parent.SetParent(ui.Root_grp[8].transform, false);	// the prepare window and its start buttons
 			shared[typeof(ResultFPandPT)].transform.SetParent(ui.Root_grp[12].transform, false);
 			WinGrp board = ui.rival_Manager.rivalBattleWinLose.win_grp;	// the rival win/lose board: each side's labels
 			foreach (string side in new[] { "myInfo", "otherInfo" })
@@ -464,10 +479,12 @@ namespace Host
 				if (w.Length > 2) { rp.transform.Find(w[3]).SetParent(g.transform, false); typeof(RechargePurchase).GetField(w[2]).SetValue(rp, Add<UILabel>(w[2], g.transform)); }
 			}
 
-			// The friend request row and the inbox rows are prefabs, not scene objects; the request rows and the recommended players' slots are recommendations.
+			// The friend request row and the inbox rows are prefabs, not scene objects; the request rows and the recommended players' slots are recommendations,
+			// the slots in their grid on the add-friend tab.
 			Friend_Panel fp = (Friend_Panel)shared[typeof(Friend_Panel)];
 			(fp.addRequestPrefab = Resources.Load<GameObject>("AB_Prefab/prefabs/AddRequest_item")).GetComponent<FriendID>().friendType = Friend_Type.RecommandFriend;
-			foreach (FriendID row in fp.recommandListItems) row.friendType = Friend_Type.RecommandFriend;
+			fp.recommandGrid = Add<UIGrid>("recommandGrid", fp.friendTabs[2].transform);
+			foreach (FriendID row in fp.recommandListItems) { row.friendType = Friend_Type.RecommandFriend; row.transform.SetParent(fp.recommandGrid.transform, false); }
 			FriendEvent fe = (FriendEvent)shared[typeof(FriendEvent)];
 			fe.pref_InBox_Mail = Resources.Load<GameObject>("AB_Prefab/prefabs/InBox_Mail_item");
 			fe.pref_InBox_Receive = Resources.Load<GameObject>("AB_Prefab/prefabs/InBox_Receive_item");
@@ -476,6 +493,9 @@ namespace Host
 			DailyAlbum da = (DailyAlbum)shared[typeof(DailyAlbum)];
 			AquariumUI aqu = (AquariumUI)shared[typeof(AquariumUI)];
 			foreach (GameObject g in new List<GameObject>(fe.Friend_Panel_Popup) { (dm.DailyMission_Panel = Blank("DailyMission_Panel", dm.transform)), (da.DailyAlbumPanel = Blank("DailyAlbumPanel", da.transform)), ui.buyItemWindow.gameObject, aqu.mAquaDetail.gameObject, (aqu.goAquariumPanel = Blank("goAquariumPanel", aqu.transform)) }) g.SetActive(false);
+			foreach (FieldInfo f in typeof(DailyAlbum).GetFields())	// the album's labels and the aquarium's fish count are their panels'
+				if (f.FieldType == typeof(UILabel)) f.SetValue(da, Add<UILabel>(f.Name, da.DailyAlbumPanel.transform));
+			aqu.labFishCount = Add<UILabel>("labFishCount", aqu.goAquariumPanel.transform);
 			((PackageShopMgr)shared[typeof(PackageShopMgr)]).packageShopUI = None<PackageShopUI>();
 			SpecialPackageMgr sp = (SpecialPackageMgr)shared[typeof(SpecialPackageMgr)];	// the special offer opens when its check answers; its item is a prefab
 			(sp.PackagePopupPanel = Add<UIPanel>("PackagePopupPanel", sp.transform)).gameObject.SetActive(false);
@@ -488,7 +508,11 @@ namespace Host
 				return new TUTO_Action { action = v[0], bg_kind = v[1], dialogue_num = v[2], next_num = v[3] };
 			}) });
 			foreach (string b in new[] { "7_Btn_Road", "15_Enter_btn" }) Add<BoxCollider>(b, tm.transform);
-			foreach (GameObject bg in tm.goBGs) bg.SetActive(false);
+			tm.goTutorialPanel = Obj("goTutorialPanel", tm.transform);	// the tutorial's panel holds its backgrounds, each talk on the background its steps show it on
+			foreach (GameObject bg in tm.goBGs) { bg.SetActive(false); bg.transform.SetParent(tm.goTutorialPanel.transform, false); }
+			tm.labTalk0 = Add<UILabel>("labTalk0", tm.goBGs[0].transform);
+			tm.labTalk4 = Add<UILabel>("labTalk4", tm.goBGs[4].transform);
+			tm.labTalk23 = Add<UILabel>("labTalk23", tm.goBGs[6].transform);
 			Tween<TweenAlpha>(tm.goBGs[6], tm.goBGs[6].AddComponent<TutorialAniEvent>(), "OnFinishAni");	// the crazy tutorials' panel: its fade's end lets the talk go on
 			RoadPoint point = Add<RoadPoint>("Point_1", tm.goBGs[2].transform);	// the road's first stage, shown by the road step
 			point.bIsTutorialPoint = true;

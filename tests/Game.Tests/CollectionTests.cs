@@ -20,9 +20,9 @@ public class CollectionTests : AppTest
 	public void AquariumOpensFromTheLobbyAndAFishIsFinishedGiftedLockedAndSold()
 	{
 		LogInWithFish();
-		Run("press RF2UI_Control.OnClickBTN 162_Aqua_btn", "press AquariumItem.OnClickBtn 11_DetailBtn");
+		Assert.Contains("goAquariumPanel/labFishCount: 3 / 4", Run("press RF2UI_Control.OnClickBTN 162_Aqua_btn", "screen"));
+		Run("press AquariumItem.OnClickBtn 11_DetailBtn");
 		string screen = Screen();
-		Assert.Contains("AquariumUI/labFishCount: 3 / 4", screen);
 		Assert.Contains("mAquaDetail/labFishName: Mackerel", screen);
 		Assert.Contains("mAquaDetail/labQuickDonePrice: 4", screen);
 		Run("press AquaDetail.OnClickDetail 11_QuickBtn");
@@ -33,7 +33,7 @@ public class CollectionTests : AppTest
 		Assert.Equal(1, Account.Aqua[0].Lock);
 		Run("press AquaDetail.OnClickDetail 11_LockBtn", "press AquaDetail.OnClickDetail 11_SellBtn");
 		Assert.Equal(3220, Account.Coins);
-		Assert.Contains("AquariumUI/labFishCount: 2 / 4", Screen());
+		Assert.Contains("goAquariumPanel/labFishCount: 2 / 4", Screen());
 		// Sell all through its popup: the grown fish of slots 2 and 3 go for 300 + 400.
 		Run("press AquariumUI.OnClickAllSell");
 		Assert.Contains("Sell every fish for 700 coins and 0 bucks?", Screen());

@@ -21,7 +21,7 @@ public class CompetitionTests : FishingTest
 	{
 		LogInAsNewGuest();
 		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_TimeAttack", "wait 1", "screen");
-		Assert.Contains("TimeAttackPopup(Clone)/labNoRanking: ", screen);
+		Assert.Contains("goEmptyRanking/labNoRanking: ", screen);
 	}
 
 	[Fact]

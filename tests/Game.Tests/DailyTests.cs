@@ -26,7 +26,7 @@ public class DailyTests : FishingTest
 		Run("press RF2UI_Control.OnClickBTN 164_DailyAlbum_btn");
 		string screen = Screen();
 		Assert.Equal(3, Regex(screen, "DailyAlbum_Item\\(Clone\\)/labFishName: "));
-		Assert.Contains("DailyAlbum/labMissionCount: (0/3)", screen);
+		Assert.Contains("DailyAlbumPanel/labMissionCount: (0/3)", screen);
 		int[] first = (int[])Account.DailyFish.Clone();
 		// The hour has just begun: the renew costs 5 bucks and draws three new fish.
 		Run("press DailyAlbum.OnClickButton 10_BucksRenew_btn");
@@ -38,13 +38,13 @@ public class DailyTests : FishingTest
 		// The three are caught: the claim pays for the lowest grade caught (10 coins for grade 0) and draws again.
 		for (int i = 0; i < 3; i++) Account.Counters[6100 + i] = 1;
 		ReopenAlbum();
-		Assert.Contains("DailyAlbum/labMissionCount: (3/3)", Screen());
+		Assert.Contains("DailyAlbumPanel/labMissionCount: (3/3)", Screen());
 		Run("press DailyAlbum.OnClickButton 14_btn_complete");
 		Assert.Equal(3010, Account.Coins);
 		Assert.Equal(2, Account.DailyLeft);
 		Run("press RF2UI_Popup_Control.OnClickReward_030 620_positive_btn", "wait 2");
 		screen = Screen();
-		Assert.Contains("DailyAlbum/labMissionCount: (0/3)", screen);
+		Assert.Contains("DailyAlbumPanel/labMissionCount: (0/3)", screen);
 		Assert.Contains("PlayerInfo/lb_Coin: 3010", screen);
 		// Go: the mackerel lives on maps 101 and 102, both open; the higher one is chosen and fished.
 		Account.DailyFish = new[] { 1, 2, 3 };
@@ -81,7 +81,7 @@ public class DailyTests : FishingTest
 		Run("press DailyAlbum.OnClickButton 10_FreeRenew_btn");
 		Assert.Equal(30, Account.Bucks);
 		Assert.NotEqual(first, Account.DailyFish);
-		Assert.Contains("DailyAlbum/labTimer: 59:", Screen());
+		Assert.Contains("DailyAlbumPanel/labTimer: 59:", Screen());
 	}
 
 	[Fact]

@@ -77,7 +77,8 @@ public class EquipTests : AppTest
 
 		Run("press RF2UI_Popup_Control.OnClickBTN 3_positive_btn_ok");
 		SecondRod();
-		Run("press ShopInven.OnClickSellRod", "press SellEquipment_Panel.OnClickBtn 2_positive_btn", "wait 2", "press SellEquipment_Panel.OnClickBtn 2_positive_btn", "wait 1");
+		Assert.Contains("SellEquipment(Clone)/labPrice: 1000", Run("press ShopInven.OnClickSellRod", "screen"));	// what the server pays
+		Run("press SellEquipment_Panel.OnClickBtn 2_positive_btn", "wait 2", "press SellEquipment_Panel.OnClickBtn 2_positive_btn", "wait 1");
 		Assert.Equal((1, 4000), (Me.Gear.Count(g => g.Kind == 0), Me.Coins));		// half of 1000 coins, times level 2
 		Assert.Equal(0, Player.Instance().Inventory.GetRodDataFromID(101).longIndex);
 		Assert.Contains("PlayerInfo/lb_Coin: 4000", Screen());

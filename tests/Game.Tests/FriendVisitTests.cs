@@ -31,7 +31,7 @@ public class FriendVisitTests : AppTest
 		Row("Alice").OnClickAquaBtn();
 		string screen = Run("wait 1", "screen");
 		Assert.Contains("AquariumUI/labLocalize0: Alice", screen);
-		Assert.Contains("AquariumUI/labFishCount: 1 / 4", screen);
+		Assert.Contains("goAquariumPanel/labFishCount: 1 / 4", screen);
 		Assert.Contains("goFront/infish_labFishName: Mackerel", screen);
 		Assert.False(Friend_Panel.Instance.mainWindow.activeSelf);
 		Run("press AquariumUI.OnClickAquarium AquariumBackBtn", "wait 1");

@@ -32,4 +32,18 @@ public class InventoryScrollTests : AppTest
 		Assert.Equal(me.Gear.Last().Index, me.Equip[0]);
 		Assert.Contains("goDisplay0/labRodName: Beginner Rod", Screen());
 	}
+
+	[Fact]
+	public void TheInventoryOpensOnTheDetailsOfTheEquippedPieces()
+	{
+		LogInAsNewGuest();
+		GameServer.Account me = Server.St.Accounts[0];
+		me.Gear.Add(new GameServer.Gear { Index = me.Equip[0] = Server.St.NextItem++, Kind = 0, Id = 101, Dur = 120 });
+		me.Gear.Add(new GameServer.Gear { Index = me.Equip[2] = Server.St.NextItem++, Kind = 2, Id = 301, Count = 20 });
+		Host.Boot.Start(EngineHost.PersistentDataPath);
+		string screen = Run("wait 15", "press RF2UI_Control.OnClickBTN 160_Inven_btn", "wait 2", "screen");
+		Assert.Contains("goDisplay0/labRodName: Beginner Rod", screen);
+		Assert.Contains("goDisplay0/labItemIndex: 2/10", screen);
+		Assert.Contains("goDisplay2/labLureName: Spoon", Run("press ShopInven.OnClickSideTab 185_2_Lure_deActive", "wait 2", "screen"));
+	}
 }

@@ -39,6 +39,7 @@ public class ShopTests : AppTest
 		string screen = Screen();
 		Assert.Contains("goDisplay0/labDur: [FF0000]100[-]/100", screen);
 		Assert.Contains("PlayerInfo/lb_Coin: 2972", screen);
+		Assert.Contains(Popup + "Your gear has been repaired.", screen);	// the message of every repair, rod or line
 
 		Run("press RF2UI_Popup_Control.OnClickBTN 3_positive_btn_ok", "press ShopInven.OnClickSideTab 185_3_Reel_deActive", "wait 2");
 		Drag(3, 1);

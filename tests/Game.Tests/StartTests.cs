@@ -13,6 +13,7 @@ public class StartTests : AppTest
 		Assert.Contains("PlayerInfo/lb_UserNickName: Angler1", screen);
 		Assert.Contains("PlayerInfo/lb_Coin: 3000", screen);
 		Assert.Contains("PlayerInfo/lb_Bucks: 30", screen);
+		Assert.Contains("PlayerInfo/lb_Rings: 0", screen);
 		Assert.Contains("PlayerInfo/lb_ticketCount: 50/50", screen);
 		Assert.Contains("PlayerInfo/lb_playerLv: Lv 1", screen);
 	}

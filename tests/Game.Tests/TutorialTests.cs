@@ -8,16 +8,16 @@ public class TutorialTests : FishingTest
 	{
 		LogInAsNewGuest();
 		Run("press RF2UI_Control.OnClickBTN 2_xBtn_DailyBonus", "press SpecialPackageMgr.OnClickClose", "wait 1");
-		Assert.Contains("TutorialMgr/labTalk0: Welcome, angler! Let's catch your first fish.", Screen());
-		Run("press TutorialMgr.OnClickTalk", "press TutorialMgr.OnClickBtn 7_Btn_Road", "wait 2");
-		Assert.Contains("TutorialMgr/labTalk0: This is the anglers' road: each point is a stage.", Screen());
-		Run("press RoadPoint.OnSelect", "press TutorialMgr.OnClickTalk", "press TutorialMgr.OnClickBtn 15_Enter_btn", "wait 5");
+		Assert.Contains("goBGs0/labTalk0: Welcome, angler! Let's catch your first fish.", Screen());
+		Run("press TutorialMgr.OnClickTalk", "press TutorialMgr.OnClickBtn 7_Btn_Road");
+		Assert.Contains("goBGs0/labTalk0: This is the anglers' road: each point is a stage.", Screen());
+		Run("wait 2", "press RoadPoint.OnSelect", "press TutorialMgr.OnClickTalk", "press TutorialMgr.OnClickBtn 15_Enter_btn", "wait 5");
 		Assert.Equal(1, Server.St.Accounts[0].Counters[7100]);
+		Assert.Equal(1, Server.St.Accounts[0].Counters[7101]);	// the battle's own talk, to swipe up, ends with the swipe sign
 		string screen = Screen();
 		Assert.Contains("scene: Scene_Map_101", screen);
-		Assert.Contains("TutorialMgr/labTalk0: Swipe up to cast, then reel the fish in.", screen);
-		Run("press TutorialMgr.OnClickTalk");
-		Assert.Equal(1, Server.St.Accounts[0].Counters[7101]);
+		Assert.Equal("Swipe up to cast, then reel the fish in.", TutorialMgr.Instance().labTalk0.text);
+		Assert.DoesNotContain("labTalk", screen);	// and leaves the screen with its tutorial
 		Assert.False(TutorialMgr.Instance().IsPlayingTutorial());
 	}
 
@@ -26,7 +26,7 @@ public class TutorialTests : FishingTest
 	{
 		LogInAsNewGuest();
 		Run("press RF2UI_Control.OnClickBTN 160_Shop_btn");
-		Assert.Contains("TutorialMgr/labTalk0: Buy bucks, coins, energy and gear here.", Screen());
+		Assert.Contains("goBGs0/labTalk0: Buy bucks, coins, energy and gear here.", Screen());
 		Run("press TutorialMgr.OnClickTalk");
 		Assert.False(TutorialMgr.Instance().IsPlayingTutorial());
 		Assert.Equal(1, Server.St.Accounts[0].Counters[7114]);
@@ -46,7 +46,7 @@ public class TutorialTests : FishingTest
 		HookAFish();
 		for (int i = 0; i < 60 && !TutorialMgr.Instance().IsPlayingTutorial(7); i++) Run(i % 4 == 0 ? "hold 0.3 1100 200" : "wait 0.3");	// reeled gently until it rushes
 		Assert.Equal(eState.state_HelpPause, State());
-		Assert.Contains("TutorialMgr/labTalk23: The fish is going crazy!", Screen());
+		Assert.Contains("goBGs6/labTalk23: The fish is going crazy!", Screen());
 		Run("wait 1", "press TutorialMgr.OnClickTalk", "wait 1", "press TutorialMgr.OnClickTalk");
 		Assert.Equal(1, Server.St.Accounts[0].Counters[7107]);
 		Assert.Equal(eState.state_Battle, State());
