@@ -2855,6 +2855,7 @@ public class RF2UI_Control : MonoBehaviour
 		{
 			Root_grp[0].SetActive(false);
 			showBattleMapButton();
+			ChangeBattleScene_ItemSkin();
 			
 			if(GetGameMain().CurrentScene == GameMain.SceneNum.Battle && !instance().NoUIBattle )
 				BattleUI.Instance().EquipmentWindow_grp.ChangeData();
@@ -4483,12 +4484,12 @@ public class RF2UI_Control : MonoBehaviour
 
 		ShowFever();
 
-		player.RemoveItemFromID(418, 1);
 		// Bucks are charged only when no item was left to use.
 		if (player.QuickItemCount418 <= 0)
 		{
 			player.Bucks -= player.QuickItemPrice418;
 		}
+		player.RemoveItemFromID(418, 1);
 
 		facebook_json.BattleLogUseCombo();
 
@@ -4512,6 +4513,11 @@ public class RF2UI_Control : MonoBehaviour
 	public void UseTempPower()
 	{
 		//파워업 아이템
+		if (GetPlayer().QuickItemCount417 <= 0)
+		{
+			GetPlayer().Bucks -= GetPlayer().QuickItemPrice417;
+		}
+		GetPlayer().RemoveItemFromID(417, 1);
 		GetPlayer().TempPowerUpStr = 180;
 
 		float SetTheHookDistance = 0.0f;

@@ -106,6 +106,7 @@ public class cSystemBattle : GameSystem
 
 		RF2UI_Control.instance().ResetFerverValue ();
 		RF2UI_Control.instance ().ShowBattleGauge ();
+		RF2UI_Control.instance ().TensionGague_grp.QuickItemSlot.TurnOn ();
 		RF2UI_Control.instance ().SetTensionValue (0f, false); // #313
 		RF2UI_Control.instance ().popup_control.m_iPopupState_Battle = 0;
 

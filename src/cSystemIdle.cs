@@ -222,6 +222,11 @@ public class cSystemIdle : GameSystem
             return;
         }
 
+        if (DailyAlbum.Instance.CheckShowAlbum())
+        {
+            return;
+        }
+
         // 배틀 시작 상태인지
         if (!BattleUI.Instance().IsBattleStart ||
             bIsWaitCast) return;

@@ -500,6 +500,18 @@ namespace Host
 			ci.goCrazyGauge = Tween<TweenScale>(Blank("goCrazyGauge", ci.transform), ci, "FinishScaleGauge").gameObject;
 			ci.goCrazy = Tween<TweenScale>(Blank("goCrazy", ci.transform), ci, "FinishScaleCrazy").gameObject;
 			ci.goCrazyBlock = Tween<TweenScale>(Blank("goCrazyBlock", ci.transform), ci, "FinishCancelDone").gameObject;
+			// The fight's quick items: each item's group holds its icon (the button), its price and its count.
+			BattleQuickItem qi = ui.TensionGague_grp.QuickItemSlot;
+			Transform pw = (qi.PowerItem = Obj("PowerItem", qi.transform)).transform;
+			qi.sprPowerIcon = Blank("102_Power_btn", pw).AddComponent<UISprite>();
+			qi.labPowerPrice = Add<UILabel>("labPowerPrice", (qi.goPowerCost = Obj("goPowerCost", pw)).transform);
+			qi.labPowerItemCount = Add<UILabel>("labPowerItemCount", (qi.goPowerFree = Obj("goPowerFree", pw)).transform);
+			qi.labPowerFreeText = Add<UILabel>("labPowerFreeText", qi.goPowerFree.transform);
+			Transform hk = (qi.QuickHookItem = Obj("QuickHookItem", qi.transform)).transform;
+			qi.sprSetTheHookIcon = Blank("102_Hook_btn", hk).AddComponent<UISprite>();
+			qi.labHookPrice = Add<UILabel>("labHookPrice", (qi.goQuickHookCost = Obj("goQuickHookCost", hk)).transform);
+			qi.labQuickHookItemCount = Add<UILabel>("labQuickHookItemCount", (qi.goQuickHookFree = Obj("goQuickHookFree", hk)).transform);
+			qi.labQuickHookFreeText = Add<UILabel>("labQuickHookFreeText", qi.goQuickHookFree.transform);
 			// The event popups stay hidden until their event is opened.
 			EventManager ev = (EventManager)shared[typeof(EventManager)];
 			foreach (Component p in new Component[] { ev.GoldFishPopup, ev.GoldBarPopup, ev.MarblePopup, ev.RoulettePopup, ev.BingoPopup }) p.gameObject.SetActive(false);
@@ -637,6 +649,9 @@ namespace Host
 			FishManager fm = (FishManager)shared[typeof(FishManager)];	// no fish object is shown until the game sets one
 			fm.fishObject = Obj("fishObject");
 			Object.DestroyImmediate(fm.fishObject);
+			RodManager rm = (RodManager)shared[typeof(RodManager)];	// the rod is left empty too: the game loads the equipped one
+			rm.rodObject = Obj("rodObject");
+			Object.DestroyImmediate(rm.rodObject);
 			// The hooked fish's mood: a range per fish level (0-6), frames per step and the steps of each pattern.
 			FishStateManager fs = (FishStateManager)shared[typeof(FishStateManager)];
 			fs.stateRange = Array.ConvertAll(new int[7], i => new Vector2(30 + 5 * i, 60 + 5 * i));

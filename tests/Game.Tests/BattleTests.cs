@@ -220,4 +220,28 @@ public class BattleTests : FishingTest
 		Run("wait 1");	// the loss is reported from the failed state's first frame
 		Assert.Equal(100 - Player.Instance().QuickItemPrice417, a.Bucks);
 	}
+
+	[Fact]
+	public void AFightShowsTheQuickItemsEachUsedOnceAndPaidOnceAlikeOnClientAndServer()
+	{
+		LogInAsAngler();
+		var a = Server.St.Accounts[0];
+		a.Bucks = 100; a.Items[418] = 1;	// no power item (paid in bucks), one quick hook (free)
+		Player.Instance().Bucks = 100; Player.Instance().QuickItemCount418 = 1;
+		HookAFish();
+		string screen = Screen();
+		Assert.Contains("QuickItemSlot/PowerItem/goPowerCost/labPowerPrice: 20", screen);
+		Assert.Contains("QuickItemSlot/QuickHookItem/goQuickHookFree/labQuickHookItemCount: 1", screen);
+		Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Power_btn");
+		screen = Screen();
+		Assert.DoesNotContain("labPowerPrice", screen);	// used once: gone for this fight
+		Assert.Contains("labQuickHookItemCount: 1", screen);
+		Assert.Equal(80, (int)Player.Instance().Bucks);	// the power's 20 bucks
+		Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Hook_btn");
+		Assert.Equal(80, (int)Player.Instance().Bucks);	// the hook held is free
+		for (int i = 0; i < 60 && State() == eState.state_Battle; i++) Run("wait 1");	// the slack line snaps
+		Run("wait 1");
+		Assert.Equal(80, a.Bucks);
+		Assert.Equal(0, a.Item(418));
+	}
 }

@@ -54,6 +54,21 @@ public class DailyTests : FishingTest
 		Assert.Contains("scene: Scene_Map_102", Screen());
 	}
 
+	[Fact]
+	public void ADailyFishCaughtOpensTheDailyAlbumBackAtRest()
+	{
+		LogInAsAngler(25);
+		Account.DailyFish = new[] { 1, 2, 3 };	// the first map's three fish
+		Host.Boot.Start(EngineHost.PersistentDataPath);
+		Run("wait 10");
+		CatchAFish();
+		Run("press RF2UI_Control.OnClickBTN_BattleResult 2_RELEASE_btn", "wait 3");
+		Assert.Equal(eState.state_Idle, State());
+		string screen = Screen();
+		Assert.Equal(3, Regex(screen, "DailyAlbum_Item\\(Clone\\)/labFishName: "));
+		Assert.Contains("DailyAlbum/labMissionCount: (1/3)", screen);
+	}
+
 	static int Regex(string s, string pattern) { return System.Text.RegularExpressions.Regex.Matches(s, pattern).Count; }
 
 	[Fact]

@@ -97,6 +97,16 @@ public class EquipTests : AppTest
 	}
 
 	[Fact]
+	public void ALureEquippedInTheBattleSceneIsTheOneTheNextCastUses()
+	{
+		LogInWith(a => a.Gear.Add(new Gear { Index = Server.St.NextItem++, Kind = 2, Id = 301, Count = 10 }));
+		Run("press SelectMapItem.OnClickGo 7_Go_btn_day", "wait 5", "press EquipmentWindow.OnClickBTN_AllRepair equip_slot_2", "wait 2",
+			"drag Panel_Scroll_View2 -372", "press ShopInven.OnclickEquipLure", "wait 1", "press ShopInven.OnClickClose", "wait 1");	// the spoon, next to the worm
+		Assert.Equal(Me.Gear.Single(g => g.Id == 301).Index, Me.Equip[2]);
+		Assert.Equal(301, (int)LureManager.Instance().lureData.id);
+	}
+
+	[Fact]
 	public void TheBoardGamesDrawMailOpensItsPrizesIntoTheInventoryThenTheInbox()
 	{
 		LogInWith(a => { a.Counters[303] = 1; a.Counters[305] = 19; });	// a die on the board's last square: a lap's five draws
