@@ -488,7 +488,7 @@ public class BattleUI : MonoBehaviour , TouchObject {
 		// 맵 배경 소리
 		MapManager.Instance().mapSetting.PlaySound();
 		
-		if((StateManager.Instance().gameState == eState.state_Battle) && (!RF2UI_Control.instance().NoUIBattle))
+		if((StateManager.Instance().gameState == eState.state_Idle) && (!RF2UI_Control.instance().NoUIBattle))
 		{
 			EquipmentWindow_grp.gameObject.SetActive(true);
 			ShowQuestInfoWindow(true);

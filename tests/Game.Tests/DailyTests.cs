@@ -66,7 +66,7 @@ public class DailyTests : FishingTest
 		Assert.Equal(eState.state_Idle, State());
 		string screen = Screen();
 		Assert.Equal(3, Regex(screen, "DailyAlbum_Item\\(Clone\\)/labFishName: "));
-		Assert.Contains("DailyAlbum/labMissionCount: (1/3)", screen);
+		Assert.Contains("DailyAlbumPanel/labMissionCount: (1/3)", screen);
 	}
 
 	static int Regex(string s, string pattern) { return System.Text.RegularExpressions.Regex.Matches(s, pattern).Count; }

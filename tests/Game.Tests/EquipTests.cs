@@ -105,6 +105,7 @@ public class EquipTests : AppTest
 			"drag Panel_Scroll_View2 -372", "press ShopInven.OnclickEquipLure", "wait 1", "press ShopInven.OnClickClose", "wait 1");	// the spoon, next to the worm
 		Assert.Equal(Me.Gear.Single(g => g.Id == 301).Index, Me.Equip[2]);
 		Assert.Equal(301, (int)LureManager.Instance().lureData.id);
+		Assert.True(BattleUI.Instance().EquipmentWindow_grp.gameObject.activeSelf);	// back at rest, to change gear again
 	}
 
 	[Fact]
