@@ -51,12 +51,13 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>One fish of the battle, for the log the opponent will see.</summary>
+		/// <summary>One fish of the battle, for the log the opponent will see, and the fight's quick items.</summary>
 		[P(7406, 7413)]
 		object BattleLog(Req r)
 		{
 			var battle = r.A.Battles.FirstOrDefault(x => x.Index == r.L("battleIndex"));
 			if (battle == null) return 0;
+			UseQuickItems(r);
 			battle.Log.Add(new JObject { ["round"] = battle.Log.Count, ["f_id"] = r.I("fishid"), ["bTime"] = r.I("battleTime"), ["battleSuccess"] = r.I("fishid") > 0 ? 1 : 0 });
 			return 1;
 		}

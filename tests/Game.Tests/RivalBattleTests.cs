@@ -7,9 +7,15 @@ public class RivalBattleTests : AppTest
 	GameServer.Account Me => Server.St.Accounts.First();
 
 	/// <summary>Logs in with a rival above in the league, and starts a battle against it from its ranking row.</summary>
-	RivalBattleUI StartRivalBattle(int bucks = 30)
+	RivalBattleUI StartRivalBattle(int bucks = 30, bool tutorialsDone = false)
 	{
 		LogInAsNewGuest();
+		if (tutorialsDone)
+		{
+			for (int n = 0; n < 19; n++) Me.Counters[7100 + n] = 1;
+			Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
+			Run("wait 10");
+		}
 		Server.St.Accounts.Add(new GameServer.Account { Index = Server.St.NextIndex++, NickName = "Rival2", RivalPoint = 10 });
 		Me.Bucks = bucks;
 		Player.Instance().Bucks = bucks;
@@ -42,6 +48,26 @@ public class RivalBattleTests : AppTest
 		Assert.Contains("win_grp/myInfo/labNickName: Angler1", screen);
 		Assert.Contains("win_grp/otherInfo/labNickName: Rival2", screen);
 		Assert.Contains("win_grp/labMyRound: ROUND 0", screen);
+	}
+
+	/// <summary>One fight of the rounds: a cast, the power item at the bite (when asked), a held reel till it ends.</summary>
+	void Fight(bool power)
+	{
+		Run("swipe 640 100 640 600");
+		for (int i = 0; i < 100 && StateManager.Instance().gameState != eState.state_Battle; i++) Run("frames 5");
+		if (power) Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Power_btn");
+		for (int i = 0; i < 30 && StateManager.Instance().gameState != eState.state_Idle; i++) Run("hold 2 1100 200", "wait 0.5");
+	}
+
+	[Fact]
+	public void ARivalFightsPowerItemIsPaidOnceAlikeOnClientAndServer()
+	{
+		StartRivalBattle(60, true);
+		Fight(true);
+		Fight(false);	// the next fight's log charges nothing again
+		Assert.Equal(2, Me.Battles.Single().Log.Count);
+		Assert.Equal(40, Me.Bucks);
+		Assert.Equal(40, (int)Player.Instance().Bucks);
 	}
 
 	[Fact]
