@@ -82,7 +82,7 @@ namespace GameServer
 		public Dictionary<int, int> Caught = new Dictionary<int, int>();			// fish id -> count
 		public Dictionary<int, float> Best = new Dictionary<int, float>();		// fish id -> best weight
 		public Dictionary<int, int> QuestCount = new Dictionary<int, int>();	// main quest id -> progress
-		public HashSet<int> QuestDone = new HashSet<int>();
+		public List<int> QuestDone = new List<int>();		// main quest ids, once per clear (a star each)
 		public Dictionary<int, int> Counters = new Dictionary<int, int>();		// named counts (missions, events...)
 		public HashSet<int> SpotDone = new HashSet<int>();
 		public Dictionary<int, HashSet<int>> SpotFish = new Dictionary<int, HashSet<int>>();

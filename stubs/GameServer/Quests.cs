@@ -11,8 +11,8 @@ namespace GameServer
 		const int MainQuests = 410;	// a quest per stage of the lobby's road (SelectMapPanel.MAX_STAGE)
 		static readonly int[] MapOpenQuest = { 0, 1009, 1026, 1052, 1074, 1106, 1136, 1153, 1181, 1197, 1232, 1246, 1259, 1272, 1284, 1304 };
 
-		/// <summary>Main quest id (1001...): every third one asks for N fish, grade 2 or better, or a
-		/// rare one, of a fish of the newest open map; the reward is coins, or bucks every third. stat is the
+		/// <summary>Main quest id (1001...): every third one asks for N fish, grade 2 or better, or
+		/// one, of a fish of the newest open map; the reward is coins, or bucks every third. stat is the
 		/// percent chance that a bite is the quest's fish (for a rare fish: that a rare fish bites; cSystemLure).</summary>
 		object MainQuest(Account a, int id)
 		{
@@ -24,7 +24,7 @@ namespace GameServer
 			return new
 			{
 				questID = id, rewardID = type == 2 ? 1 : 0, rewardCount = type == 2 ? 5 : 200 * (k / 3 + 1), goalCount = goal,
-				questCount = a.QuestCount.TryGetValue(id, out var c) ? c : 0, endCount = a.QuestDone.Contains(id) ? 1 : 0,
+				questCount = a.QuestCount.TryGetValue(id, out var c) ? c : 0, endCount = a.QuestDone.Count(q => q == id),
 				qType = type, mapNum = map, f_id = fish.Count == 0 ? 0 : fish[k % fish.Count], f_grade = type == 1 ? 2 : 0, stat = 50f
 			};
 		}
@@ -33,7 +33,7 @@ namespace GameServer
 		object QuestList(Req r) => Ok(new { questList = Enumerable.Range(1001, MainQuests).Select(id => MainQuest(r.A, id)) });
 
 		/// <summary>Progress (qEnd 0) or completion (qEnd 1) of a main quest, or of a daily mission
-		/// (20000+): the totals come back; ret 6 when already done.</summary>
+		/// (20000+): the totals come back; ret 6 when already done (a main quest: its three clears, one for type 3).</summary>
 		[P(6020)]
 		object QuestUpdate(Req r)
 		{
@@ -56,12 +56,12 @@ namespace GameServer
 			else
 			{
 				if (id < 1001 || id >= 1001 + MainQuests) return 0;
-				if (a.QuestDone.Contains(id)) return 6;
+				var q = (dynamic)MainQuest(a, id);
+				if ((int)q.endCount >= ((int)q.qType == 3 ? 1 : 3)) return 6;
 				if (end == 1)
 				{
 					a.QuestDone.Add(id);
-					a.QuestCount[id] = Math.Max(r.I("qCount"), a.QuestCount.TryGetValue(id, out var c) ? c : 0);
-					var q = (dynamic)MainQuest(a, id);
+					a.QuestCount[id] = 0;	// each clear is a star; the next one's run counts from 0
 					Grant(a, (int)q.rewardID, (int)q.rewardCount);
 				}
 				else a.QuestCount[id] = Math.Max(0, r.I("qCount"));
@@ -95,7 +95,7 @@ namespace GameServer
 			return Ok(d);
 		}
 
-		// ---- Star missions: stars are finished main quests; every 5 give tokens ----
+		// ---- Star missions: stars are the main quests' clears; every 5 give tokens ----
 
 		object StarInfo(Account a)
 		{

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The quests (J18): the star mission gauge over the finished main quests and its reward, a quest's fish.</summary>
+/// <summary>The quests (J18): the star mission gauge over the main quests' clears and its reward, a stage's next star, a quest's fish.</summary>
 public class QuestTests : FishingTest
 {
 	[Fact]
@@ -17,6 +17,26 @@ public class QuestTests : FishingTest
 		Assert.Equal(10, (int)Player.Instance().GotchaPoint);
 		Assert.Contains("mainQuest_Mamanger/labStarCount: 5 / 10", Screen());
 		Assert.False(RF2UI_Control.instance().mainQuest_Mamanger.goDoneBtn.activeSelf);
+	}
+
+	[Fact]
+	public void AClearedStageIsPlayedAgainForItsNextStar()
+	{
+		LogInAsAngler(5);
+		RF2UI_Control.instance().popup_control.stageInfoPopup.ShowQuest(5, false);
+		Assert.Contains("stageInfoPopup/labTarget: Catch 1 fish", Screen());	// any sardine, as the client checks
+		Run("press StageInfoPopup.OnClickBTN 15_Enter_btn", "wait 5");
+		QuestResult result = RF2UI_Control.instance().popup_control.stageInfoPopup.questResult;
+		for (int star = 1; star <= 3; star++)
+		{
+			if (star > 1) Run("press StageInfoPopup.OnClickResult 21_NextStar_btn", "wait 1", "press StageInfoPopup.OnClickBTN 15_Close_btn");	// the same stage again, counting from 0
+			RF2UI_Control.instance().mainQuest_Mamanger.CheckQuest(101, 2, 0);	// a sardine caught
+			Run("frames 10", "swipe 640 100 640 600");	// the next cast snaps; back at rest the quest is sent
+			for (int i = 0; i < 100 && State() != eState.state_Idle; i++) Run("wait 1");
+			Assert.True(result.goStars[star - 1].activeSelf);
+		}
+		Assert.True(result.labGetAllTxt.gameObject.activeSelf);
+		Assert.Contains("mainQuest_Mamanger/labStarCount: 8 / 5", Screen());
 	}
 
 	[Fact]
