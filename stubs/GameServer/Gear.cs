@@ -475,21 +475,12 @@ namespace GameServer
 			t1000_time = a.Count(80) * 1000L, t1001_time = a.Count(81) * 1000L, items
 		};
 
-		/// <summary>One prize: special pulls give rods and lines, normal ones lures and the quick and anti-leak items.</summary>
+		/// <summary>One prize: a rod or a line of the grades its odds list shows (5016: special 3 to 5, normal 1 to 3).</summary>
 		object Draw(Account a, bool special)
 		{
-			int id;
-			if (special)
-			{
-				var t = rnd.Next(2) == 0 ? Data.Rod : Data.Line;
-				var keys = t.Keys.OrderBy(k => k).ToList();
-				id = keys.Count == 0 ? 0 : keys[rnd.Next(Math.Min(keys.Count, 6))];
-			}
-			else
-			{
-				var keys = Data.Lure.Keys.Concat(new[] { 417, 418, 420, 421, 422 }).ToList();	// the items the result screen names
-				id = keys[rnd.Next(keys.Count)];
-			}
+			var t = rnd.Next(2) == 0 ? Data.Rod : Data.Line;
+			var keys = t.Values.Where(x => x.Grade >= (special ? 3 : 1) && x.Grade <= (special ? 5 : 3)).Select(x => x.Id).OrderBy(k => k).ToList();
+			int id = keys.Count == 0 ? 0 : keys[rnd.Next(keys.Count)];
 			int count = id >= 300 && id < 400 ? 10 : id >= 400 ? 1 : 1;
 			var g = Grant(a, id, count);
 			return new { gacha_get_id = id, gacha_get_value = count, gacha_get_name = "", gacha_get_index = g?.Index ?? 0 };

@@ -17,12 +17,12 @@ public class GearTests : AppTest
 		Assert.Contains("GotchaListPopup(Clone)/mGridRod/gotchaListItem_Rod_00 /labName: Night Rod", screen);
 
 		Run("press GotchaUI.OnGotcha NormalGotchaBtn_Free", "wait 3");
-		Assert.Contains("result/getLabel: ", Screen());		// a lure or an item, drawn at random
+		Assert.Contains("result/getLabel: ", Screen());		// a rod or a line, drawn at random
 		Assert.Equal(30, Me.Bucks);
 		Assert.True(Me.Count(80) > 0);		// the next free normal draw's time
-		int lures = Me.Gear.FindAll(g => g.Kind == 2).ConvertAll(g => g.Count).Sum();
+		int gear = Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count);
 		Run("press GotchaResultUI.OnClick", "wait 1", "press GotchaUI.OnGotcha NormalGotchaBtn_Free", "wait 3");
-		Assert.Equal(lures, Me.Gear.FindAll(g => g.Kind == 2).ConvertAll(g => g.Count).Sum());
+		Assert.Equal(gear, Me.Gear.Where(g => g.Kind < 2).Sum(g => 1 + g.Count));
 		Assert.Equal(30, Me.Bucks);
 	}
 }

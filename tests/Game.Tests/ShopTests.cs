@@ -128,6 +128,21 @@ public class ShopTests : AppTest
 	}
 
 	[Fact]
+	public void EachGachaDrawGivesOneOfWhatItsOddsListShows()
+	{
+		LogInAsNewGuest();
+		Run("press RF2UI_Control.OnClickBTN 160_Shop_btn", "wait 1", "press RechargePurchase.OnClickGoGotcha", "wait 2");
+		foreach (var (list, draw) in new[] { ("NormalGotchaList", "NormalGotchaBtn_Free"), ("SpecialGotchaList", "SpecialGotchaBtn") })
+		{
+			string shown = Run("press GotchaUI.OnGotcha " + list, "wait 1", "screen");
+			Run("press GotchaList.OnClickButton 2_xBtn_popup", "press GotchaUI.OnGotcha " + draw, "press RF2UI_Popup_Control.OnClickBTN 2_positive_btn", "wait 3");
+			string prize = System.Text.RegularExpressions.Regex.Match(Screen(), "result/equipName: (.*)").Groups[1].Value;
+			Assert.Contains("/labName: " + prize + "\n", shown);
+			Run("press GotchaResultUI.OnClick", "wait 1");
+		}
+	}
+
+	[Fact]
 	public void ALureIsShownWithItsBonusesAndEquipped()
 	{
 		LogInAsNewGuest();
