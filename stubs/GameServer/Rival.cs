@@ -295,7 +295,7 @@ namespace GameServer
 		// ---- Tournament: one a day on the first map (kind 0, the beginners' contest), in its hours (State.TournamentStart/End); type 1: the most of its target fish wins ----
 
 		/// <summary>Today's target fish.</summary>
-		int TournamentFish { get { var f = Data.MapFish(101); return f.Count == 0 ? 0 : f[Today % f.Count]; } }
+		int TournamentFish { get { var f = Data.MapFish(101).FindAll(i => i < 500); return f.Count == 0 ? 0 : f[Today % f.Count]; } }
 
 		object TournamentRow(Account a, int day, bool result)
 		{

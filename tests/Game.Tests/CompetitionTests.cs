@@ -43,6 +43,15 @@ public class CompetitionTests : FishingTest
 	}
 
 	[Fact]
+	public void TheContestsTargetIsOneOfItsMapsNormalFish()
+	{
+		LogInAsNewGuest();
+		Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5");
+		int target = RF2UI_Control.instance().mTournamentDataMgr.CurrentTournament.tFish;
+		Assert.Contains(target, GlobalData.Instance().GetMapFishListNormal(101).Cast<int>());	// the fish its target boost picks from (cSystemLure)
+	}
+
+	[Fact]
 	public void TheBackKeyClosesTheTournamentRanking()
 	{
 		LogInAsAngler();
