@@ -80,6 +80,7 @@ namespace GameServer
 		public Dictionary<int, int> Items = new Dictionary<int, int>();
 		public List<Fish> Tank = new List<Fish>();
 		public Dictionary<int, int> Caught = new Dictionary<int, int>();			// fish id -> count
+		public Dictionary<int, int> WeekCaught = new Dictionary<int, int>();		// the championship's week (1, 2...) -> catches
 		public Dictionary<int, float> Best = new Dictionary<int, float>();		// fish id -> best weight
 		public Dictionary<int, int> QuestCount = new Dictionary<int, int>();	// main quest id -> progress
 		public List<int> QuestDone = new List<int>();		// main quest ids, once per clear (a star each)

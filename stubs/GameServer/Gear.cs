@@ -38,6 +38,7 @@ namespace GameServer
 			if (fish > 0 && fish < 900)
 			{
 				a.Caught[fish] = (a.Caught.TryGetValue(fish, out var c) ? c : 0) + 1;
+				a.WeekCaught[Weeks] = (a.WeekCaught.TryGetValue(Weeks, out var wc) ? wc : 0) + 1;
 				float we = float.TryParse(r.S("fishwe"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w) ? w : 0;
 				if (fish < 800 && a.Best.TryGetValue(fish, out var best) && best < we) a.Token += 10;	// a record beaten: the record popup's rings (RF2UI_Control.GetNewRecordRing)
 				if (!a.Best.ContainsKey(fish) || a.Best[fish] < we) a.Best[fish] = we;

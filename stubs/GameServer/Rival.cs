@@ -362,7 +362,7 @@ namespace GameServer
 
 		// ---- Championship: the week's catches ----
 
-		int ChampScore(Account a) => a.Caught.Values.Sum();
+		int ChampScore(Account a, int week) => a.WeekCaught.TryGetValue(week, out var n) ? n : 0;
 
 		object ChampRow(Account u, int rank, int score) => new
 		{
@@ -370,15 +370,16 @@ namespace GameServer
 			score, so_userid = u.Key, soType = u.SocialType, profileURL = u.ProfileURL
 		};
 
-		/// <summary>The week of the championship: weeks since the server started, from 1 (type 3, last week: none kept, the current standing).</summary>
+		/// <summary>The week of the championship: weeks since the server started, from 1 (type 3: last week's standing).</summary>
 		int Weeks => (int)((WeekStart - St.Started + Week - 1) / Week) + 1;
 		const long Week = 7L * 24 * 3600 * 1000;
 
 		[P(7301)]
 		object ChampRanking(Req r)
 		{
-			var ranks = Rank(ChampScore);
-			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), times = Weeks, endTime = WeekEnd, myRank = ranks.First(x => x.a == r.A).rank, myScore = ChampScore(r.A) });
+			int week = r.I("type") == 3 ? Weeks - 1 : Weeks;
+			var ranks = Rank(a => ChampScore(a, week));
+			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), times = Weeks, endTime = WeekEnd, myRank = ranks.First(x => x.a == r.A).rank, myScore = ChampScore(r.A, week) });
 		}
 
 		/// <summary>The hall of fame: by level and experience.</summary>
@@ -389,9 +390,9 @@ namespace GameServer
 			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), myRank = ranks.First(x => x.a == r.A).rank, myPoint = r.A.TotalExp });
 		}
 
-		/// <summary>The top ten of the week, shown in the lobby and the loading tips.</summary>
+		/// <summary>The top ten of last week, shown in the lobby and the loading tips.</summary>
 		[P(7303, NoAccount = true)]
-		object ChampTop(Req r) => Ok(new { list = Rank(ChampScore).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = DateTime.UtcNow.ToString("yyyy-MM-dd") });
+		object ChampTop(Req r) => Ok(new { list = Rank(a => ChampScore(a, Weeks - 1)).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = DateTime.UtcNow.ToString("yyyy-MM-dd") });
 
 		/// <summary>Another player's equipped gear.</summary>
 		[P(7304)]

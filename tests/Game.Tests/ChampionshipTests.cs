@@ -15,9 +15,9 @@ public class ChampionshipTests : FishingTest
 	{
 		LogInAsNewGuest();
 		GameServer.Account ann = OtherPlayer("Ann");
-		ann.Caught[101] = 5;
+		ann.WeekCaught[1] = 5;	// the championship's first week
 		ann.TotalExp = 300;
-		Me.Caught[101] = 3;
+		Me.WeekCaught[1] = 3;
 		string screen = Run("press RF2UI_Control.OnClickBTN 164_Chams_btn", "wait 1", "screen");
 		Assert.Contains("ChampionShipPopup(Clone)/labMyRanking: 2", screen);
 		Assert.Contains("ChampionShipPopup(Clone)/labMyScore: 3", screen);
@@ -43,6 +43,22 @@ public class ChampionshipTests : FishingTest
 		screen = Screen();
 		Assert.Contains("LoadingScreen/labLastWeekChamps: Last week's champions", screen);
 		Assert.Contains("LoadingScreen/Tip_Group2/labNickName: ", screen);
+	}
+
+	[Fact]
+	public void TheChampionshipCountsTheWeeksCatchesAndLastWeekShowsLastWeeksStanding()
+	{
+		LogInAsAngler();
+		Me.Caught[1] = 50;	// catches before this week
+		CatchAFish();
+		Host.Boot.Start(EngineHost.PersistentDataPath);
+		Assert.Contains("ChampionShipPopup(Clone)/labMyScore: 1", Run("wait 10", "press RF2UI_Control.OnClickBTN 164_Chams_btn", "wait 1", "screen"));
+
+		Server.St.Started -= Week;	// a week later
+		Host.Boot.Start(EngineHost.PersistentDataPath);
+		Assert.DoesNotContain("labMyScore", Run("wait 10", "press RF2UI_Control.OnClickBTN 164_Chams_btn", "wait 1", "screen"));	// none yet this week: the hint to play instead
+		Assert.Contains("ChampionShipPopup(Clone)/labMyScore: 1", Run("press ChampionShipPopup.OnClickButton 3_LastWeek_Deactive", "wait 1", "screen"));
+		Assert.Equal(1, RF2UI_Control.instance().champsTopRanker.data.list.Single().score);	// last week's champions, for the loading tips
 	}
 
 	static readonly Color myColor = new Color(0.486274511f, 0.850980401f, 1, 1);
