@@ -16,10 +16,10 @@ namespace GameServer
 		public static void Reseed(int seed) { rnd = new Random(seed); }
 
 		/// <summary>The server's clock: the real one, or one that starts at the UTC moment the setting
-		/// GAME_SERVER_CLOCK names (e.g. 2026-12-14T23:59:00Z) and runs on from there.</summary>
-		static readonly TimeSpan clockShift = DateTime.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_CLOCK"), null,
+		/// GAME_SERVER_CLOCK names (e.g. 2026-12-14T23:59:00Z) and runs on from there (a test may move it).</summary>
+		public static TimeSpan ClockShift = DateTime.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_CLOCK"), null,
 			System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out var t) ? t - DateTime.UtcNow : TimeSpan.Zero;
-		public static DateTime UtcNow => DateTime.UtcNow + clockShift;
+		public static DateTime UtcNow => DateTime.UtcNow + ClockShift;
 
 		/// <summary>A new account: the data files' first rod, line and lure equipped, with coins,
 		/// bucks and full energy.</summary>

@@ -43,6 +43,21 @@ public class CompetitionTests : FishingTest
 	}
 
 	[Fact]
+	public void TheContestsTargetIsOneOfItsMapsNormalFish()
+	{
+		System.TimeSpan shift = GameServer.Server.ClockShift;
+		GameServer.Server.ClockShift = new System.DateTime(2026, 12, 15, 12, 0, 0, System.DateTimeKind.Utc) - System.DateTime.UtcNow;	// a day the map's whole list gives its rare fish
+		try
+		{
+			LogInAsNewGuest();
+			Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5");
+			int target = RF2UI_Control.instance().mTournamentDataMgr.CurrentTournament.tFish;
+			Assert.Contains(target, GlobalData.Instance().GetMapFishListNormal(101).Cast<int>());	// the fish its target boost picks from (cSystemLure)
+		}
+		finally { GameServer.Server.ClockShift = shift; }
+	}
+
+	[Fact]
 	public void TheBackKeyClosesTheTournamentRanking()
 	{
 		LogInAsAngler();
