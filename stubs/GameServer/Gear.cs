@@ -482,9 +482,8 @@ namespace GameServer
 			var t = rnd.Next(2) == 0 ? Data.Rod : Data.Line;
 			var keys = t.Values.Where(x => x.Grade >= (special ? 3 : 1) && x.Grade <= (special ? 5 : 3)).Select(x => x.Id).OrderBy(k => k).ToList();
 			int id = keys.Count == 0 ? 0 : keys[rnd.Next(keys.Count)];
-			int count = id >= 300 && id < 400 ? 10 : id >= 400 ? 1 : 1;
-			var g = Grant(a, id, count);
-			return new { gacha_get_id = id, gacha_get_value = count, gacha_get_name = "", gacha_get_index = g?.Index ?? 0 };
+			var g = Grant(a, id, 1);
+			return new { gacha_get_id = id, gacha_get_value = 1, gacha_get_name = "", gacha_get_index = g?.Index ?? 0 };
 		}
 	}
 }
