@@ -11,8 +11,8 @@ namespace GameServer
 		const int MainQuests = 410;	// a quest per stage of the lobby's road (SelectMapPanel.MAX_STAGE)
 		static readonly int[] MapOpenQuest = { 0, 1009, 1026, 1052, 1074, 1106, 1136, 1153, 1181, 1197, 1232, 1246, 1259, 1272, 1284, 1304 };
 
-		/// <summary>Main quest id (1001...): every third one asks for N fish, grade 2 or better, or
-		/// one, of a fish of the newest open map; the reward is coins, or bucks every third. stat is the
+		/// <summary>Main quest id (1001...): in turn they ask for 3 fish, 2 of grade 2 or better,
+		/// or 1, of a fish of the newest open map; the reward is coins, or bucks every third. stat is the
 		/// percent chance that a bite is the quest's fish (for a rare fish: that a rare fish bites; cSystemLure).</summary>
 		object MainQuest(Account a, int id)
 		{

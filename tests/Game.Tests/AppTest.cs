@@ -27,6 +27,7 @@ public abstract class AppTest : GameTest
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
 		}
 		server.St = new GameServer.State();
+		Environment.SetEnvironmentVariable("GAME_INVITABLE_FRIENDS", null);	// the platform friends a test names are its own
 		GameServer.Server.Reseed(1);	// the server's draws (dice, fish lists, gacha) the same run after run
 		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
 		Run("wait 1");	// the start-up clip and the logo scene lead to the title
