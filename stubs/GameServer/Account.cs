@@ -14,6 +14,7 @@ namespace GameServer
 		public int NextIndex = 1;
 		public long NextItem = 1;
 		public List<Account> Accounts = new List<Account>();
+		public Dictionary<string, int> SignIns = new Dictionary<string, int>();	// the sign-in type the client last named for each sign-in id (4023)
 		public long EventEnd;		// UTC ms the events end (0: the current week's end)
 		public int F801 = 8, F802 = 2;	// the gold fish event's odds (percent) that a bite is gold fish 801 or 802
 		public int TournamentStart, TournamentEnd = 2400;	// the day's tournament hours (HHMM, local time as the client reads them); past its end, its result

@@ -18,13 +18,16 @@ namespace GameServer
 
 		bool NickTaken(string nick, Account self) => St.Accounts.Any(o => o != self && o.NickName == nick);
 
-		/// <summary>Which sign-in this id was last used with. The sign-in protocols (4020-4023) find the account by
+		/// <summary>Which sign-in this id is used with: the type the client names (4 a platform player, -1 a guest) is
+		/// kept for the id, for its account made later by 4020 too. The sign-in protocols (4020-4023) find the account by
 		/// the sign-in id alone: after a logout the client still sends the old user index.</summary>
 		[P(4023, NoAccount = true)]
 		object SocialCheck(Req r)
 		{
+			St.SignIns[r.S("socialID")] = r.I("socialType");
 			var a = St.Accounts.FirstOrDefault(o => o.Key == r.S("socialID"));
 			if (a == null) return Ok(new { socialType = r.I("socialType"), socialID = r.S("socialID"), userid = r.S("userid") });
+			a.SocialType = r.I("socialType");
 			return Ok(new { socialType = a.SocialType, socialID = a.Key, userid = a.Key });
 		}
 
@@ -48,7 +51,7 @@ namespace GameServer
 			bool named = nick != "" && nick != "0";
 			var a = St.Accounts.FirstOrDefault(o => o.Key == key);
 			if (named && NickTaken(nick, a)) return 2;
-			if (a == null) { a = NewAccount(key, r.I("socialType")); if (named) a.NickName = nick; }	// the nickname chosen; one change (2002) is left
+			if (a == null) { a = NewAccount(key, St.SignIns.TryGetValue(key, out int type) ? type : r.I("socialType")); if (named) a.NickName = nick; }	// the nickname chosen; one change (2002) is left
 			string url = r.S("profileURL");
 			if (url != "" && url != "0") a.ProfileURL = url;
 			if (r.S("coCode") != "") a.Country = r.S("coCode");

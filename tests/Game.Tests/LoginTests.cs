@@ -47,6 +47,8 @@ public class LoginTests : AppTest
 		Host.Boot.Start(UnityEngine.EngineHost.PersistentDataPath);
 		Run("wait 10");
 		Assert.Contains("PlayerInfo/lb_UserNickName: Kay", Screen());
+		Run("press EtcButton2.OnClickEtc 197_etc_btn", "press EtcButton2.OnClickEtc 147_Option_btn");
+		Assert.True(UnityEngine.Object.FindObjectOfType<Setting_Phone_Panel>().Popup_Setting_Phone_Panel.KakaoLogin.activeSelf);	// the sign-in type kept for the id
 	}
 
 	[Fact]
