@@ -177,7 +177,7 @@ public class BattleQuickItem : MonoBehaviour {
 	
 	/// <summary>
 	/// Both items are hidden while the hook is being set; EndSetTheHook restores only the ones not
-	/// yet used.
+	/// yet used, refreshed for the player's current items and Bucks.
 	/// </summary>
 	public void StartSetTheHook()
 	{
@@ -202,6 +202,8 @@ public class BattleQuickItem : MonoBehaviour {
 			if(!isUseHook)
 				QuickHookItem.SetActive(true);
 			
+			SetIconState(0);
+			SetIconState(1);
 		}
 	}
 }

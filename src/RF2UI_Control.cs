@@ -4513,6 +4513,11 @@ public class RF2UI_Control : MonoBehaviour
 	public void UseTempPower()
 	{
 		//파워업 아이템
+		// As with the hook item: nothing happens when neither an item nor enough bucks is there.
+		if (GetPlayer().QuickItemCount417 <= 0 && GetPlayer().Bucks < GetPlayer().QuickItemPrice417)
+		{
+			return;
+		}
 		if (GetPlayer().QuickItemCount417 <= 0)
 		{
 			GetPlayer().Bucks -= GetPlayer().QuickItemPrice417;

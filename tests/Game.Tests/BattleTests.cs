@@ -222,6 +222,20 @@ public class BattleTests : FishingTest
 	}
 
 	[Fact]
+	public void AfterAPaidQuickHookThePowerItemIsShownAndRefusedForTheBucksLeft()
+	{
+		LogInAsAngler();
+		Server.St.Accounts[0].Bucks = 31;
+		Player.Instance().Bucks = 31;
+		HookAFish();
+		Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Hook_btn", "wait 6");	// 11 left when the hook gauge ends
+		Assert.False(RF2UI_Control.instance().TensionGague_grp.QuickItemSlot.sprPowerIcon.GetComponent<UnityEngine.BoxCollider>().enabled);
+		Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Power_btn");
+		Assert.Equal(11, (int)Player.Instance().Bucks);
+		Assert.Equal(0, Player.Instance().TempPowerUpStr);
+	}
+
+	[Fact]
 	public void AFightShowsTheQuickItemsEachUsedOnceAndPaidOnceAlikeOnClientAndServer()
 	{
 		LogInAsAngler();
