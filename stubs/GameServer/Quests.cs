@@ -12,8 +12,10 @@ namespace GameServer
 		static readonly int[] MapOpenQuest = { 0, 1009, 1026, 1052, 1074, 1106, 1136, 1153, 1181, 1197, 1232, 1246, 1259, 1272, 1284, 1304 };
 
 		/// <summary>Main quest id (1001...): in turn they ask for 3 fish, 2 of grade 2 or better,
-		/// or 1, of a fish of the newest open map; the reward is coins, or bucks every third. stat is the
-		/// percent chance that a bite is the quest's fish (for a rare fish: that a rare fish bites; cSystemLure).</summary>
+		/// or 1, of a fish of the newest open map; the reward is coins, or bucks every third. qType is the
+		/// stage's kind as the client reads it: 1 a stage of three stars, 3 (the stages whose reward is bucks)
+		/// a stage cleared once. stat is the percent chance that a bite is the quest's fish (for a rare fish:
+		/// that a rare fish bites; cSystemLure).</summary>
 		object MainQuest(Account a, int id)
 		{
 			int k = id - 1001, type = k % 3;
@@ -25,7 +27,7 @@ namespace GameServer
 			{
 				questID = id, rewardID = type == 2 ? 1 : 0, rewardCount = type == 2 ? 5 : 200 * (k / 3 + 1), goalCount = goal,
 				questCount = a.QuestCount.TryGetValue(id, out var c) ? c : 0, endCount = a.QuestDone.Count(q => q == id),
-				qType = type, mapNum = map, f_id = fish.Count == 0 ? 0 : fish[k % fish.Count], f_grade = type == 1 ? 2 : 0, stat = 50f
+				qType = type == 2 ? 3 : 1, mapNum = map, f_id = fish.Count == 0 ? 0 : fish[k % fish.Count], f_grade = type == 1 ? 2 : 0, stat = 50f
 			};
 		}
 

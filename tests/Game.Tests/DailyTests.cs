@@ -119,7 +119,7 @@ public class DailyTests : FishingTest
 		string screen = Screen();
 		Assert.Contains("questResult/labQuestNumber: 6", screen);
 		Assert.Contains("questResult/labRewardCount: X 5", screen);
-		Assert.Contains("questResult/labNextStageNumTwo: 7", screen);
+		Assert.Contains("questResult/labNextStageNumOne: 7", screen);	// a stage cleared once: the next stage is all it offers
 	}
 
 	[Fact]

@@ -23,7 +23,7 @@ public class LobbyTests : FishingTest
 		Assert.Contains(1006, Server.St.Accounts[0].QuestDone);
 		Assert.Equal(bucks + 5, Server.St.Accounts[0].Bucks);
 		Assert.Contains("questResult/labQuestNumber: 6", Screen());
-		Assert.True(road[5].goStatus[0].activeSelf);	// the road shows the stage's first finish
+		Assert.True(road[5].goStatus[4].activeSelf);	// the road shows the stage finished (a stage cleared once)
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The quests (J18): the star mission gauge over the main quests' clears and its reward, a stage's next star, a quest's fish.</summary>
+/// <summary>The quests (J18): the star mission gauge over the main quests' clears and its reward, a star stage's next star and a bucks stage's one clear, a quest's fish.</summary>
 public class QuestTests : FishingTest
 {
 	[Fact]
@@ -19,24 +19,55 @@ public class QuestTests : FishingTest
 		Assert.False(RF2UI_Control.instance().mainQuest_Mamanger.goDoneBtn.activeSelf);
 	}
 
+	/// <summary>Clears a stage once: enters it from its popup (again from the last result's next star), counts the quest's
+	/// catches, and waits at rest for the clear to be sent; returns the result shown.</summary>
+	QuestResult ClearStage(int stage, int fishId, int grade, int catches)
+	{
+		StageInfoPopup popup = RF2UI_Control.instance().popup_control.stageInfoPopup;
+		if (popup.questResult.gameObject.activeSelf) Run("press StageInfoPopup.OnClickResult 21_NextStar_btn", "wait 1", "press StageInfoPopup.OnClickBTN 15_Close_btn");	// the same stage again, counting from 0
+		else
+		{
+			popup.ShowQuest(stage, false);
+			Run("press StageInfoPopup.OnClickBTN 15_Enter_btn", "wait 5");
+		}
+		for (int n = 0; n < catches; n++)
+		{
+			RF2UI_Control.instance().mainQuest_Mamanger.CheckQuest(101, fishId, grade);
+			Run("frames 10");
+		}
+		Run("swipe 640 100 640 600");	// the next cast snaps; back at rest the quest is sent
+		for (int i = 0; i < 100 && State() != eState.state_Idle; i++) Run("wait 1");
+		return popup.questResult;
+	}
+
 	[Fact]
-	public void AClearedStageIsPlayedAgainForItsNextStar()
+	public void AStarStageIsPlayedAgainForItsNextStarUntilItsThird()
+	{
+		LogInAsAngler();
+		StageInfoPopup popup = RF2UI_Control.instance().popup_control.stageInfoPopup;
+		popup.ShowQuest(0, false);
+		Assert.Contains("stageInfoPopup/labTarget: Catch 3 fish", Screen());	// any mackerel, as the client checks
+		Assert.True(popup.goStarGrp.activeSelf);
+		for (int star = 1; star <= 3; star++) Assert.True(ClearStage(0, 1, 0, 3).goStars[star - 1].activeSelf);
+		Assert.True(popup.questResult.labGetAllTxt.gameObject.activeSelf);
+		Assert.Contains("mainQuest_Mamanger/labStarCount: 3 / 5", Screen());
+		Run("press StageInfoPopup.OnClickBTN 15_Close_btn");
+		popup.ShowQuest(0, false);
+		Assert.True(popup.goBtnCompleted.activeSelf);
+	}
+
+	[Fact]
+	public void AStageThatPaysBucksIsClearedOnce()
 	{
 		LogInAsAngler(5);
-		RF2UI_Control.instance().popup_control.stageInfoPopup.ShowQuest(5, false);
-		Assert.Contains("stageInfoPopup/labTarget: Catch 1 fish", Screen());	// any sardine, as the client checks
-		Run("press StageInfoPopup.OnClickBTN 15_Enter_btn", "wait 5");
-		QuestResult result = RF2UI_Control.instance().popup_control.stageInfoPopup.questResult;
-		for (int star = 1; star <= 3; star++)
-		{
-			if (star > 1) Run("press StageInfoPopup.OnClickResult 21_NextStar_btn", "wait 1", "press StageInfoPopup.OnClickBTN 15_Close_btn");	// the same stage again, counting from 0
-			RF2UI_Control.instance().mainQuest_Mamanger.CheckQuest(101, 2, 0);	// a sardine caught
-			Run("frames 10", "swipe 640 100 640 600");	// the next cast snaps; back at rest the quest is sent
-			for (int i = 0; i < 100 && State() != eState.state_Idle; i++) Run("wait 1");
-			Assert.True(result.goStars[star - 1].activeSelf);
-		}
-		Assert.True(result.labGetAllTxt.gameObject.activeSelf);
-		Assert.Contains("mainQuest_Mamanger/labStarCount: 8 / 5", Screen());
+		StageInfoPopup popup = RF2UI_Control.instance().popup_control.stageInfoPopup;
+		popup.ShowQuest(5, false);
+		Assert.False(popup.goStarGrp.activeSelf);
+		Assert.True(ClearStage(5, 2, 0, 1).goStars[4].activeSelf);	// a sardine: its one clear
+		Assert.True(popup.questResult.labGetAllTxt.gameObject.activeSelf);
+		Run("press StageInfoPopup.OnClickBTN 15_Close_btn");
+		popup.ShowQuest(5, false);
+		Assert.True(popup.goBtnCompleted.activeSelf);
 	}
 
 	[Fact]
