@@ -391,9 +391,9 @@ namespace GameServer
 			return Ok(new { list = ranks.Take(50).Select(x => ChampRow(x.a, x.rank, x.score)), myRank = ranks.First(x => x.a == r.A).rank, myPoint = r.A.TotalExp });
 		}
 
-		/// <summary>The top ten of last week, shown in the lobby and the loading tips.</summary>
+		/// <summary>The top ten of last week, of those who caught in it, shown in the lobby and the loading tips.</summary>
 		[P(7303, NoAccount = true)]
-		object ChampTop(Req r) => Ok(new { list = Rank(a => ChampScore(a, Weeks - 1)).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = UtcNow.ToString("yyyy-MM-dd") });
+		object ChampTop(Req r) => Ok(new { list = Rank(a => ChampScore(a, Weeks - 1)).Where(x => x.score > 0).Take(10).Select(x => ChampRow(x.a, x.rank, x.score)), times = 0, updateDay = UtcNow.ToString("yyyy-MM-dd") });
 
 		/// <summary>Another player's equipped gear.</summary>
 		[P(7304)]

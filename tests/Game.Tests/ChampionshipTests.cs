@@ -38,11 +38,9 @@ public class ChampionshipTests : FishingTest
 		Assert.True(ChampionShipPopup.Instance.goLastWeekDeactive.activeSelf && ChampionShipPopup.Instance.goLastWeekActive.activeSelf);
 		Assert.Equal(3, ChampionShipPopup.Instance.rankType);
 
-		// The week's top rankers came at login (ranked then by their catches): a loading screen shows one of them.
+		// Last week's champions came at login, in the first week: none, and a loading screen shows none.
 		Run("press ChampionShipPopup.OnClickButton 10_xBtn_popup", "press SelectMapPanel.OnClickLobby 7_Btn_GoFishing", "press RF2UI_Control.OnClickBTN 8_GoCoins_btn", "frames 2");
-		screen = Screen();
-		Assert.Contains("LoadingScreen/labLastWeekChamps: Last week's champions", screen);
-		Assert.Contains("LoadingScreen/Tip_Group2/labNickName: ", screen);
+		Assert.DoesNotContain("LoadingScreen/labLastWeekChamps", Screen());
 	}
 
 	[Fact]
@@ -59,6 +57,10 @@ public class ChampionshipTests : FishingTest
 		Assert.DoesNotContain("labMyScore", Run("wait 10", "press RF2UI_Control.OnClickBTN 164_Chams_btn", "wait 1", "screen"));	// none yet this week: the hint to play instead
 		Assert.Contains("ChampionShipPopup(Clone)/labMyScore: 1", Run("press ChampionShipPopup.OnClickButton 3_LastWeek_Deactive", "wait 1", "screen"));
 		Assert.Equal(1, RF2UI_Control.instance().champsTopRanker.data.list.Single().score);	// last week's champions, for the loading tips
+		Run("press ChampionShipPopup.OnClickButton 10_xBtn_popup", "press SelectMapPanel.OnClickLobby 7_Btn_GoFishing", "press RF2UI_Control.OnClickBTN 8_GoCoins_btn", "frames 2");
+		string screen = Screen();
+		Assert.Contains("LoadingScreen/labLastWeekChamps: Last week's champions", screen);
+		Assert.Contains("LoadingScreen/Tip_Group2/labNickName: Angler1", screen);
 	}
 
 	static readonly Color myColor = new Color(0.486274511f, 0.850980401f, 1, 1);

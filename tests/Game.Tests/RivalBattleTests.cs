@@ -50,10 +50,12 @@ public class RivalBattleTests : AppTest
 		Assert.Contains("win_grp/labMyRound: ROUND 0", screen);
 	}
 
-	/// <summary>One fight of the rounds: a cast, the power item at the bite (when asked), a held reel till it ends.</summary>
+	/// <summary>One fight of the rounds: a cast (once the last fight's end lets one), the power item at the bite (when asked),
+	/// a held reel till it ends.</summary>
 	void Fight(bool power)
 	{
 		Run("swipe 640 100 640 600");
+		for (int i = 0; i < 5 && StateManager.Instance().gameState == eState.state_Idle; i++) Run("wait 1", "swipe 640 100 640 600");
 		for (int i = 0; i < 100 && StateManager.Instance().gameState != eState.state_Battle; i++) Run("frames 5");
 		if (power) Run("press RF2UI_Control.OnClickBattleQuickSlot 102_Power_btn");
 		for (int i = 0; i < 30 && StateManager.Instance().gameState != eState.state_Idle; i++) Run("hold 2 1100 200", "wait 0.5");
