@@ -43,6 +43,19 @@ public class CompetitionTests : FishingTest
 	}
 
 	[Fact]
+	public void AContestEntryAtNoEnergyIsRefusedForWantOfEnergyAndTakesNothing()
+	{
+		LogInAsNewGuest();
+		GameServer.Account me = Server.St.Accounts.Single();
+		me.Energy = 0;
+		string screen = Run("press SelectMapPanel.OnClickLobby 7_Btn_Contest_Open", "wait 5", "screen");
+		Assert.Contains("Popup_General_Panel/text_Label: Not enough energy to enter the tournament.", screen);
+		Assert.Contains("scene: SceneMapSelect_New", screen);
+		Assert.Equal(0, me.Energy);
+		Assert.False(me.Tournament.ContainsKey(101));	// not entered
+	}
+
+	[Fact]
 	public void TheContestsTargetIsOneOfItsMapsNormalFish()
 	{
 		System.TimeSpan shift = GameServer.Server.ClockShift;
