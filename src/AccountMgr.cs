@@ -197,6 +197,8 @@ public class AccountMgr : MonoBehaviour
 		
 		userName = MonoSingleton<KakaoManager>.Instance.GetNickName();
 		
+		backup_facebookID = GlobalData.Instance().FACEBOOKID;
+		backup_userName = GlobalData.Instance().FACEBOOKNAME;
 		GlobalData.Instance().FACEBOOKID = MonoSingleton<KakaoManager>.Instance.GetPlayerID();
 		GlobalData.Instance().FACEBOOKNAME = MonoSingleton<KakaoManager>.Instance.GetNickName();				
 		GlobalData.Instance().bLaunchFacebook = false;
@@ -234,6 +236,7 @@ public class AccountMgr : MonoBehaviour
 		}
 		else
 		{
+			goWaitBlock.SetActive(false);
 			FailPopup((int)result.code);
 		}
 		
@@ -258,6 +261,7 @@ public class AccountMgr : MonoBehaviour
 			}
 			else
 			{
+				goWaitBlock.SetActive(false);
 				FailPopup((int)result.code);
 			}
 		});
