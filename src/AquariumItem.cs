@@ -104,6 +104,7 @@ public class AquariumItem : MonoBehaviour
 		GotchaResultUI.ClearChild(FishPoint.transform);
 		mAquaSlotData = null;
 		m_iPosition = position;
+		if (sellBtn != null) sellBtn.GetComponent<Collider>().enabled = true;
 		
 		goFront.SetActive(false);
 		goEmpty.SetActive(true);

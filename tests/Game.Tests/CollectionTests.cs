@@ -57,6 +57,7 @@ public class CollectionTests : AppTest
 			sell.AddComponent<BoxCollider>();
 			Object.FindObjectsOfType<AquariumItem>()[slot].OnClickBtn(sell);
 			Run("wait 2");
+			Assert.True(sell.GetComponent<Collider>().enabled);	// the emptied slot's sell button takes its next fish's sale
 		}
 		Assert.Equal(3300, Account.Coins);	// slot 2's grown mackerel; the rare fish grown with energy brings 4 bucks
 		Assert.Equal(34, Account.Bucks);
