@@ -626,8 +626,9 @@ public class BingoEventPopup : MonoBehaviour {
 		// 빙고 완료
 		else if(num == 2)
 		{
-			// The window closes before the message appears. ClosePopup returns early while
-			// m_bWaitNet is still true, so it only closes when the flag is already clear.
+			// The window closes before the message appears. The wait flag is cleared first,
+			// because ClosePopup returns early while m_bWaitNet is still true.
+			m_bWaitNet = false;
 			ClosePopup();
 			
 			string strMessage = RF2UI_Control.instance().m_UI_SystemFont.GetGoldBarEvent(9);
