@@ -149,9 +149,9 @@ public class CameraControl : MonoBehaviour
 
         bool bUpdate = false;
 
-        // Easing only runs on frames where the target changed, so after a change the camera moves
-        // one small step and then stops until the target moves again.
-        if (rotationTargetX_last != rotationTargetX)
+        // Pitch eases every frame until it reaches its target; yaw easing only runs on frames
+        // where its target changed.
+        if (!Mathf.Approximately(euler.x, rotationTargetX))
         {
             r = Mathf.LerpAngle(euler.x, rotationTargetX, 0.05f);
             rotationTargetX_last = rotationTargetX;
