@@ -107,7 +107,10 @@ public class EventManager : MonoBehaviour {
 		if (m_bIsCheckAfterPopup) {
 			RF2UI_Control.instance().BlockCollider(true);
 		}
-		RF2UI_Control.instance().facebook_json.SetJsonData(3015, false, OnReceiveCheckGoldBarEvent);
+		RF2UI_Control.instance().facebook_json.SetJsonData(3015, false, delegate(string wwwdata) {
+			m_bIsCheckAfterPopup = isOpenPopup;
+			OnReceiveCheckGoldBarEvent(wwwdata);
+		});
 	}
 
 	/// <summary>
@@ -288,7 +291,10 @@ public class EventManager : MonoBehaviour {
 		if (m_bIsCheckAfterPopup) {
 			RF2UI_Control.instance().BlockCollider(true);
 		}
-		RF2UI_Control.instance().facebook_json.SetJsonData(3018, false, OnReceiveCheckMarbleEvent);
+		RF2UI_Control.instance().facebook_json.SetJsonData(3018, false, delegate(string wwwdata) {
+			m_bIsCheckAfterPopup = isOpenPopup;
+			OnReceiveCheckMarbleEvent(wwwdata);
+		});
 	}
 	
 	/// <summary>
@@ -434,7 +440,10 @@ public class EventManager : MonoBehaviour {
 		if (m_bIsCheckAfterPopup) {
 			RF2UI_Control.instance().BlockCollider(true);
 		}
-		RF2UI_Control.instance().facebook_json.SetJsonData(3020, false, OnReceiveCheckRouletteEvent);
+		RF2UI_Control.instance().facebook_json.SetJsonData(3020, false, delegate(string wwwdata) {
+			m_bIsCheckAfterPopup = isOpenPopup;
+			OnReceiveCheckRouletteEvent(wwwdata);
+		});
 	}
 	
 	/// <summary>
