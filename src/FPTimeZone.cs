@@ -15,7 +15,7 @@ public static class FPTimeZone
 	    // The offset is taken for the current moment and not for the stamp, so a stamp on the
 	    // other side of a daylight saving change is off by that shift. Example: a +9:00 offset
 	    // turns 0 ms into 1970-01-01 09:00.
-	    TimeSpan span = curTZ.GetUtcOffset(DateTime.UtcNow);
+	    TimeSpan span = curTZ.GetUtcOffset(DateTime.Now);
 	    dt = dt.AddHours(span.Hours);
 		dt = dt.AddMinutes(span.Minutes);
 
