@@ -209,8 +209,8 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 			}
 			return;
 		}
-		// Step 9 is left by the 4023 callback setting step 11; until that reply arrives this
-		// request is sent again on every frame.
+		// Step 9 sends the 4023 request once and waits on step 10, set first as the reply may come
+		// at once; the callback then sets step 11.
 		if (GlobalData.Instance().ServerStateStep == 9)
 		{
 			if (MonoSingleton<KakaoManager>.Instance.IsPlayerLoginKakao())
@@ -226,6 +226,7 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 			}
             GlobalData.Instance().login_SocialAccount = MonoSingleton<KakaoManager>.Instance.GetPlayerID();
             GlobalData.Instance().login_SocialID = GlobalData.Instance().login_SocialAccount;
+			GlobalData.Instance().ServerStateStep = 10;
 			RF2UI_Control.instance().facebook_json.SetJsonData(4023, true, new RF2Facebook_Json.OnServerReturn(this.OnCheckSocialAccount));
 			return;
 		}
@@ -490,7 +491,8 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On any ret other than 1 nothing happens and the block panel stays as it was.
+	/// On any ret other than 1 a message is shown and the login buttons return so the player can
+	/// try again.
 	/// </summary>
 	private void OnCheckAccount(string wwwdata)
 	{
@@ -510,6 +512,13 @@ public class FaceBookID_Login_NGUI : MonoBehaviour
 				this.OpenNickInputPopup();
 			else
 				base.StartCoroutine(this.LoginGame());
+		}
+		else
+		{
+			PopupManager.Instance().ShowPopup(PopupWindowUI.WindowType.PW_SHORT, PopupWindowUI.ButtonType.PB_OK, 31);
+			MonoSingleton<KakaoManager>.Instance.bCheckLogin = false;
+			this.ActiveLoginBtn();
+			GlobalData.Instance().ServerStateStep = 8;
 		}
 	}
 
