@@ -305,6 +305,8 @@ public class FishAlbum_Panel : MonoBehaviour
 
 		// Stops every coroutine on this panel, including a ChangeLayer still pending.
 		StopAllCoroutines();
+		if (trf_FishAlbum != null)
+			SetLayerRecursively(trf_FishAlbum.gameObject, LayerMask.NameToLayer("Item"));
 
 		goRanking.SetActive(true);
 		
