@@ -78,6 +78,7 @@ public class FishData : MonoBehaviour {
 		clone.guard = guard;
 		clone.scale = scale;
 		clone.Size = curSize;
+		clone.Power = curPower;
 		clone.ccStr = ccStr;
 		clone.prefabObject = prefabObject;
 		

@@ -84,6 +84,7 @@ public class RawFishData
 		clone.guard = guard;
 		clone.scale = scale;
 		clone.Size = curSize;
+		clone.Power = curPower;
 		clone.ccStr = ccStr;
 		clone.prefabPath = prefabPath;
 		clone.dailyRType = dailyRType;
