@@ -224,6 +224,10 @@ public class Friend_Equip : MonoBehaviour
 			{
 				OnClickClose();
 			}
+			else
+			{
+				this.gameObject.SetActive(false);
+			}
 
 			return true;
 		}
