@@ -253,9 +253,8 @@ public class InvenLure : MonoBehaviour
 			}
 
 			int count = 0;			
-			// Only two bonus slots exist. A lure with more than two positive bonuses would index
-			// past the array, and at most two lines are shown.
-			string[] tempString = new string[2];
+			// One slot exists for each bonus kind checked below; at most two lines are shown.
+			string[] tempString = new string[6];
 			if((int)lure_data.powerPlus > 0) {
 				tempString[count] = RF2UI_Control.instance().m_UI_SystemFont.GetPlayerInfo(4) + " +" + lure_data.powerPlus.ToString();
 				count ++;
