@@ -882,9 +882,9 @@ public class Inventory {
 
 	public bool IsEquippedLure()
 	{
-		// Checks the equipped id but then indexes by m_iEquipLureIndex, so the index must be valid
-		// whenever the id is zero or above.
-		if (m_iEquipLureID < 0 || lureList[m_iEquipLureIndex].Quantity <= 0)
+		// Checks the equipped id and index before indexing by m_iEquipLureIndex; a negative index
+		// means nothing is equipped.
+		if (m_iEquipLureID < 0 || m_iEquipLureIndex < 0 || lureList[m_iEquipLureIndex].Quantity <= 0)
 			return false;
 		return true;
 	}
