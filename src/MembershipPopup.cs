@@ -82,9 +82,14 @@ public class MembershipPopup : MonoBehaviour {
 	
 
 	/// <summary>
-	/// mPlayer is set only in OpenPopup, so Update relies on OpenPopup running before the object
-	/// becomes active.
+	/// mPlayer is set in OpenPopup and again whenever the object becomes active, so Update always
+	/// has a player.
 	/// </summary>
+	void OnEnable()
+	{
+		mPlayer = Player.Instance();
+	}
+
 	void OnDisable()
 	{
 		mPlayer = null;
