@@ -11,8 +11,8 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		get
 		{
-            // After the singleton is destroyed, Instance returns null instead of recreating it,
-            // for example during shutdown.
+            // Once the application is quitting, Instance returns null instead of recreating it
+            // during shutdown.
             if (s_IsDestroyed)
             {
                 return null;
@@ -34,12 +34,15 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	
 	protected virtual void OnDestroy()
 	{
-		if (s_Instance)
+		if (s_Instance == this)
 		{
 			Destroy(s_Instance);
+			s_Instance = null;
 		}
-		
-		s_Instance = null;
+	}
+
+	private void OnApplicationQuit()
+	{
         s_IsDestroyed = true;
 	}
 }
