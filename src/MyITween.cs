@@ -13,6 +13,7 @@ public class MyITween : MonoBehaviour {
 	}
 
 	void OnEnable() {
+		iTween.Stop(gameObject, "value");
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 1.5, "onupdate", "ChangeAlpha", "looptype", loopType.ToString()));
 		
 	}

@@ -77,6 +77,12 @@ public class iTween : MonoBehaviour
 		foreach (iTween t in target.GetComponents<iTween>()) t.Dispose();
 	}
 
+	// Stops the target's tweens of one kind ("value", "move"...).
+	public static void Stop(GameObject target, string type)
+	{
+		foreach (iTween t in target.GetComponents<iTween>()) if (t.type == type) t.Dispose();
+	}
+
 	static Hashtable Clean(Hashtable args)
 	{
 		Hashtable h = new Hashtable(args.Count);
