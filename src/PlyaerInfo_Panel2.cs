@@ -120,7 +120,7 @@ public class PlyaerInfo_Panel2 : MonoBehaviour {
 			TotalEXP_Value.text = ((int)mPlayer.TotalExp).ToString();
 		}
 		
-		RankLV_Label.text = (playerlevel+1).ToString();
+		SetPlayerInfoRankLabel(playerlevel+1);
 
 
 		// Only temporary nicknames get the change button; a successful change hides it.

@@ -139,6 +139,7 @@ public class SocialTests : AppTest
 		string screen = Screen();
 		Assert.Contains("12_playerInfo_Panel2(Clone)/playerName: Bob", screen);
 		Assert.Contains("12_playerInfo_Panel2(Clone)/EXP_Value: 0/100", screen);
+		Assert.Contains("12_playerInfo_Panel2(Clone)/Rank_Label: Beginner", screen);
 		Run("type nickInput Robert", "press PlyaerInfo_Panel2.OnBtn NickRegistBtn");
 		Assert.Equal("Robert", me.NickName);
 		Assert.False(me.TempNick);
