@@ -296,6 +296,8 @@ public class ReelControl : MonoBehaviour, TouchObject
             return;
 
         case TouchPhase.Ended:
+            if (fingerId != touchFingerId)
+                return;
             TouchEndReel();
             break;
 
