@@ -389,12 +389,12 @@ public class RivalPopup : MonoBehaviour {
             bool bFlag = false;
             for (int i = 0; i < currentRankGrp.LeagueIconActive.Length; ++i)
             {
-                // The same flag goes to both the active and the deactive icon at each index, so
-                // only the current league's pair is shown. LeagueIconDeactive must be at least as
+                // The active icon shows for the current league and the deactive icon for every
+                // other league. LeagueIconDeactive must be at least as
                 // long as LeagueIconActive.
                 bFlag = (i == iLeague);
                 currentRankGrp.LeagueIconActive[i].SetActive(bFlag);
-                currentRankGrp.LeagueIconDeactive[i].SetActive(bFlag);
+                currentRankGrp.LeagueIconDeactive[i].SetActive(!bFlag);
             }
 
             ShowRivalRank();
