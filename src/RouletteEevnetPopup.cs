@@ -372,6 +372,8 @@ public class RouletteEevnetPopup : MonoBehaviour
 		{
 			RF2UI_Control.instance().popup_control.ShowGeneralPopup(RF2UI_Popup_Control.PopupMSG.POPUP_MSG_FAILED_CONNETION_MARBLEEVENT, RF2UI_Popup_Control.PopupType.PB_OK);
 			goBtnStart.GetComponent<Collider>().enabled = true;
+
+			Roulette_Init();
 		}
 		else if(num == (int)Roulette_Result.NotRemainCount)
 		{
