@@ -107,7 +107,7 @@ public class SocialMgr : MonoSingleton<SocialMgr>
 			return "-1";
 		}
 
-		return Social.localUser.id;
+		return Social.localUser.userName;
 	}
 
 	// GameCenter 메니저.
