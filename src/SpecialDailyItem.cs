@@ -55,7 +55,7 @@ public class SpecialDailyItem : MonoBehaviour
         rewardIcon.height       = iteminfo.rewardIcon.height;
 
         count = iteminfo.count;
-        if(count == 0 )
+        if(count == 0 || iteminfo.rewardCount == null)
         {
             rewardName.text = iteminfo.rewardName.text;
         }
