@@ -107,7 +107,7 @@ public class StageInfoPopup : MonoBehaviour
 			goStarGrp.SetActive(true);
 			for (int i = 0; i < goStar.Length; i++)
 			{
-				goStar[i].SetActive(i <= mStarCount);
+				goStar[i].SetActive(i < mStarCount);
 			}
 			// The description moves left when the star group is hidden.
 			labTarget.transform.localPosition = new Vector3(-106.0f, 10.0f, 0.0f);

@@ -48,6 +48,7 @@ public class QuestTests : FishingTest
 		popup.ShowQuest(0, false);
 		Assert.Contains("stageInfoPopup/labTarget: Catch 3 fish", Screen());	// any mackerel, as the client checks
 		Assert.True(popup.goStarGrp.activeSelf);
+		Assert.DoesNotContain(popup.goStar, s => s.activeSelf);	// no star before the first clear
 		for (int star = 1; star <= 3; star++) Assert.True(ClearStage(0, 1, 0, 3).goStars[star - 1].activeSelf);
 		Assert.True(popup.questResult.labGetAllTxt.gameObject.activeSelf);
 		Assert.Contains("mainQuest_Mamanger/labStarCount: 3 / 5", Screen());
