@@ -229,7 +229,7 @@ public class StateManager : MonoBehaviour, TouchObject
     public void StartFishing()
     {
         if (curState == eState.state_Idle)
-            (curSystem as cSystemIdle).StartFishing();
+            ((cSystemIdle)gameSystems[(int)eState.state_Idle]).StartFishing();
     }
 
 
