@@ -31,11 +31,13 @@ public class TimeAttackBattleUI : MonoBehaviour
     BattleLog currentLog;
 
     /// <summary>
-    /// Failure and success both go back to map select with the time-attack popup reopening; only
-    /// success also resets the result panel and send button.
+    /// Failure and success both go back to map select with the time-attack popup reopening, and
+    /// both reset the result panel and send button.
     /// </summary>
     public void SendResultFail(int errCode)
     {
+		result_grp.Root.SetActive(false);
+		result_grp.goSendButton.GetComponent<Collider>().enabled = true;
 		BattleUI.Instance().ShowCastPanel(false);
 
 		RF2UI_Control.instance().timeAttack_Manager.OpenAfterLoading = true;
