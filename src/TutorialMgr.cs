@@ -912,6 +912,7 @@ public class TutorialMgr : MonoBehaviour, TouchObject
         if (!m_bPause)
             return;
         m_bPause = false;
+        m_iBgIndex = m_iSavedBgIndex;
         goTutorialPanel.SetActive(true);
         if (m_bPauseNext)
             NextStep();
@@ -1658,6 +1659,7 @@ public class TutorialMgr : MonoBehaviour, TouchObject
         m_bPressReel = false;
         m_bCheckFever = false;
         m_bWaitDescFever = false;
+        m_bMaskSwipe = false;
         m_bMaskFever = false;
         m_bMaskFishDistance = false;
         bCheckFever = false;
