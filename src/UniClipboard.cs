@@ -12,9 +12,12 @@ public class UniClipboard
         {
             if (_board == null)
             {
-                // The backend is always the Android one here, so this requires the Android Java
-                // class at runtime.
-                _board = new AndroidBoard();
+                // The Android backend is used only on an Android device, as it requires the Android Java
+                // class at runtime; elsewhere the system copy buffer is used.
+                if (Application.platform == RuntimePlatform.Android)
+                    _board = new AndroidBoard();
+                else
+                    _board = new EditorBoard();
             }
             return _board;
         }
