@@ -111,6 +111,7 @@ public class VFX_MeterFlickAction : MonoBehaviour
 		_Meter_ani.ResetToBeginning();
 		_Meter_ani.transform.localPosition = Vector3.zero;
 		_Meter_ani.transform.localScale = Vector3.one;
+		_Meter_ani.gameObject.SetActive(true);
 		
 		_Dissolve_Box_L.enabled = false;
 		_Dissolve_Box_R.enabled = false;
