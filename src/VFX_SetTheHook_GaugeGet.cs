@@ -116,6 +116,7 @@ public class VFX_SetTheHook_GaugeGet : MonoBehaviour {
 				_EndPos_Position.duration = _BetweenTime;
 				
 				_isMov = true;
+				_isGet = true;
 			}
 			
 			// Point Move
