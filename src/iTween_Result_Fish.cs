@@ -417,7 +417,7 @@ public class iTween_Result_Fish : MonoBehaviour
 		}
 		
 		// fade 와 십자선 alpha
-		for(int i = 1; i < _AlphaTarget.Length; i++)
+		for(int i = 0; i < _AlphaTarget.Length; i++)
 		{
 			if(i == 0)
 			{
