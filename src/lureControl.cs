@@ -85,7 +85,7 @@ public class lureControl : MonoBehaviour
 			// In idle states the lure is pulled back toward the rod tip when too far away, and
 			// velocity is zeroed so it does not swing back out.
 			Vector3 tmp = GetComponent<Rigidbody>().position - rodEdge.position;
-			float mag = tmp.sqrMagnitude;
+			float mag = tmp.magnitude;
 			if (mag > lineLength)
 			{
 				tmp = tmp * (lineLength / mag);
@@ -249,7 +249,7 @@ public class lureControl : MonoBehaviour
 	public void ResetLurePos()
 	{
 		Vector3 tmp = GetComponent<Rigidbody>().position - rodEdge.position;
-		float mag = tmp.sqrMagnitude;
+		float mag = tmp.magnitude;
 		if (mag > lineLength)
 		{
 			tmp = tmp * (lineLength / mag);
