@@ -118,9 +118,9 @@ public class FishTankToAquaPanel : MonoBehaviour
         max_Energy_price = Mathf.RoundToInt(send_f_base_price * 2f);
 
         // Time
-        string day = RF2UI_Control.instance().m_SourceTextData.Get_TimeName(1);
-        string hour = RF2UI_Control.instance().m_SourceTextData.Get_TimeName(2);
-        string min = RF2UI_Control.instance().m_SourceTextData.Get_TimeName(3);
+        string hour = RF2UI_Control.instance().m_SourceTextData.Get_TimeName(1);
+        string min = RF2UI_Control.instance().m_SourceTextData.Get_TimeName(2);
+        string sec = RF2UI_Control.instance().m_SourceTextData.Get_TimeName(3);
 
         int iSecond_Normal = 0;
         // Rare fish use fixed times (4 hours normal, 90 minutes energy) instead of exp-based
@@ -133,7 +133,7 @@ public class FishTankToAquaPanel : MonoBehaviour
         {
             iSecond_Normal = send_f_base_exp * 60;
         }
-        // Splits seconds into three parts that are shown with the day, hour and minute names, e.g.
+        // Splits seconds into hours, minutes and seconds, shown with their unit names, e.g.
         // 14400 seconds gives 4, 00, 00.
         int iBaseNormalH = iSecond_Normal / 3600;
         int iBaseNormalM = (iSecond_Normal % 3600) / 60;
@@ -144,13 +144,13 @@ public class FishTankToAquaPanel : MonoBehaviour
         {
             // The hour count goes to the first slot without padding while the next two are padded
             // to two digits.
-            strNomalTime = string.Format("{0}" + day + " {1:D2}" + hour + " {2:D2}" + min, iBaseNormalH.ToString(), iBaseNormalM, iBaseNormalS);
+            strNomalTime = string.Format("{0}" + hour + " {1:D2}" + min + " {2:D2}" + sec, iBaseNormalH.ToString(), iBaseNormalM, iBaseNormalS);
         }
         else
         {
             // With no whole hours only the two smaller parts are shown, e.g. exp 30 gives 1800
             // seconds shown as 30 and 00.
-            strNomalTime = string.Format("{0:D2}" + hour + " {1:D2}" + min, iBaseNormalM, iBaseNormalS);
+            strNomalTime = string.Format("{0:D2}" + min + " {1:D2}" + sec, iBaseNormalM, iBaseNormalS);
         }
 
         int iSecond_Energy = 0;
@@ -170,11 +170,11 @@ public class FishTankToAquaPanel : MonoBehaviour
         string strEnergyTime = string.Empty;
         if (iBaseEnergyH > 0)
         {
-            strEnergyTime = string.Format("{0}" + day + " {1:D2}" + hour + " {2:D2}" + min, iBaseEnergyH.ToString(), iBaseEnergyM, iBaseEnergyS);
+            strEnergyTime = string.Format("{0}" + hour + " {1:D2}" + min + " {2:D2}" + sec, iBaseEnergyH.ToString(), iBaseEnergyM, iBaseEnergyS);
         }
         else
         {
-            strEnergyTime = string.Format("{0:D2}" + hour + " {1:D2}" + min, iBaseEnergyM, iBaseEnergyS);
+            strEnergyTime = string.Format("{0:D2}" + min + " {1:D2}" + sec, iBaseEnergyM, iBaseEnergyS);
         }
 
         labNormal_GrowTime_Value.text = strNomalTime;
