@@ -3,8 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J27's championship and tournament ranking, J23's roulette spin, and the friend battles and the battle
-/// board of J25, from the lobby against the server stand-in.</summary>
+/// <summary>The championship and tournament ranking, the roulette spin, and the friend battles and the battle
+/// board, from the lobby against the server stand-in.</summary>
 public class ChampionshipTests : FishingTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J24-J27: the rival league, time attack and the tournament from the lobby, against the server stand-in.</summary>
+/// <summary>The rival league, time attack and the tournament from the lobby, against the server stand-in.</summary>
 public class CompetitionTests : FishingTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The daily album (J17), quest progress and its popups (J18), a daily mission claim and the attendance (J19), run from the start.</summary>
+/// <summary>The daily album, quest progress and its popups, a daily mission claim and the attendance, run from the start.</summary>
 public class DailyTests : FishingTest
 {
 	GameServer.Account Account { get { return Server.St.Accounts[0]; } }

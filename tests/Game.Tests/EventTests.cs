@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J23: the events the lobby shows, each run from its button against the server stand-in.</summary>
+/// <summary>The events the lobby shows, each run from its button against the server stand-in.</summary>
 public class EventTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.Single();

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J24: the rival league's season close with its reward and result, the token bonus and the league record on the lobby; the time attack's own record.</summary>
+/// <summary>The rival league's season close with its reward and result, the token bonus and the league record on the lobby; the time attack's own record.</summary>
 public class LeagueTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();

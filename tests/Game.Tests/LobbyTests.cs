@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The lobby (J6): the quest road and its stages; a map's spot album; the new-fish popup and the battle's back button (J9).</summary>
+/// <summary>The lobby: the quest road and its stages; a map's spot album; the new-fish popup and the battle's back button.</summary>
 public class LobbyTests : FishingTest
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J7: the prepare window of a rival battle: consumables on and off, quick items, buying one with bucks; the battle's own buy window.</summary>
+/// <summary>The prepare window of a rival battle: consumables on and off, quick items, buying one with bucks; the battle's own buy window.</summary>
 public class PrepareTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();

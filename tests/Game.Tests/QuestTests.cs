@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The quests (J18): the star mission gauge over the main quests' clears and its reward, a star stage's next star and a bucks stage's one clear, a quest's fish.</summary>
+/// <summary>The quests: the star mission gauge over the main quests' clears and its reward, a star stage's next star and a bucks stage's one clear, a quest's fish.</summary>
 public class QuestTests : FishingTest
 {
 	[Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The battle result (J9) and the catch to the aquarium (J10).</summary>
+/// <summary>The battle result and the catch to the aquarium.</summary>
 public class ResultTests : FishingTest
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J25-J27: rival and friend battles, the time attack run and the tournament entry, from the lobby against the server stand-in.</summary>
+/// <summary>Rival and friend battles, the time attack run and the tournament entry, from the lobby against the server stand-in.</summary>
 public class RivalBattleTests : AppTest
 {
 	GameServer.Account Me => Server.St.Accounts.First();

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The guided tutorials (J20): started by the screens, their help text from Data/Help/, ended on the server.</summary>
+/// <summary>The guided tutorials: started by the screens, their help text from Data/Help/, ended on the server.</summary>
 public class TutorialTests : FishingTest
 {
 	[Fact]
