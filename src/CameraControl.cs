@@ -20,7 +20,6 @@ public class CameraControl : MonoBehaviour
     private float rotationTargetY = 180;
     private float rotationTargetY_last;
     private float rotationTargetX = 29f;
-    private float rotationTargetX_last;
     private float rotationVelocity;
     private Quaternion orientRotation;
     private bool bPause;
@@ -154,7 +153,6 @@ public class CameraControl : MonoBehaviour
         if (!Mathf.Approximately(euler.x, rotationTargetX))
         {
             r = Mathf.LerpAngle(euler.x, rotationTargetX, 0.05f);
-            rotationTargetX_last = rotationTargetX;
             bUpdate = true;
         }
 
