@@ -375,9 +375,9 @@ public class Fish_Preview : MonoBehaviour
         if (b_Item == true || m_bFishJumpPlaying == true || trf_BatttleFish.GetChild(0).GetComponent<Animation>().isPlaying == true)
             return false;
 
-        PlayFishJumpAni();
-
         trf_BatttleFish.gameObject.SetActive(true);
+
+        PlayFishJumpAni();
 
         m_bFishJumpPlaying = true;
 

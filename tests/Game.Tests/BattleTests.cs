@@ -124,6 +124,8 @@ public class BattleTests : FishingTest
 		HookAFish();
 		Run("wait 2");	// its first leap, as it comes on the line, has ended
 		Assert.True(Fish_Preview.Instance().FishJump());	// as the crazy guard's start makes it
+		Run("frames 1");
+		Assert.True(Fish_Preview.Instance().IsPlayJump());	// the hidden fish is shown and leaps
 	}
 
 	[Fact]

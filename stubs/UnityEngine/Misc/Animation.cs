@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's legacy Animation, AnimationState and AnimationClip (the engine is
-// not rebuilt): clips and states keep their values, nothing moves, and a played clip plays for its
-// length in simulated time (an absent clip has none, so it has ended at once and callers that wait go on).
+// not rebuilt): clips and states keep their values, nothing moves, and a clip played on an active
+// object plays for its length in simulated time (an absent clip has none, so it has ended at once
+// and callers that wait go on).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -51,6 +52,7 @@ namespace UnityEngine
 		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string animation)
 		{
+			if (!gameObject.activeInHierarchy) return false;	// as the engine, an inactive object plays nothing
 			AnimationState s = this[animation];
 			s.time = 0f;
 			s.ends = Time.time + s.length;
