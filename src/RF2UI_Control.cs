@@ -4893,8 +4893,7 @@ public class RF2UI_Control : MonoBehaviour
 			return;
 		}
 
-		// The alarm is scheduled with id 3, while the cancel calls use id 2.
-		Support.setAlarm(3, (int)timeInSecond, m_SourceTextData.GetTournamentAlarmMsg());
+		Support.setAlarm(2, (int)timeInSecond, m_SourceTextData.GetTournamentAlarmMsg());
 	}
 
 	public void CancelTournamentAlram()

@@ -41,7 +41,7 @@ public class Support
 			SetActiveRecursively(child.gameObject, bActive);
 	}
 
-	// Local notifications: id 0 energy, 1 gacha, 2 and 3 tournament, -1 all.
+	// Local notifications: id 0 energy, 1 gacha, 2 tournament, -1 all.
 	public static void setAlarm(int id, int seconds, string msg)
 	{
 		Debug.Log("Alarm " + id + " in " + seconds + "s: " + msg);
